@@ -1,0 +1,9 @@
+namespace DordaVik.Business
+{
+    class IrisServices
+    {
+        public IrisServices()
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace DordaVik.Entity.Base
+{
+    /// <summary>
+    /// Holds no members.
+    /// </summary>
+    internal class DirectoryDownload
+    {
+    }
+}

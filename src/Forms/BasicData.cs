@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace DordaVik.Forms
+{
+    public partial class BasicData : Form
+    {
+    }
+}
