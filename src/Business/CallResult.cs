@@ -7,6 +7,11 @@ namespace DordaVik.Business
     /// </summary>
     public class CallResult
     {
+        public enum ReturnCode
+        {
+            Success = 0
+        }
+
         public int Code { get; set; }
         public string ErrMsg { get; set; }
         public string Data { get; set; }
