@@ -25,8 +25,8 @@ namespace DordaVik.Helper
             string inpar = JsonHelper.setCenterInpar(funNO, input);
             try
             {
-                byte[] data = post(Global.inf.centerURL, inpar, null, out string contentType);
-                if (!contentType.Contains("json"))
+                byte[] data = post(Global.inf.centerURL, inpar, null);
+                if (!isJson(data))
                 {
                     // 9102 文件下载返回的是文件本身
                     return new JObject { { "infcode", 0 }, { "err_msg", "" }, { "filePath", saveFile(inpar, data) } };
@@ -62,7 +62,7 @@ namespace DordaVik.Helper
         {
             try
             {
-                JObject rtn = JObject.Parse(Encoding.UTF8.GetString(post(config.url, json, config.authorization, out _)));
+                JObject rtn = JObject.Parse(Encoding.UTF8.GetString(post(config.url, json, config.authorization)));
                 Global.writeLog(desc, json, rtn.ToString());
                 return rtn;
             }
@@ -80,8 +80,8 @@ namespace DordaVik.Helper
         {
             try
             {
-                byte[] data = post(Global.inf.centerURL, inpar, null, out string contentType);
-                if (contentType.Contains("json"))
+                byte[] data = post(Global.inf.centerURL, inpar, null);
+                if (isJson(data))
                 {
                     JObject rtn = JObject.Parse(Encoding.UTF8.GetString(data));
                     JsonHelper.parseCenterRtnValue(rtn, out string err);
@@ -109,7 +109,13 @@ namespace DordaVik.Helper
             return filePath;
         }
 
-        private static byte[] post(string url, string body, string authorization, out string contentType)
+        private static bool isJson(byte[] data)
+        {
+            string head = Encoding.UTF8.GetString(data, 0, System.Math.Min(data.Length, 16)).TrimStart('\uFEFF', ' ', '\r', '\n', '\t');
+            return head.StartsWith("{");
+        }
+
+        private static byte[] post(string url, string body, string authorization)
         {
             HttpWebRequest req = (HttpWebRequest)WebRequest.Create(url);
             req.Method = "POST";
@@ -122,7 +128,6 @@ namespace DordaVik.Helper
             using (MemoryStream ms = new MemoryStream())
             {
                 resp.GetResponseStream().CopyTo(ms);
-                contentType = resp.ContentType ?? "";
                 return ms.ToArray();
             }
         }
