@@ -4,7 +4,6 @@ using DordaVik.Common;
 using DordaVik.Entity;
 using DordaVik.Forms;
 using DordaVik.Helper;
-using DordaVik.Invokes;
 using DordaVik.Variables;
 using System;
 using System.Management;

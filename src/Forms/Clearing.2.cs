@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using DordaVik.Helper;
-using DordaVik.Models;
 using DordaVik.Business;
 using DordaVik.Variables;
 using System.Windows.Forms;

@@ -1,7 +1,5 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Org.BouncyCastle.Bcpg;
-using DordaVik.Forms.ClearingUI;
 using DordaVik.FormSetter;
 using DordaVik.Variables;
 using System;
@@ -9,7 +7,6 @@ using System.Data;
 using System.Windows.Forms;
 using DordaVik.Business;
 using DordaVik.Helper;
-using DordaVik.Models;
 using Sunny.UI;
 
 namespace DordaVik.Forms

@@ -10,11 +10,8 @@ using Sunny.UI;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using DordaVik.Variables;
-using DordaVik.DBManager;
 using DordaVik.Helper;
 using DordaVik.FormSetter;
-using DordaVik.FormGetter;
-using DordaVik.GlobalModel;
 
 namespace DordaVik.Forms
 {

@@ -1,5 +1,3 @@
-using Org.BouncyCastle.Utilities;
-using DordaVik.MyClass;
 using Sunny.UI;
 using System;
 using System.Collections.Generic;

@@ -6,13 +6,6 @@ using System.Windows.Forms;
 using Microsoft.CSharp.RuntimeBinder;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using PT_DBHelper_SERVER;
-using DordaVik.Code.BLL;
-using DordaVik.Code.Common;
-using DordaVik.Code.DAL;
-using DordaVik.Code.DAL.MySqlPublic;
-using DordaVik.Code.Model;
-using DordaVik.Forms.Member;
 using Sunny.UI;
 
 namespace DordaVik.Forms;

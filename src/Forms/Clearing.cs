@@ -3,25 +3,18 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using DordaVik.Models;
 using DordaVik.FormSetter;
-using DordaVik.Entities;
 using DordaVik.Variables;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using DordaVik.Forms.Central_Screens;
 using Sunny.UI;
 using Sunny.UI.Win32;
 using DordaVik;
 using DordaVik.Business.Clearing;
 using DordaVik.Business;
-using DordaVik.Utilitys;
 using DordaVik.Helper;
-using DordaVik.Controllers;
 using System.Xml.Serialization;
 using System.Security.Cryptography;
-using PT.BaseControl;
-using PT.DBA;
 
 namespace DordaVik.Forms
 {

@@ -2,7 +2,6 @@ using Newtonsoft.Json.Linq;
 using PTControl;
 using DordaVik.Business;
 using DordaVik.Common;
-using DordaVik.Data;
 using DordaVik.FormSetter;
 using DordaVik.Helper;
 using DordaVik.Variables;

@@ -6,7 +6,6 @@ using DordaVik.Helper;
 using DordaVik.Variables;
 using System;
 using System.Windows.Forms;
-using static IrisInterface;
 
 namespace DordaVik.Business.Core.Process
 {

@@ -1,7 +1,6 @@
 using DordaVik.Business.Core;
 using DordaVik.Business.Core.SelfServiceMachine.Process.InPat;
 using DordaVik.Business.Core.SelfServiceMachine.Process.ReadCard;
-using DordaVik.Controls;
 using DordaVik.Entity;
 using DordaVik.Helper;
 using DordaVik.Variables;

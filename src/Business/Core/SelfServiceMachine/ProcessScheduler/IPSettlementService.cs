@@ -1,6 +1,5 @@
 using DordaVik.Business.Core.SelfServiceMachine.Process.InPat;
 using DordaVik.Business.Core.SelfServiceMachine.Process.ReadCard;
-using DordaVik.Controls;
 using DordaVik.Entity;
 using DordaVik.Variables;
 

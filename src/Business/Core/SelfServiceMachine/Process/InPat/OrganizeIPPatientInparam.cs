@@ -1,8 +1,6 @@
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
 using DordaVik.Business.Core.SelfServiceMachine.Process;
-using DordaVik.CbsInterface.health;
-using DordaVik.CbsInterface.health.Unified;
 using DordaVik.Helper;
 using DordaVik.Variables;
 using System;

@@ -3,7 +3,6 @@ using Newtonsoft.Json.Linq;
 using DordaVik.Business.Core.Forms;
 using DordaVik.Business.Core.Forms.DischargeAudit;
 using DordaVik.Forms;
-using DordaVik.HIS.AbstractClasses;
 using DordaVik.Variables;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using System;
 
 
 using DordaVik.Entity;
-using DordaVik.HIS.Business;
 using DordaVik.Variables;
 using DordaVik.Helper;
 using DordaVik.Common;

@@ -1,5 +1,4 @@
 using Newtonsoft.Json.Linq;
-using DordaVik.Data;
 using DordaVik.Helper;
 using DordaVik.Variables;
 using System;
