@@ -483,7 +483,7 @@ namespace DordaVik
                         JObject joOutput = new JObject();
                         IPPreSettlementProcess ipPreSet = new IPPreSettlementProcess();
                         CallResult rslt = ipPreSet.Process(joParam);
-                        if (rslt.Success)
+                        if (!rslt.Success)
                         {
                             outParam = (JsonHelper.setExceptionJson(-1, "结算信息展示", rslt.Data)).ToString();
                         }
@@ -620,7 +620,7 @@ namespace DordaVik
                         // admID must be an integer here, otherwise int.Parse throws and the catch
                         // returns -1. The patient fields come from the first patient and first
                         // encounter in insuData.
-                        Global.pat.adm_Dr = int.Parse(JsonHelper.getDestValue(joInParam, "params[0].admID"));
+                        Global.pat.adm_Dr = int.Parse(JsonHelper.getDestValue(joInParam, "insuAdmObj.admID"));
                         Global.pat.psn_no = JsonHelper.getDestValue(joInParam, "params[0].insuData.patient_dtos[0].patn_id");
                         Global.pat.insuplc_admdvs = JsonHelper.getDestValue(joInParam, "params[0].insuData.patient_dtos[0].poolarea");
                         Global.pat.insuType = JsonHelper.getDestValue(joInParam, "params[0].insuData.patient_dtos[0].fsi_encounter_dtos[0].insutype");

@@ -47,14 +47,14 @@ namespace DordaVik.Common
         /// 同一台主机可以配置多个IP地址，通过GetHostAddresses根据主机名（本机）一次性读出来
         /// Vmwarm网卡是虚拟化出来的网卡，TCP/IP协议下的地址与本机网卡的地址一样
         /// </summary>
-        /// <returns>IP地址，取地址列表中索引为1的项</returns>
+        /// <returns>IP地址，取地址列表中索引为1的项（只有一项时取第一项）</returns>
         public string GetIP()
         {
             //创建会话端点实例
             //会话端点代表用于 TCP 连接的主机的网络标识， 可以使用 IP 地址或主机名标识主机。
             IPHostEntry localhost = Dns.GetHostEntry(Dns.GetHostName());//读取对应域名的会话端点
-            //取IPAddress数组中索引为1的地址作为本地Ip地址
-            string localIp = localhost.AddressList[1].ToString();
+            //取IPAddress数组中索引为1的地址作为本地Ip地址（只有一个地址时取该地址）
+            string localIp = localhost.AddressList[localhost.AddressList.Length > 1 ? 1 : 0].ToString();
             return localIp;
         }
     }
