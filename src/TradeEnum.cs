@@ -71,6 +71,10 @@ namespace DordaVik
         [Trade("1314", "中医疾病目录下载")] CMDiseaseDirectory,
         [Trade("1315", "中医证候目录下载")] CMSyndromeDirectory,
         [Trade("1901", "字典表查询")] DictionaryDownload,
+        [Trade("6201", "移动支付费用明细上传")] MobilePayFeeUpload,
+        [Trade("6202", "移动支付下单")] MobilePayOrder,
+        [Trade("6203", "移动支付医保退费")] MobilePayRefund,
+        [Trade("6301", "移动支付订单结算结果查询")] MobilePayQuery,
     }
 
     public static class TradeEnumExtension

@@ -37,9 +37,8 @@ namespace DordaVik.Business
             setldata["exp_content"] = exp_content;
 
 
-            // param and setldata are the same object, so "data" is added inside the settlement
-            // block itself, alongside its own fields.
-            JObject param = setldata;
+            // The settlement block is sent wrapped in a "data" property.
+            JObject param = new JObject();
             param.Add("data", setldata);
 
             JObject panel = invoker.invokeCenterService(TradeEnum.InpatientSettlement,param);

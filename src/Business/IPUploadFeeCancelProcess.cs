@@ -17,10 +17,14 @@ namespace DordaVik.Business
             string info = "";
             string setlid = JsonHelper.getDestValue(input, "output.setlinfo.setl_id");
             if (mIS.cancleSettlement(setlid, out outParam) != 0)
-                return Exception(-1, "中心结算取消成功，医保平台结算信息取消失败！", outParam);
+                return Exception(-1, "医保平台结算信息取消失败！", outParam);
+
+            if (hIS.cancleSettlementInfo(input,out outParam)!=0)
+                return Exception(-1, "医保平台结算取消成功， 取消HIS结算信息失败！", outParam);
+
             //新加撤销出院登记
             if (cBus.cancleRegister(TradeEnum.InpatientExitCancel, out outParam)!=0)
-                return Exception(0, "中心，医保平台及HIS结算信息取消成功，取消出院登记失败！请手工取消出院登记！", outParam);
+                return Exception(0, "医保平台及HIS结算信息取消成功，取消出院登记失败！请手工取消出院登记！", outParam);
 
             //自动撤销上传费用
             if (cBus.cancleFeeUpload(TradeEnum.InpatientFeeCancel, out info) != 0)
@@ -30,10 +34,6 @@ namespace DordaVik.Business
             if (mIS.deleteFee(out info) != 0)
             {
             }
-
-
-            if (hIS.cancleSettlementInfo(input,out outParam)!=0)
-                return Exception(-1, "中心跟医保平台结算取消成功， 取消HIS结算信息失败！", outParam);
 
 
             return IrisReturn("取消结算成功",null);
