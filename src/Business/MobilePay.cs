@@ -16,7 +16,7 @@ namespace DordaVik.Business
         public class MobileSettlement
         {
             /// <summary>
-            /// Y：医保部分线上支付，退费时向中心退医保；N：只撤销本地结算
+            /// Y：医保部分线上支付，退费时向中心退款；N：只删除本地费用
             /// </summary>
             public string onlineYBFalg = "";
             public string payAuthNo = "", payOrdId = "", payToken = "", medOrgOrd = "", ordStas = "";
@@ -25,7 +25,6 @@ namespace DordaVik.Business
         public MobileSettlement MSettl = new MobileSettlement();
         private JObject joParam;
         private HisMainBusiness hBus = new HisMainBusiness();
-        private HisIrisServices hIS = new HisIrisServices();
         private MIIrisServices mIS = new MIIrisServices();
         private InvokeHelper invoker = new InvokeHelper();
 
@@ -55,7 +54,6 @@ namespace DordaVik.Business
                 Global.pat.mdtrtcertNO = get("mdtrt_cert_no");
                 Global.pat.insuplc_admdvs = get("insuplc_admdvs");
                 Global.pat.mdtrtID = get("mdtrt_id");
-                Global.pat.settlID = get("setl_id");
                 MSettl.payAuthNo = get("payAuthNo");
                 MSettl.payOrdId = Global.pat.payOrdId = get("payOrdId");
                 MSettl.payToken = get("payToken");
@@ -114,12 +112,7 @@ namespace DordaVik.Business
             //费用保存到医保平台
             if (mIS.insertFee(jaFee, out outParam) != 0) return -1;
 
-            JObject joOrder = new JObject();
-            joOrder.Add("payAuthNo", MSettl.payAuthNo);
-            joOrder.Add("payOrdId", MSettl.payOrdId);
-            joOrder.Add("payToken", MSettl.payToken);
-            joOrder.Add("orgCodg", Global.inf.hospitalNO);
-            joRtn = invoker.invokeCenterService(TradeEnum.MobilePayOrder, joOrder);
+            joRtn = invoker.invokeCenterService(TradeEnum.MobilePayOrder, order());
             if (JsonHelper.parseCenterRtnValue(joRtn, out outParam) != 0) return -1;
 
             JObject joOut = JObject.Parse(JsonHelper.getDestValue(joRtn, "output"));
@@ -144,34 +137,32 @@ namespace DordaVik.Business
         }
 
         /// <summary>
-        /// 门诊共济移动支付确费：订单在中心已结算而本地未记录时，补存结算信息并返回HIS
+        /// 门诊共济移动支付确费：下单异常的订单，查询中心状态，未支付的重新下单，已支付的确认
         /// </summary>
         public int MobilePayConfirmSettlement(out string outParam)
         {
             if (query(out JObject joRtn, out outParam) != 0) return -1;
-            JObject setlinfo = joRtn.SelectToken("output.extData.setlinfo") as JObject;
-            if (setlinfo == null)
+            if (MSettl.ordStas == "1")
             {
-                outParam = "订单未结算，状态：" + MSettl.ordStas;
+                joRtn = invoker.invokeCenterService(TradeEnum.MobilePayOrder, order());
+                if (JsonHelper.parseCenterRtnValue(joRtn, out outParam) != 0) return -1;
+                MSettl.ordStas = JsonHelper.getDestValue(joRtn, "output.ordStas");
+            }
+            if (MSettl.ordStas != "6")
+            {
+                outParam = "订单[" + MSettl.payOrdId + "]状态为" + MSettl.ordStas + "，不能确费！";
                 return -1;
             }
-            // 组织成结算交易的返回格式保存
-            JObject panel = new JObject();
-            panel.Add("output", joRtn["output"]["extData"].DeepClone());
-            Global.pat.mdtrtID = JsonHelper.getDestValue(setlinfo, "mdtrt_id");
-            if (mIS.saveSettlement(panel, out outParam) != 0) return -1;
-            if (mIS.saveSettlementDetail(panel, out outParam) != 0) return -1;
-            if (hIS.returnOutpatSettlementInfo(joParam, setlinfo, out outParam) != 0) return -1;
-            hBus.returnToFrontEndAfterSettlement(panel, JObject.Parse(outParam), out outParam);
-            outParam = JsonHelper.setIrisReturnValue(0, "确费成功", JObject.Parse(outParam)).ToString();
+            outParam = JsonHelper.setIrisReturnValue(0, "确费成功", (JObject)joRtn["output"]).ToString();
             return 0;
         }
 
         /// <summary>
-        /// 门诊移动支付退费：onlineYBFalg 为 Y 时先向中心退医保部分（6203），再撤销本地结算与费用
+        /// 门诊移动支付退费：onlineYBFalg 为 Y 时向中心退订单的未退金额（6203），再删除医保平台费用
         /// </summary>
         public int MobilePayCancelSettlement(out string outParam)
         {
+            JObject joOut = null;
             if (MSettl.onlineYBFalg == "Y")
             {
                 if (query(out JObject joOrd, out outParam) != 0) return -1;
@@ -179,20 +170,26 @@ namespace DordaVik.Business
                 joRefd.Add("payOrdId", MSettl.payOrdId);
                 joRefd.Add("appRefdSn", MSettl.medOrgOrd + DateTime.Now.ToString("yyyyMMddHHmmss"));
                 joRefd.Add("appRefdTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
-                joRefd.Add("totlRefdAmt", joOrd["output"]["feeSumamt"]);
-                joRefd.Add("psnAcctRefdAmt", joOrd["output"]["psnAcctPay"]);
-                joRefd.Add("fundRefdAmt", joOrd["output"]["fundPay"]);
-                joRefd.Add("cashRefdAmt", joOrd["output"]["ownPayAmt"]);
+                joRefd.Add("totlRefdAmt", joOrd["output"].Value<decimal>("feeSumamt") - joOrd["output"].Value<decimal>("refdAmt"));
                 joRefd.Add("refdType", "ALL");
                 joRefd.Add("payAuthNo", MSettl.payAuthNo);
                 JObject joRtn = invoker.invokeCenterService(TradeEnum.MobilePayRefund, joRefd);
                 if (JsonHelper.parseCenterRtnValue(joRtn, out outParam) != 0) return -1;
+                joOut = (JObject)joRtn["output"];
             }
-            if (Global.pat.settlID != "" && mIS.cancleSettlement(Global.pat.settlID, out outParam) != 0) return -1;
-            if (hIS.cancleSettlementInfo(joParam, out outParam) != 0) return -1;
             if (mIS.deleteFee(out outParam) != 0) return -1;
-            outParam = JsonHelper.setIrisReturnValue(0, "退费成功", null).ToString();
+            outParam = JsonHelper.setIrisReturnValue(0, "退费成功", joOut).ToString();
             return 0;
+        }
+
+        private JObject order()
+        {
+            JObject joOrder = new JObject();
+            joOrder.Add("payAuthNo", MSettl.payAuthNo);
+            joOrder.Add("payOrdId", MSettl.payOrdId);
+            joOrder.Add("payToken", MSettl.payToken);
+            joOrder.Add("orgCodg", Global.inf.hospitalNO);
+            return joOrder;
         }
 
         private int query(out JObject joRtn, out string err)
