@@ -1,8 +1,6 @@
 using System;
 using Newtonsoft.Json.Linq;
 using DordaVik.Helper;
-using DordaVik.Models;
-using DordaVik.Services;
 using DordaVik.Variables;
 
 namespace DordaVik.Business

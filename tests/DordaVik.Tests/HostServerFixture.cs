@@ -34,8 +34,8 @@ namespace DordaVik.Tests
                 RedirectStandardOutput = true,
             });
             server.StandardOutput.ReadLine();
-            server.OutputDataReceived += (s, e) => { };
-            server.BeginOutputReadLine();
+            // Mono does not allow async reads after a sync read on the same stream: drain the rest on a thread.
+            new Thread(() => server.StandardOutput.ReadToEnd()) { IsBackground = true }.Start();
             Use();
         }
 
