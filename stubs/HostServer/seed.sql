@@ -1,9 +1,9 @@
 -- HostServer sample data. Sections: HIS back end, insurance platform, insurance center.
 
 -- == HIS back end ==
-INSERT INTO HIS_Patient VALUES (1, '张三', '1', '1985-03-12', '440301198503121234', '13800000001', '深圳市福田区');
-INSERT INTO HIS_Patient VALUES (2, '李四', '2', '1992-07-08', '440303199207084321', '13800000002', '深圳市罗湖区');
-INSERT INTO HIS_Patient VALUES (3, '王五', '1', '1958-11-30', '440305195811305678', '13800000003', '深圳市南山区');
+INSERT INTO HIS_Patient VALUES (1, '张三', '1', '1990-01-01', '440301199001011234', '13800000001', '深圳市福田区');
+INSERT INTO HIS_Patient VALUES (2, '李四', '2', '1985-05-05', '440301198505052345', '13800000002', '深圳市罗湖区');
+INSERT INTO HIS_Patient VALUES (3, '王五', '1', '1970-03-03', '110101197003033456', '13800000003', '深圳市南山区');
 INSERT INTO HIS_User VALUES ('D001', '陈医生', 'D440300000001', '440301197001011111', '主治医师', 'NK01');
 INSERT INTO HIS_User VALUES ('D002', '林医生', 'D440300000002', '440301197502022222', '副主任医师', 'MZ01');
 INSERT INTO HIS_User VALUES ('P001', '周药师', 'P440300000001', '440301198003033333', '主管药师', 'YF01');
