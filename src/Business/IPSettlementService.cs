@@ -12,6 +12,8 @@ namespace DordaVik.Business
         public string Charge(string operationType, JObject joParam)
         {
             Global.operationType = operationType;
+            // 预结算（Z4）已办理出院，先撤销，由出院预结算重新办理；未办理时中心拒绝，不影响结算
+            new InpatientExitCancelProcess().Process(joParam);
             ProcessManager processManager = new ProcessManager()
                 //出院登记2402、预结算2303
                 .Add(new IPPreSettlementProcess())

@@ -14,6 +14,8 @@ namespace DordaVik.Business
             joTrade.Remove("data");
             joTrade.Remove("settlement");
             joTrade.Remove("patInfo");
+            // 登记界面生成 mdtrtinfo 时尚未挂号，就诊ID取挂号（2201）后的值
+            joTrade["mdtrtinfo"]["mdtrt_id"] = Variables.Global.pat.mdtrtID;
 
             JObject joResult = invoker.invokeCenterService(TradeEnum.OutpatientAdmUpload, joTrade);
 
