@@ -23,7 +23,6 @@ namespace DordaVik.Business
         }
 
         public MobileSettlement MSettl = new MobileSettlement();
-        private JObject joParam;
         private HisMainBusiness hBus = new HisMainBusiness();
         private MIIrisServices mIS = new MIIrisServices();
         private InvokeHelper invoker = new InvokeHelper();
@@ -37,13 +36,13 @@ namespace DordaVik.Business
             try
             {
                 JObject joInParam = JObject.Parse(inParam);
-                joParam = JObject.Parse(JsonHelper.getDestValue(joInParam, "params[0]"));
+                JObject joParam = JObject.Parse(JsonHelper.getDestValue(joInParam, "params[0]"));
                 string adm = JsonHelper.getDestValue(joInParam, "insuAdmObj");
                 JObject joAdm = adm == "" ? new JObject() : JObject.Parse(adm);
                 Func<string, string> get = k => JsonHelper.getDestValue(joParam, k) != "" ? JsonHelper.getDestValue(joParam, k) : JsonHelper.getDestValue(joAdm, k);
 
                 Global.pat.admID = get("admID");
-                Global.pat.adm_Dr = int.Parse(Global.pat.admID);
+                int.TryParse(Global.pat.admID, out Global.pat.adm_Dr);
                 Global.pat.recordID = get("recordID");
                 Global.pat.billID = get("billID");
                 Global.pat.admType = 1;//1门诊2住院
