@@ -2184,7 +2184,7 @@ namespace DordaVik.Business
                     // pat.
                     Global.pat.insuType = JsonHelper.getDestValue(joInparam, "insuAdmObj.insutype");
                     break;
-                case "HistoryPrescription":
+                case "HistoryPrescriptionQuery":
                     pat.certNO = JsonHelper.getDestValue(joInparam, "insuAdmObj.certno");
                     pat.name = JsonHelper.getDestValue(joInparam, "insuAdmObj.psn_name");
                     break;

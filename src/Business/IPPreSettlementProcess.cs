@@ -120,9 +120,8 @@ namespace DordaVik.Business
             JObject insurSetlInfo = JObject.Parse(outParam);
             if (hBus.showSettlementForm(insurSetlInfo, out outParam) != 0)
             {
-                // If the user rejects the settlement display, the cancel process runs on the same
-                // input before the error is returned.
-                new IPSettlementCancelProcess().Process(input);
+                // 收款员放弃预结算：撤销已办理的出院登记
+                new InpatientExitCancelProcess().Process(input);
                 return Exception(-1, "结算信息展示", outParam);
             }
 

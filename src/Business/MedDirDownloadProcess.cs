@@ -21,12 +21,14 @@ namespace DordaVik.Business
             errorMessage = "";
             try
             {
-                // Loops while the result is 0, so a download that keeps returning 0 repeats with a
-                // freshly queried max version each pass; any nonzero result ends the loop.
+                // 逐版本下载，直到最大版本号不再变化（已是最新）或下载出错
+                string lastVersion = null;
                 while (result == 0)
                 {
                     JObject joResult = mIS.getDirectoryMaxVersionNO(directoryType);
                     string version = joResult["result"]["MaxVersionNO"].ToString();
+                    if (version == lastVersion) break;
+                    lastVersion = version;
                     // Subscribers are told of the new version before the download starts, and only
                     // when the version is non-empty.
                     if (!string.IsNullOrEmpty(version) && VerChangeEvent != null)

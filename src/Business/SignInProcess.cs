@@ -13,7 +13,7 @@ namespace DordaVik.Business
             //1-跟深圳社保中心-签到
             if (cBus.signIn(out joResult) != (int)CallResult.ReturnCode.Success)
             {
-                return Exception("签到异常", joResult["err_msg"].ToString());
+                return Exception("签到异常", joResult?["err_msg"]?.ToString());
             }
             //2-保存签到记录: 如果签到成功 但是保存失败，需要界面警示
             if (mIS.saveSignRecord(Variables.Global.curEvt.signno,out outParam) != (int)CallResult.ReturnCode.Success)
