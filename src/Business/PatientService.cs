@@ -1,5 +1,6 @@
 using System;
 using Newtonsoft.Json.Linq;
+using DordaVik.Variables;
 
 namespace DordaVik.Business
 {
@@ -17,6 +18,8 @@ namespace DordaVik.Business
         {
             try
             {
+                // 新患者：只保留HIS本次传入的就诊信息
+                Global.pat = new Patients { admID = Global.pat.admID, adm_Dr = Global.pat.adm_Dr, presetIDNO = Global.pat.presetIDNO };
                 CallResult rslt = new ReadCardProcess().Process(null);
                 if (!rslt.Success)
                 {

@@ -15,7 +15,7 @@ namespace DordaVik.Forms
         public InpatientRegistration()
         {
             Text = "住院登记";
-            dblkcbxExitway = Lookup("住院类型", Dictionary("ipt_type"), r => iptTypeCode = r["Code"].ToString());
+            dblkcbxExitway = Lookup("出院方式", Dictionary("dscg_way"), r => iptTypeCode = r["Code"].ToString());
         }
 
         public void hideBaseInfo()

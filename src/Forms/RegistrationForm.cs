@@ -15,7 +15,7 @@ namespace DordaVik.Forms
     public class RegistrationForm : Form
     {
         public DBLookupCombox dblkcbxInsuranceType, dblkcbxMedicalType, dblkcbxSettelmentWay, dblkcbxDisease;
-        public CheckBox Chk_TraumaFlag = new CheckBox { Text = "外伤" }, Chk_RelTtpFlag = new CheckBox { Text = "涉及第三方" };
+        public CheckBox Chk_TraumaFlag = new CheckBox { Text = "外伤", AutoSize = true }, Chk_RelTtpFlag = new CheckBox { Text = "涉及第三方", AutoSize = true };
         public CheckBox chkAcctUsed = new CheckBox { Text = "使用个人账户", Checked = true, AutoSize = true };
         public string insuType = "", med_type = "", psn_setlway = "", diseCodg = "", diseName = "";
         protected Label lblBaseInfo = new Label { Dock = DockStyle.Top, Height = 30 };
@@ -93,7 +93,7 @@ namespace DordaVik.Forms
         /// </summary>
         protected DBLookupCombox Lookup(string label, DataTable dt, System.Action<DataRow> chosen)
         {
-            DBLookupCombox cbx = new DBLookupCombox { Width = 400 };
+            DBLookupCombox cbx = new DBLookupCombox { Width = 400, Height = 24 };
             setter.SetDBLKCombox(ref cbx, dt);
             cbx.AfterSelector += (s, e) => chosen(((DataRowView)((DataGridViewRow)e.Value).DataBoundItem).Row);
             pnlFields.Controls.Add(new Label { Text = label, AutoSize = true });

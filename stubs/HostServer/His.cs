@@ -130,6 +130,7 @@ namespace HostServer
                 { "fsi_diagnose_dtos", Db.Query("SELECT CAST(ID AS TEXT) AS dise_id, CASE WHEN DiaTypeCode='DIS' THEN '2' ELSE '1' END AS inout_dise_type, "
                     + "MainFlag AS maindise_flag, ID AS dias_srt_no, DiagCode AS dise_codg, DiagName AS dise_name, DiagTime AS dise_date FROM HIS_Diagnosis WHERE AdmID=@p0 ORDER BY ID", adm) },
                 { "fsi_order_dtos", Db.Query("SELECT CAST(ID AS TEXT) AS rx_id, PrescNo AS rxno, ItemCode AS hosplist_code, ItemName AS hosplist_name, Qty AS cnt, Price AS pric, "
+                    + "(SELECT D.Code FROM HB_MedInsuDirectoryContrast C JOIN HB_MedInsuDirectory D ON D.ID = C.Directory_Dr WHERE C.HisCode = ItemCode AND C.ValidFlag = 1 LIMIT 1) AS hilist_code, "
                     + "ROUND(Qty*Price,2) AS sumamt, Spec AS spec, Unit AS spec_unt, OccurTime AS drord_begn_date, DeptCode AS drord_dept_codg, DeptName AS drord_dept_name, "
                     + "DocCode AS drord_dr_codg, DocName AS drord_dr_name FROM HIS_Fee WHERE AdmID=@p0 AND ValidFlag='Y' ORDER BY ID", adm) } };
             return new JArray(new JObject {
