@@ -22,7 +22,8 @@ namespace DordaVik.Forms
 
             DataTable dt = (DataTable)dgvSettlSummary.DataSource;
             // The grid row index is used on the DataTable, so the grid must list rows in table
-            // order. With no current row this throws.
+            // order.
+            if (dgvSettlSummary.CurrentRow == null) { error = "请先查询并选择一条汇总记录！"; return -1; }
             int index = dgvSettlSummary.CurrentRow.Index;
             dynamic data = new JObject();
             //险种类型
@@ -85,8 +86,9 @@ namespace DordaVik.Forms
         {
             error = "";
             DataTable dt = (DataTable)dgvOthCheck.DataSource;
+            if (dgvOthCheck.CurrentRow == null) { error = "请先查询并选择一条结算记录！"; return -1; }
             int index = dgvOthCheck.CurrentRow.Index;
-            Global.inf.areaCode = dt.Rows[index]["insuplc_admdvs"].ToString();
+            Global.inf.areaCode = dt.Rows[index]["InsuranceAreaCode"].ToString();
             // BillType must parse as an integer. It multiplies both amounts, so -1 with a Sumamt
             // of 120.50 sends -120.50.
             int isPayRoll = int.Parse(dt.Rows[index]["BillType"].ToString());
@@ -95,7 +97,7 @@ namespace DordaVik.Forms
             data.psn_no = dt.Rows[index]["PersonnelNO"].ToString();
             data.medfee_sumamt = isPayRoll * Convert.ToDecimal(dt.Rows[index]["Sumamt"].ToString());
             data.optins_pay_sumamt = isPayRoll * (Convert.ToDecimal(dt.Rows[index]["FundPaySumamt"].ToString()) + Convert.ToDecimal(dt.Rows[index]["AccountPaySumamt"].ToString()));
-            data.mdtrt_setl_time = Convert.ToDateTime(dt.Rows[index]["SettlementTime"].ToString()).ToString("yyyyMMddHHmmss");
+            data.mdtrt_setl_time = Convert.ToDateTime(dt.Rows[index]["SettlementDateTime"].ToString()).ToString("yyyyMMddHHmmss");
             data.trns_type = dt.Rows[index]["BillType"].ToString();
             data.mdtrt_id = dt.Rows[index]["MdtrtID"].ToString();
             data.setl_id = dt.Rows[index]["SettlementID"].ToString();

@@ -98,6 +98,7 @@ namespace DordaVik.Forms
             error = "";
             //1-----------------中心接口------------------
             DataTable dt = (DataTable)dgvClearingData.DataSource;
+            if (dgvClearingData.CurrentRow == null) { error = "请先查询并选择一条清算记录！"; return -1; }
             int ckIndex = dgvClearingData.CurrentRow.Index;
             dynamic data = new JObject();
             data.clr_appy_evt_id = dt.Rows[ckIndex]["ApplyID"].ToString();

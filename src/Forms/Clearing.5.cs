@@ -145,7 +145,7 @@ namespace DordaVik.Forms
             // With ten-thousandths of a second in the name, repeated exports normally get a new
             // folder. Append mode would add to the file if a name ever repeated.
             txtName = DateTime.Now.ToString("yyyyMMddHHmmssffff");
-            txtPath = Global.currentDirectory + "\\Download";
+            txtPath = Environment.CurrentDirectory + "\\Download";
             if (HISDetailDataExport(txtPath, txtName) != 0)
             {
                 MessageBox.Show("导出TXT失败！");
@@ -193,7 +193,7 @@ namespace DordaVik.Forms
             JObject jo_data = new JObject();
             jo_data.Add("in", JArray.Parse(arr));
             jo_data.Add("filename", txtName + ".zip");
-            // The same name txtName + ".zip" is used again in the download request.
+            // The 3202 step replaces it with the name of the center's result file.
             Global.inf.fileName = txtName + ".zip";
             jo_data.Add("fixmedins_code", Global.inf.hospitalNO);
             JObject jo_fsUploadIn = new JObject();
@@ -208,6 +208,7 @@ namespace DordaVik.Forms
             }
             else
             {
+                fileQuryNo = JsonHelper.getDestValue(rtnJson, "output.file_qury_no");
                 MessageBox.Show("【9101】文件上传成功");
             }
         }
@@ -223,8 +224,8 @@ namespace DordaVik.Forms
             int rowIndex = dgvSettlSummary.CurrentRow.Index;
 
             dynamic data = new JObject();
-            // JObject.Parse throws unless fileDir holds JSON object text.
-            data.file_qury_no = JObject.Parse(fileDir);
+            // The file query number that the upload step kept.
+            data.file_qury_no = fileQuryNo;
             data.clr_type = tb.Rows[rowIndex]["clr_type"].ToString();
             data.setl_optins = tb.Rows[rowIndex]["setl_optins"].ToString();
             data.stmt_begndate = dpST.Value.ToString("yyyy-MM-dd HH:mm:ss");
@@ -246,6 +247,9 @@ namespace DordaVik.Forms
             }
             else
             {
+                // The center's result file is what the download step fetches.
+                fileQuryNo = JsonHelper.getDestValue(rtnJson, "output.fileinfo.file_qury_no");
+                Global.inf.fileName = JsonHelper.getDestValue(rtnJson, "output.fileinfo.filename");
                 MessageBox.Show("【3202】医保明细对账成功");
             }
 
@@ -256,10 +260,9 @@ namespace DordaVik.Forms
             string jsonObject = "";
             JObject jo_valueIn = new JObject();
 
-            // Doubled backslashes are collapsed before parsing, so fileDir must still be JSON
-            // object text after the replace.
-            jo_valueIn.Add("file_qury_no", JObject.Parse(fileDir.Replace("\\\\", "\\")));
-            jo_valueIn.Add("filename", txtName + ".zip");
+            // The result file named by the 3202 step.
+            jo_valueIn.Add("file_qury_no", fileQuryNo);
+            jo_valueIn.Add("filename", Global.inf.fileName);
             jo_valueIn.Add("fixmedins_code", Global.inf.hospitalNO);
 
             JObject jo_9102 = new JObject();
@@ -289,11 +292,10 @@ namespace DordaVik.Forms
             string extractZipPath = System.Environment.CurrentDirectory + "\\Download";
 
 
-            string path = extractZipPath;
+            string path = extractZipPath + "\\result.txt";
 
-            // File.Exists is false for a directory, so this deletes only a plain file with this
-            // name. ExtractToDirectory does not overwrite, so an entry that already exists there
-            // makes it throw IOException.
+            // ExtractToDirectory does not overwrite, so the result.txt of an earlier run is
+            // deleted first.
             if (File.Exists(path))
             {
                 File.Delete(path);
@@ -306,7 +308,7 @@ namespace DordaVik.Forms
             GridViewSetter gs = new GridViewSetter();
             gs.SetHeaderTextOfDgvCenterSetlRec(dgvCenterSettlRec);
 
-            string filePath = fileDir;
+            string filePath = fileDir + "\\result.txt";
 
             string[] fileStr = File.ReadAllLines(filePath);
             Global.writeLog(fileStr.ToString());
@@ -362,7 +364,7 @@ namespace DordaVik.Forms
             try
             {
                 string nameString = DateTime.Now.ToString("yyyyMMddHHmmssffff");
-                string pathString = Global.currentDirectory + "\\Download";
+                string pathString = Environment.CurrentDirectory + "\\Download";
 
                 //HIS导出明细数据到Download目录下
                 HISDetailDataExport(pathString, nameString);
@@ -402,7 +404,7 @@ namespace DordaVik.Forms
 
                 JObject jo_data = new JObject();
                 jo_data.Add("in", JArray.Parse(arr));
-                jo_data.Add("filename", txtName + ".zip");
+                jo_data.Add("filename", Path.GetFileName(zipPath));
                 jo_data.Add("fixmedins_code", Global.inf.hospitalNO);
                 JObject jo_fsUploadIn = new JObject();
                 jo_fsUploadIn.Add("fsUploadIn", jo_data);

@@ -116,10 +116,9 @@ namespace DordaVik.Forms
             outParam = "";
             try
             {
-                // This drops the first character and the last three. For "ABCDEF.zip" (length 10),
-                // Substring(1, 6) yields "BCDEF.". The result names the folder under Download in
-                // the working directory.
-                string unzipFileNamePrefix = fileName.Substring(1, fileName.Length - 4);
+                // The file name without ".zip" names the folder under Download in the working
+                // directory.
+                string unzipFileNamePrefix = fileName.Substring(0, fileName.Length - 4);
                 // This folder is reused across runs. ExtractToDirectory throws IOException when a
                 // file it would write already exists, so importing the same file name twice fails
                 // and returns -1.

@@ -160,6 +160,9 @@ namespace DordaVik.Forms
 
         private void btnClose_Click(object sender, EventArgs e)
         {
+            // Leaving by the exit buttons is a normal end; the title bar's close button still
+            // reports "已退出对账清算界面".
+            DialogResult = DialogResult.OK;
             Close();
         }
         private string getWhereCondition()
@@ -245,7 +248,7 @@ namespace DordaVik.Forms
                 sqlGroupBy += " BillType,";
             }
             sqlSelect += getWhereCondition();
-            sqlGroupBy = sqlGroupBy.Remove(sqlGroupBy.Length-1,1);
+            sqlGroupBy = sqlGroupBy == " Group By" ? "" : sqlGroupBy.Remove(sqlGroupBy.Length-1,1);
             sqlSelect += sqlGroupBy;
             JObject inputJo = new JObject();
             inputJo.Add("sqlStr", sqlSelect);
@@ -327,7 +330,7 @@ namespace DordaVik.Forms
                 JArray JAtemp = JArray.Parse(JsonHelper.getDestValue(JObject.Parse(output), "data"));
                 string outputStr = JsonHelper.setIrisInpar("09010129", JAtemp).ToString();
                 JObject returnJo = invoker.invokeInsuService(outputStr, "根据传入的深圳异地清分记录匹配上传记录表");
-                JArray ja = JArray.FromObject(returnJo["data"]);
+                JArray ja = JArray.FromObject(returnJo["result"]["data"]);
                 dgvSettlRecord.DataSource = ja.ToObject(typeof(DataTable)) as DataTable;
 
                 if (Combin3260Data(yyMM, out JA_Optemp, out output) != 0)
@@ -354,7 +357,7 @@ namespace DordaVik.Forms
             Global.curEvt.year = strYear;
             Global.curEvt.month = strMon;
             string beginTime = strYear + "-" + strMon + "-01 00:00:00";
-            string endTime = strYear + "-" + strMon + "-31 23:59:59";
+            string endTime = DateTime.Parse(beginTime).AddMonths(1).AddSeconds(-1).ToString("yyyy-MM-dd HH:mm:ss");
             string sqlwhere = "";
             sqlwhere += " Select A.PatientName PatientName, A.InsuranceAreaCode InsuranceAreaCode, B.PsnCertNO CertificateNO,A.MdtrtID MdtrtID,SettlementDateTime,SettlementID,Sumamt,FundPaySumamt, ";
             sqlwhere += " '' mdtrt_setl_time,'' as mdtrt_id,'' as setl_sn,'' as fulamt_advpay_flag,'' mdtrtarea, ";
@@ -519,7 +522,7 @@ namespace DordaVik.Forms
                         dgv.Rows[i].Cells["optins_pay_sumamt"].Value = ja[ss]["optins_pay_sumamt"].ToString();
                         dgv.Rows[i].Cells["mdtrt_setl_time"].Value = ja[ss]["mdtrt_setl_time"].ToString();
                         dgv.Rows[i].Cells["certno"].Value = ja[ss]["certno"].ToString();
-                        dgv.Rows[i].Cells["MdtrtID"].Value = ja[ss]["mdtrt_id"].ToString();
+                        dgv.Rows[i].Cells["mdtrt_id"].Value = ja[ss]["mdtrt_id"].ToString();
                         dgv.Rows[i].Cells["medins_no"].Value = ja[ss]["medins_no"].ToString();
                         dgv.Rows[i].Cells["mdtrtarea"].Value = ja[ss]["mdtrtarea"].ToString();
                         IsFindRow = true;
@@ -541,7 +544,7 @@ namespace DordaVik.Forms
                     nodeRow["optins_pay_sumamt"] = ja[ss]["optins_pay_sumamt"].ToString();
                     nodeRow["mdtrt_setl_time"] = ja[ss]["mdtrt_setl_time"].ToString();
                     nodeRow["certno"] = ja[ss]["certno"].ToString();
-                    nodeRow["MdtrtID"] = ja[ss]["mdtrt_id"].ToString();
+                    nodeRow["mdtrt_id"] = ja[ss]["mdtrt_id"].ToString();
                     nodeRow["medins_no"] = ja[ss]["medins_no"].ToString();
                     nodeRow["mdtrtarea"] = ja[ss]["mdtrtarea"].ToString();
                     dt.Rows.Add(nodeRow);

@@ -23,6 +23,7 @@ namespace DordaVik.Forms
         string txtPath, txtName;
         string finalAchPath;
         string fileDir;
+        string fileQuryNo;
         int totalrow;
         DataTable datatable;
 
@@ -260,9 +261,9 @@ namespace DordaVik.Forms
             WindowState = FormWindowState.Maximized;
 
 
-            // Built from the current directory at load, so it follows whatever
-            // Global.currentDirectory holds at that moment.
-            fileDir = Global.currentDirectory + "\\Download";
+            // The Download folder of the working directory, where the center's files are
+            // downloaded and unpacked.
+            fileDir = Environment.CurrentDirectory + "\\Download";
 
         }
 
@@ -351,11 +352,10 @@ namespace DordaVik.Forms
             }
             else
             {
-                // SelectedIndex is -1 when no row is selected. The colour reset is skipped then,
-                // but success is still reported.
-                if (this.dgvHisSettlRec.SelectedIndex != -1)
+                // Clears the red that a failed batch check left on the checked summary row.
+                if (this.dgvSettlSummary.SelectedIndex != -1)
                 {
-                    dgvHisSettlRec.Rows[this.dgvHisSettlRec.SelectedIndex].DefaultCellStyle.BackColor = Color.White;
+                    dgvSettlSummary.Rows[this.dgvSettlSummary.SelectedIndex].DefaultCellStyle.BackColor = Color.White;
                 }
                 MessageBox.Show("对总账成功");
             }

@@ -426,7 +426,7 @@ namespace HostServer
         private static JObject ClearApply(JObject d)
         {
             JObject s = Sums(d, "begndate", "enddate", " AND clr_type=@p2 AND (@p3='' OR clr_optins=@p3)", S(d, "clr_type"), S(env, "insuplc_admdvs"));
-            Check(Num(s["cnt"]) == Num(d["psntime"]) && Num(s["medfee"]) == Num(d["medfee_sumamt"]) && Num(s["fund"]) == Num(d["fund_appy_sum"]) && Num(s["acct"]) == Num(d["acct_pay"]),
+            Check(Num(s["cnt"]) == Num(d["psntime"]) && Num(s["medfee"]) == Num(d["medfee_sumamt"]) && Num(s["fund"]) + Num(s["acct"]) == Num(d["fund_appy_sum"]) && Num(s["acct"]) == Num(d["acct_pay"]),
                 "清算申请数据与中心不符：" + Describe(s));
             return new JObject { { "result", Clearing(d, s, 0) } };
         }

@@ -95,7 +95,7 @@ namespace HostServer
                     int changed = id != "" ? Update("BS_MedInsuPresCiruUploadRecord", p, "ID=@p0", id)
                         : Update("BS_MedInsuPresCiruUploadRecord", p, "MdtrtID=@p0 AND HiRxno=@p1", V(p["MdtrtID"]), V(p["HiRxno"]));
                     return changed == 0 ? Db.Error(-1, "未查询到电子处方上传记录") : Db.Reply(new JObject { { "count", changed } });
-                case "09010129": // HIS异地结算记录匹配清分确认上传记录：top-level data
+                case "09010129": // HIS异地结算记录匹配清分确认上传记录
                     JArray matched = new JArray();
                     foreach (JObject setl in ps)
                     {
@@ -104,9 +104,13 @@ namespace HostServer
                         row["msgid"] = up.Count > 0 ? up[0]["msgid"] : "";
                         matched.Add(row);
                     }
-                    JObject rtn = Db.Reply(new JObject { { "data", matched } });
-                    rtn["data"] = matched.DeepClone();
-                    return rtn;
+                    return Db.Reply(new JObject { { "data", matched } });
+                case "09010130": // 保存异地清分确认上传记录
+                    foreach (JObject up in ps) Insert("BS_MedInsuOutOfAreaClearingUpload", up);
+                    return Db.Reply(new JObject { { "count", ps.Count } });
+                case "09010131": // 回退：删除该确认报文的上传记录
+                    int removed = Db.Exec("DELETE FROM BS_MedInsuOutOfAreaClearingUpload WHERE msgid=@p0", V(p["msgid"]));
+                    return removed == 0 ? Db.Error(-1, "未查询到确认报文[" + p["msgid"] + "]的上传记录") : Db.Reply(new JObject { { "count", removed } });
                 case "09010135": // 全量信息：每次就诊一条
                     Db.Exec("DELETE FROM BS_MIPatFullInsuInfo WHERE HospitalDr=@p0 AND InterfaceDr=@p1 AND AdmID=@p2", V(p["HospitalDr"]), V(p["InterfaceDr"]), V(p["AdmID"]));
                     return Inserted(Insert("BS_MIPatFullInsuInfo", p));
