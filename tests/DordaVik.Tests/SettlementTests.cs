@@ -1,0 +1,136 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DordaVik.Business;
+using DordaVik.Forms;
+using DordaVik.Helper;
+using DordaVik.Variables;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace DordaVik.Tests
+{
+    /// <summary>
+    /// Settlement services and mobile payment against the stand-in, screens answered as a cashier would.
+    /// </summary>
+    [Collection("HostServer")]
+    public class SettlementTests
+    {
+        private readonly MIIrisServices mis = new MIIrisServices();
+
+        public SettlementTests(HostServerFixture fx)
+        {
+            fx.Use();
+            Global.inf.hospitalDr = 1;
+            Global.inf.interfaceDr = 1;
+            Global.inf.InsuCurrencyCataLogue = 1;
+            Global.inf.hospitalNO = "H44030300001";
+            Global.inf.areaCode = "440300";
+        }
+
+        private static JObject Request(string businessType, string param, string insuAdmObj = "{}")
+        {
+            return JObject.Parse("{'session':[{'userID':'1','hospID':'1'}],'businessType':'" + businessType + "','params':[" + param
+                + "],'insuAdmObj':" + insuAdmObj + ",'interfaceinfo':{'ID':'1'}}");
+        }
+
+        private static JObject Reply(string s, int code = 0)
+        {
+            JObject jo = JObject.Parse(s);
+            Assert.True(code == (int)jo["errorCode"], s);
+            return jo;
+        }
+
+        private static void Ok(CallResult r)
+        {
+            Assert.True(r.Success, r.Data);
+        }
+
+        /// <summary>ID card typed in, the insurance of type insutype chosen, the other screens confirmed.</summary>
+        private static void Cashier(string certno, string insutype)
+        {
+            Screens.When<ChooseCard>(f => { f.cardType = "02"; f.tbID.Text = certno; f.DialogResult = DialogResult.OK; });
+            Screens.When<PatientInsuInfo>(f =>
+            {
+                DataGridViewRow row = f.dgvInsuInfo.Rows.Cast<DataGridViewRow>().First(r => r.Cells["insutype"].Value.ToString() == insutype);
+                f.dgvInsuInfo.CurrentCell = row.Cells[0];
+                f.DialogResult = DialogResult.OK;
+            });
+            Screens.When<OutpatientRegistration>(f => { f.diseCodg = "J02.900"; f.diseName = "急性咽炎"; f.DialogResult = DialogResult.OK; });
+            Screens.Close<SettlementForm>(DialogResult.OK);
+        }
+
+        /// <summary>The settlement saved on the platform: total = uploaded fees, fund + account + cash = total.</summary>
+        private void AssertSplit(string setlId)
+        {
+            JObject st = (JObject)mis.DynamicQuery("SELECT * FROM BS_MedInsuSettlement WHERE SettlementID='" + setlId + "' AND ValidFlag=1", "结算")["result"]["data"][0];
+            JObject fee = (JObject)mis.DynamicQuery("SELECT SUM(det_item_fee_sumamt) AS Sumamt, SUM(inscp_scp_amt) AS Inscp FROM BS_MedInsuFeeUpload WHERE Adm_Dr=" + Global.pat.adm_Dr, "费用")["result"]["data"][0];
+            Assert.Equal((decimal)fee["Sumamt"], (decimal)st["Sumamt"]);
+            Assert.Equal((decimal)fee["Inscp"], (decimal)st["InScopeAmount"]);
+            Assert.Equal((decimal)st["Sumamt"], (decimal)st["FundPaySumamt"] + (decimal)st["AccountPaySumamt"] + (decimal)st["PersonCashPay"]);
+        }
+
+        private static string Mobile(string businessType, string order)
+        {
+            return Request(businessType, "{'admID':'2001','billID':'M2001','payAuthNo':'AUTH2001','psn_no':'44030000000002','insutype':'390',"
+                + "'mdtrt_cert_type':'02','mdtrt_cert_no':'440301198505052345','insuplc_admdvs':'440300'" + order + "}").ToString();
+        }
+
+        [Fact]
+        public void MobilePayM6QueryM6QRefundM6C()
+        {
+            MobilePay mp = new MobilePay(Mobile("M6", ""), out string err);
+            Assert.Equal("", err);
+            Assert.Equal(0, mp.MobilePaySettlement(out string s));
+            JObject ord = (JObject)Reply(s)["result"];
+            Assert.Equal("6", (string)ord["ordStas"]);
+            JObject fee = (JObject)mis.DynamicQuery("SELECT SUM(det_item_fee_sumamt) AS Sumamt FROM BS_MedInsuFeeUpload WHERE Adm_Dr=2001", "费用")["result"]["data"][0];
+            Assert.Equal((decimal)fee["Sumamt"], (decimal)ord["feeSumamt"]);
+
+            string order = ",'payOrdId':'" + ord["payOrdId"] + "','payToken':'" + ord["payToken"] + "'";
+            new MobilePay(Mobile("M6Q", order), out err).MobilePayQuery(out s);
+            Assert.Equal("6", (string)Reply(s)["result"]["ordStas"]);
+
+            MobilePay mpc = new MobilePay(Mobile("M6C", order), out err);
+            mpc.MSettl.onlineYBFalg = "Y";
+            Assert.Equal(0, mpc.MobilePayCancelSettlement(out s));
+            Assert.Equal((decimal)ord["feeSumamt"], (decimal)Reply(s)["result"]["refdAmt"]);
+            Assert.Equal(0, mis.getSumFee(out s));
+            Assert.Equal("0", JsonHelper.getDestValue(JObject.Parse(s), "data.Sumamt"));
+            Assert.NotEqual(0, mpc.MobilePayCancelSettlement(out s));
+            Assert.Contains("已全部退款", s);
+
+            new MobilePay(Mobile("M6Q", ",'payOrdId':'99999'"), out err).MobilePayQuery(out s);
+            Assert.Contains("支付订单[99999]不存在", (string)Reply(s, -1)["errorMessage"]);
+        }
+
+        [Fact]
+        public void MobilePayConfirmM6ConfirmPaysAnOrderLeftUnpaid()
+        {
+            JObject placed = new InvokeHelper().invokeCenterService(TradeEnum.MobilePayFeeUpload, JObject.Parse("{'medOrgOrd':'M2002','medfeeSumamt':12.5}"));
+            string order = ",'payOrdId':'" + JsonHelper.getDestValue(placed, "output.payOrdId") + "'";
+            Assert.Equal("1", JsonHelper.getDestValue(placed, "output.ordStas"));
+            Assert.Equal(0, new MobilePay(Mobile("M6Confirm", order), out string err).MobilePayConfirmSettlement(out string s));
+            Assert.Equal("6", (string)Reply(s)["result"]["ordStas"]);
+            Assert.Equal(0, new MobilePay(Mobile("M6Confirm", order), out err).MobilePayConfirmSettlement(out s));
+            Assert.NotEqual(0, new MobilePay(Mobile("M6Confirm", ",'payOrdId':'99999'"), out err).MobilePayConfirmSettlement(out s));
+            Assert.Contains("支付订单[99999]不存在", s);
+        }
+
+        [Fact]
+        public void HistoryPrescriptionQuerySendsParamsUnderFunNO()
+        {
+            InvokeHelper inv = new InvokeHelper();
+            JObject reg = inv.invokeCenterService(TradeEnum.OutpatientRegistration, JObject.Parse("{'data':{'psn_no':'44030000000001','insutype':'310'}}"));
+            string mdtrtId = JsonHelper.getDestValue(reg, "output.data.mdtrt_id");
+            JObject rx = inv.invokeCenterService(TradeEnum.RxUploadChk, JObject.Parse("{'hosp_rxno':'RX9001','mdtrtinfo':{'mdtrt_id':'" + mdtrtId + "'},'rxdrugdetail':[{'med_list_codg':'XJ01'}]}"));
+            JObject req = JObject.Parse("{'funNO':'7105','params':[{'hi_rxno':'" + JsonHelper.getDestValue(rx, "output.hi_rxno") + "'}]}");
+            CallResult r = new OtherQueryProcess(TradeEnum.DEFAULT.GetByCode((string)req["funNO"])).Process(req);
+            Ok(r);
+            Assert.Equal("XJ01", JsonHelper.getDestValue(JObject.Parse(r.Data), "result.output.rx_detl_list[0].med_list_codg"));
+
+            r = new OtherQueryProcess(TradeEnum.RxDetlQuery).Process(JObject.Parse("{'params':[{'hi_rxno':'99999'}]}"));
+            Assert.Contains("医保处方编号[99999]不存在", r.ErrMsg);
+        }
+    }
+}
