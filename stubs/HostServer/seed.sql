@@ -32,6 +32,23 @@ INSERT INTO HIS_Fee (AdmID, ItemCode, ItemName, Spec, Unit, Qty, Price, OccurTim
 INSERT INTO HIS_Fee (AdmID, PrescNo, ItemCode, ItemName, Spec, Unit, Qty, Price, OccurTime, DeptCode, DeptName, DocCode, DocName, Usage, Frequency, Dose, Days, ValidFlag)
   VALUES (2001, 'RX2001001', 'Y0001', '阿莫西林胶囊', '0.25g*24粒', '盒', 1, 18.5, datetime('now', 'localtime'), 'MZ01', '普通内科门诊', 'D002', '林医生', '口服', '每日三次', '0.5g', 3, 'Y');
 
+-- 门诊就诊 2101、2102 与住院就诊 1101（张三，门诊结算、移动支付、出院结算）
+INSERT INTO HIS_Visit (AdmID, PatientID, AdmType, AdmDateTime, DeptCode, DeptName, DocCode, DocName, Bed, MainCondDscr) VALUES
+  (2101, 1, 'O', datetime('now', 'localtime'), 'MZ01', '普通内科门诊', 'D002', '林医生', NULL, '咽痛'),
+  (2102, 1, 'O', datetime('now', 'localtime'), 'MZ01', '普通内科门诊', 'D002', '林医生', NULL, '咽痛'),
+  (1101, 1, 'I', datetime('now', 'localtime', '-3 days'), 'NK01', '内科', 'D001', '陈医生', '15床', '发热');
+INSERT INTO HIS_Diagnosis VALUES (101, 2101, '1', 'OPD', '1', 'J02.900', '急性咽炎', datetime('now', 'localtime'), '普通内科门诊', 'D002', '林医生'),
+  (102, 2102, '1', 'OPD', '1', 'J02.900', '急性咽炎', datetime('now', 'localtime'), '普通内科门诊', 'D002', '林医生'),
+  (103, 1101, '1', 'OPD', '1', 'J18.900', '肺炎', datetime('now', 'localtime', '-3 days'), '内科', 'D001', '陈医生'),
+  (104, 1101, '1', 'DIS', '1', 'J18.900', '肺炎', datetime('now', 'localtime'), '内科', 'D001', '陈医生');
+INSERT INTO HIS_Fee (AdmID, ItemCode, ItemName, Spec, Unit, Qty, Price, OccurTime, DeptCode, DeptName, DocCode, DocName, ValidFlag) VALUES
+  (2101, 'G0001', '普通门诊诊察费', '', '次', 1, 10, datetime('now', 'localtime'), 'MZ01', '普通内科门诊', 'D002', '林医生', 'Y'),
+  (2101, 'Y0001', '阿莫西林胶囊', '0.25g*24粒', '盒', 1, 18.5, datetime('now', 'localtime'), 'MZ01', '普通内科门诊', 'D002', '林医生', 'Y'),
+  (2102, 'G0001', '普通门诊诊察费', '', '次', 1, 10, datetime('now', 'localtime'), 'MZ01', '普通内科门诊', 'D002', '林医生', 'Y'),
+  (2102, 'Y0001', '阿莫西林胶囊', '0.25g*24粒', '盒', 2, 18.5, datetime('now', 'localtime'), 'MZ01', '普通内科门诊', 'D002', '林医生', 'Y'),
+  (1101, 'F0001', '床位费', '', '日', 3, 45, datetime('now', 'localtime', '-1 days'), 'NK01', '内科', 'D001', '陈医生', 'Y'),
+  (1101, 'J0001', '胸部X线摄影', '', '次', 1, 80, datetime('now', 'localtime', '-2 days'), 'NK01', '内科', 'D001', '陈医生', 'Y');
+
 -- == insurance platform ==
 INSERT INTO BS_MedInsuInterface VALUES (1, '深圳市医保', '440300', 1, 'H44030300001', '示例医院', 'http://127.0.0.1:8090/center', '', '440300', 'DordaVik.dll', 1, 1);
 INSERT INTO HB_Dictionary VALUES (1, 1, 'insutype', '险种类型');

@@ -72,8 +72,8 @@ namespace DordaVik.Tests
 
         private static string Mobile(string businessType, string order)
         {
-            return Request(businessType, "{'admID':'2001','billID':'M2001','payAuthNo':'AUTH2001','psn_no':'44030000000002','insutype':'390',"
-                + "'mdtrt_cert_type':'02','mdtrt_cert_no':'440301198505052345','insuplc_admdvs':'440300'" + order + "}").ToString();
+            return Request(businessType, "{'admID':'2102','billID':'M2102','payAuthNo':'AUTH2102','psn_no':'44030000000001','insutype':'310',"
+                + "'mdtrt_cert_type':'02','mdtrt_cert_no':'440301199001011234','insuplc_admdvs':'440300'" + order + "}").ToString();
         }
 
         [Fact]
@@ -84,7 +84,7 @@ namespace DordaVik.Tests
             Assert.Equal(0, mp.MobilePaySettlement(out string s));
             JObject ord = (JObject)Reply(s)["result"];
             Assert.Equal("6", (string)ord["ordStas"]);
-            JObject fee = (JObject)mis.DynamicQuery("SELECT SUM(det_item_fee_sumamt) AS Sumamt FROM BS_MedInsuFeeUpload WHERE Adm_Dr=2001", "费用")["result"]["data"][0];
+            JObject fee = (JObject)mis.DynamicQuery("SELECT SUM(det_item_fee_sumamt) AS Sumamt FROM BS_MedInsuFeeUpload WHERE Adm_Dr=2102", "费用")["result"]["data"][0];
             Assert.Equal((decimal)fee["Sumamt"], (decimal)ord["feeSumamt"]);
 
             string order = ",'payOrdId':'" + ord["payOrdId"] + "','payToken':'" + ord["payToken"] + "'";
