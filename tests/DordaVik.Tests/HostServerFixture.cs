@@ -15,7 +15,7 @@ namespace DordaVik.Tests
     /// </summary>
     public class HostServerFixture : IDisposable
     {
-        public static readonly string Bin = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ".."));
+        public static readonly string Bin = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(HostServerFixture).Assembly.Location), ".."));
         public readonly string Url;
         private readonly Process server;
 
