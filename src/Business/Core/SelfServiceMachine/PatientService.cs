@@ -16,7 +16,7 @@ namespace DordaVik.Business.Core.SelfServiceMachine
         public string GetPatientInfo()
         {
             return new ProcessManager()
-                .Add(new ReadCardProcess())
+                .Add(new DordaVik.Business.Core.SelfServiceMachine.Process.ReadCard.ReadCardProcess())
                 .Add(new FilterPatInfo())
                 .Add(new SetGlobalVariablesAfaterShowPatInfo())
                 .Run(null);

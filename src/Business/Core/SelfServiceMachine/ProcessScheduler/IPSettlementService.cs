@@ -23,7 +23,7 @@ namespace DordaVik.Business.Core.SelfServiceMachine.ProcessScheduler
         {
             ProcessManager processManager = new ProcessManager()
                 //读卡
-                .Add(new ReadCardProcess())
+                .Add(new DordaVik.Business.Core.SelfServiceMachine.Process.ReadCard.ReadCardProcess())
                 // 医保中心校验病人信息
                 .Add(new FilterPatInfo())
                 .Add(new SetGlobalVariablesAfaterShowPatInfo())

@@ -166,7 +166,7 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.InPat
                 }
                 if (audit["DetailCode"].ToString() == "dise_name")
                 {
-                    Global.pat.discDiagName = audit["Value"].ToString();
+                    Global.pat.DiseasecName = audit["Value"].ToString();
                 }
                 if (audit["DetailCode"].ToString() == "oprn_oprt_code")
                 {
@@ -216,10 +216,8 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.InPat
             mdtrtInfo.Add("psn_no", Global.pat.psn_no);
             mdtrtInfo.Add("insutype", Global.pat.insuType);
             mdtrtInfo.Add("endtime", Global.Set.hisDischargeTime);
-            // This uses disCode/disName from Global.pat, not the DiseasecCode set from the audit
-            // above.
-            mdtrtInfo.Add("dise_codg", Global.pat.disCode);
-            mdtrtInfo.Add("dise_name", Global.pat.disName);
+            mdtrtInfo.Add("dise_codg", Global.pat.DiseasecCode);
+            mdtrtInfo.Add("dise_name", Global.pat.DiseasecName);
             mdtrtInfo.Add("oprn_oprt_code", Global.pat.operCode);
             mdtrtInfo.Add("oprn_oprt_name", Global.pat.operName);
             mdtrtInfo.Add("fpsc_no", JsonHelper.getDestValue(diagInfo, "mdtrtinfo.fpsc_no"));

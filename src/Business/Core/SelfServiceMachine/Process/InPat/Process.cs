@@ -68,7 +68,7 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.InPat
 
 
             //结算
-            settleParam.Add("data", settleParam);
+            settleParam = new JObject { { "data", settleParam } };
             JObject jret = invoker.invokeCenterService(TradeEnum.InpatientSettlement, settleParam);
 
             //解析返回

@@ -17,8 +17,8 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.InPat
     {
         private AuditForm auditFrm = new AuditForm();
         private PatientInsuInfo frmPatientInfo;
-        private AdmissionRegistration admRegForm;
-        private DischargeRegistration disRegForm;
+        private Forms.DischargeAudit.AdmissionRegistration admRegForm;
+        private Forms.DischargeAudit.DischargeRegistration disRegForm;
         private OutpatRegistration outpatRegForm;
 
         private GridViewSetter grdSetter = new GridViewSetter();
@@ -356,14 +356,14 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.InPat
 
         private int InitAdmissionRegistrationForm(out string err)
         {
-            admRegForm = new AdmissionRegistration(auditFrm);
+            admRegForm = new Forms.DischargeAudit.AdmissionRegistration(auditFrm);
 
             return InitRegistrationForm(2, out err);
         }
 
         private int InitDischargeRegistrationForm(out string err)
         {
-            disRegForm = new DischargeRegistration(auditFrm);
+            disRegForm = new Forms.DischargeAudit.DischargeRegistration(auditFrm);
 
             return InitRegistrationForm(3, out err);
         }
@@ -594,7 +594,8 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.InPat
             // Reloads from the server so the form shows what was actually stored, not what was
             // typed.
             GetDischargeAuditInfo(out errText);
-            DynamicInit(regType, out count, out frm, out ja);
+            count = regType == 3 ? disRegAuditDetailCount : admRegAuditDetailCount;
+            ja = regType == 3 ? jaDisRegAuditDetail : jaAdmRegAuditDetail;
 
             MatchCombox(frm, count, ja, out errText);
 

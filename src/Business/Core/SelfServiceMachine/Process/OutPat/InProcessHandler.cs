@@ -55,12 +55,7 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.OutPat
                 #endregion
 
             }
-            else
-            {
-                outParam = input.ToString();
-            }
-
-            // On the audit path outParam keeps the request built above, not the input.
+            outParam = input.ToString();
             return Success();
         }
     }

@@ -51,12 +51,7 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.OutPat
                     }
                 }
             }
-            else
-            {
-                // outParam is only set to the input on this branch; when analysis runs, outParam
-                // still holds the 3101 input built above.
-                outParam = input.ToString();
-            }
+            outParam = input.ToString();
             return Success();
         }
     }

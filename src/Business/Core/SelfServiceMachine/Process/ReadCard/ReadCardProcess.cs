@@ -122,7 +122,7 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.ReadCard
                                 {
                                     Global.writeLog_debug("Mutex 检测到已初始化！");
                                 }
-                                mutex.ReleaseMutex();
+                                if (createdNew) mutex.ReleaseMutex();
                             }
                             if (ICCReader.ReadCardBas(out SocialSecurityCardInfo, out strMsg) != 0)
                             {
