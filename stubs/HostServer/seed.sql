@@ -32,6 +32,13 @@ INSERT INTO HIS_Fee (AdmID, ItemCode, ItemName, Spec, Unit, Qty, Price, OccurTim
 INSERT INTO HIS_Fee (AdmID, PrescNo, ItemCode, ItemName, Spec, Unit, Qty, Price, OccurTime, DeptCode, DeptName, DocCode, DocName, Usage, Frequency, Dose, Days, ValidFlag)
   VALUES (2001, 'RX2001001', 'Y0001', '阿莫西林胶囊', '0.25g*24粒', '盒', 1, 18.5, datetime('now', 'localtime'), 'MZ01', '普通内科门诊', 'D002', '林医生', '口服', '每日三次', '0.5g', 3, 'Y');
 
+-- 门诊就诊 2002（张三，自助机缴费）
+INSERT INTO HIS_Visit (AdmID, PatientID, AdmType, AdmDateTime, DeptCode, DeptName, DocCode, DocName, MainCondDscr)
+  VALUES (2002, 1, 'O', datetime('now', 'localtime'), 'MZ01', '普通内科门诊', 'D002', '林医生', '头晕');
+INSERT INTO HIS_Diagnosis VALUES (5, 2002, '1', 'OPD', '1', 'I10.x00', '高血压', datetime('now', 'localtime'), '普通内科门诊', 'D002', '林医生');
+INSERT INTO HIS_Fee (AdmID, ItemCode, ItemName, Spec, Unit, Qty, Price, OccurTime, DeptCode, DeptName, DocCode, DocName, ValidFlag)
+  VALUES (2002, 'G0001', '普通门诊诊察费', '', '次', 1, 10, datetime('now', 'localtime'), 'MZ01', '普通内科门诊', 'D002', '林医生', 'Y');
+
 -- == insurance platform ==
 INSERT INTO BS_MedInsuInterface VALUES (1, '深圳市医保', '440300', 1, 'H44030300001', '示例医院', 'http://127.0.0.1:8090/center', '', '440300', 'DordaVik.dll', 1, 1);
 INSERT INTO HB_Dictionary VALUES (1, 1, 'insutype', '险种类型');

@@ -44,6 +44,8 @@ namespace DordaVik.Business.Core.Forms
             Controls.Add(tcAudit);
             Controls.Add(pnlBottom);
             btnConfirm.Click += (s, e) => ConfirmClicked?.Invoke(this, e);
+            // Mono 模态显示时会禁用所有其他窗体，包括嵌在页签中的窗体：显示后重新启用它们
+            Shown += (s, e) => { foreach (TabPage tp in tcAudit.TabPages) foreach (Control c in tp.Controls) c.Enabled = true; };
         }
 
         /// <summary>

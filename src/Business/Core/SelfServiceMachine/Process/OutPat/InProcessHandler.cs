@@ -22,7 +22,7 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.OutPat
                 if (hIS.GetInsuPatInfo("2", Global.pat, out outParam) != 0)
                 {
                     outParam = JsonHelper.setExceptionJson(-1, "获取3102医保明细审核事中分析服务入参失败：", outParam).ToString();
-                    return Exception(-1, "", outParam);
+                    return Exception(outParam);
                 }
 
                 JObject input_obj = new JObject();
@@ -33,7 +33,7 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.OutPat
                 if (JsonHelper.parseCenterRtnValue(result_obj, out errMsg) != 0)
                 {
                     outParam = JsonHelper.setExceptionJson(-1, "【3102】医保明细审核事中分析服务调用失败：", errMsg).ToString();
-                    return Exception(-1, "", outParam);
+                    return Exception(outParam);
                 }
 
                 JArray resultJA = JArray.Parse(JsonHelper.getDestValue(result_obj, "output.result"));
@@ -47,7 +47,7 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.OutPat
                     {
                         errMsg = "事前事中审核不通过，操作员取消!";
                         outParam = JsonHelper.setExceptionJson(-1, "【3102】医保明细审核事中分析服务调用失败：", errMsg).ToString();
-                        return Exception(-1, "", outParam);
+                        return Exception(outParam);
                     }
                 }
 

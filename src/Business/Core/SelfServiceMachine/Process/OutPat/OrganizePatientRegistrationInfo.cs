@@ -26,7 +26,7 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.OutPat
             {
 
                 outParam = JsonHelper.setExceptionJson(-1, "getPatDiagnoses", diaginfo).ToString();
-                return Exception(-1, "", outParam);
+                return Exception(outParam);
 
             }
 

@@ -22,7 +22,7 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.OutPat
             if (mIS.getSumFee(out outParam) != 0)
             {
                 outParam = JsonHelper.setExceptionJson(-1, "获取医保费用各项汇总金额", outParam).ToString();
-                return Exception(-1, "", outParam);
+                return Exception(outParam);
             }
             JObject sumFeeObj = JObject.Parse(outParam);
 
@@ -47,7 +47,7 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.OutPat
             if (JsonHelper.parseCenterRtnValue(outpatientPreSettlementRst, out outParam) != 0)
             {
                 outParam = JsonHelper.setExceptionJson(-1, "出院预结算", outParam).ToString();
-                return Exception(-1, "", outParam);
+                return Exception(outParam);
             }
             #region 保存结算信息到HIS
             JObject setlinfo = JObject.Parse(JsonHelper.getDestValue(outpatientPreSettlementRst, "output.setlinfo"));
@@ -57,7 +57,7 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.OutPat
             if (hIS.preSettlement(settlementObj, setlinfo, out outParam) != 0)
             {
                 outParam = JsonHelper.setExceptionJson(-1, "返回结算信息给HIS", outParam).ToString();
-                return Exception(-1, "", outParam);
+                return Exception(outParam);
             }
             #endregion
 
@@ -66,7 +66,7 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.OutPat
             if (mIS.convertSettlementWithInsuCode(outpatientPreSettlementRst, out outParam) != 0)
             {
                 outParam = JsonHelper.setExceptionJson(-1, "结算信息转换", outParam).ToString();
-                return Exception(-1, "", outParam);
+                return Exception(outParam);
 
             }
 

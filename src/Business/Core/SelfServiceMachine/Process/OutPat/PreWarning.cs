@@ -25,7 +25,7 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.OutPat
                 if (hIS.GetInsuPatInfo("1", Global.pat, out outParam) != 0)
                 {
                     outParam = JsonHelper.setExceptionJson(-1, "获取3101医保明细审核事前分析服务入参失败：", outParam).ToString();
-                    return Exception(-1, "", outParam);
+                    return Exception(outParam);
                 }
 
                 JObject inputForPreAnalysis = new JObject();
@@ -35,7 +35,7 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.OutPat
                 if (JsonHelper.parseCenterRtnValue(resultForPreAnalysis, out errMsg) != 0)
                 {
                     outParam = JsonHelper.setExceptionJson(-1, "【3101】医保明细审核事前分析服务调用失败：", errMsg).ToString();
-                    return Exception(-1, "", outParam);
+                    return Exception(outParam);
                 }
                 JArray result = JArray.Parse(JsonHelper.getDestValue(resultForPreAnalysis, "output.result"));
                 // An empty result array means no findings, and the flow goes on without a dialog.
@@ -47,7 +47,7 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.OutPat
                     {
                         errMsg = "事前事中审核不通过，操作员取消!";
                         outParam = JsonHelper.setExceptionJson(-1, "【3101】医保明细审核事前分析服务调用失败：", errMsg).ToString();
-                        return Exception(-1, "", outParam);
+                        return Exception(outParam);
                     }
                 }
             }

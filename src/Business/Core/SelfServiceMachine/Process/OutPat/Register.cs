@@ -44,7 +44,7 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.OutPat
             if (JsonHelper.parseCenterRtnValue(rstObj, out outParam) != 0)
             {
                 outParam = JsonHelper.setExceptionJson(-1, "医保挂号", outParam).ToString();
-                return Exception(-1, "", outParam);
+                return Exception(outParam);
             }
 
             // Later steps read the visit id from Global.pat, so it must be set before the 2203
@@ -61,7 +61,7 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.OutPat
                 if (DialogResult.Yes != MessageBox.Show(outParam, " 是否继续？ ", MessageBoxButtons.YesNo))
                 {
                     outParam = JsonHelper.setExceptionJson(-1, "插入患者本次就诊用的参保信息，请联系管理员！" + "是否继续？", outParam).ToString();
-                    return Exception(-1, "", outParam);
+                    return Exception(outParam);
                 }
             }
 
@@ -85,7 +85,7 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.OutPat
             if (mIS.saveOutpatRegisterInfo(inputFor2201, rstObj, resultInfo, out outParam) != 0)
             {
                 outParam = JsonHelper.setExceptionJson(-1, "中心登记成功但医保平台保存失败，请联系管理员！", outParam).ToString();
-                return Exception(-1, "", outParam);
+                return Exception(outParam);
             }
             outParam = input.ToString();
             return Success();

@@ -32,21 +32,21 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.OutPat
             if (JsonHelper.parseCenterRtnValue(rstObj, out errMsg) != 0)
             {
                 outParam = JsonHelper.setExceptionJson(-1, "结算失败", errMsg).ToString();
-                return Exception(-1, "", outParam);
+                return Exception(outParam);
             }
 
             //保存结算信息
             if (mIS.saveSettlement(rstObj, out errMsg) != 0)
             {
                 outParam = JsonHelper.setExceptionJson(-1, "结算成功，但云医保平台保存失败", errMsg).ToString();
-                return Exception(-1, "", outParam);
+                return Exception(outParam);
             }
 
             //保存结算明细
             if (mIS.saveSettlementDetail(rstObj, out errMsg) != 0)
             {
                 outParam = JsonHelper.setExceptionJson(-1, "云医保平台保存结算明细失败", errMsg).ToString();
-                return Exception(-1, "", outParam);
+                return Exception(outParam);
             }
 
             #region 返回界面显示的值      
@@ -56,7 +56,7 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.OutPat
             if (hIS.returnOutpatSettlementInfo(settlementObjClone, setlinfo, out outParam) != 0)
             {
                 outParam = JsonHelper.setExceptionJson(-1, "返回结算信息给HIS", outParam).ToString();
-                return Exception(-1, "", outParam);
+                return Exception(outParam);
             }
 
             //医保返回信息

@@ -21,12 +21,12 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.OutPat
             if (hBus.checkName(Global.pat.name, out String info) != 0)
             {
                 outParam = JsonHelper.setExceptionJson(-1, "校验HIS与医保姓名是否一致", info).ToString();
-                return Exception(-1, "", outParam);
+                return Exception(outParam);
             }
             if (hBus.showOutPatRegisterForm(input.ToString(), out outParam) != 0)
             {
                 outParam = JsonHelper.setExceptionJson(-1, "显示登记面板", outParam).ToString();
-                return Exception(-1, "", outParam);
+                return Exception(outParam);
             }
 
             return Success();

@@ -61,7 +61,7 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.OutPat
             if (JsonHelper.parseCenterRtnValue(uploadRes, out data) != 0)
             {
                 outParam = JsonHelper.setExceptionJson(-1, "门诊就诊信息上传", data).ToString();
-                return Exception(-1, "", outParam);
+                return Exception(outParam);
             }
 
             outParam = input.ToString();

@@ -74,13 +74,13 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.ReadCard
                 else
                 {
                     outParam = JsonHelper.setExceptionJson(-1, "门诊读卡", "收款员取消读卡").ToString();
-                    return Exception(-1, "", outParam);
+                    return Exception(outParam);
                 }
             }
             catch (System.Exception ex)
             {
                 outParam = JsonHelper.setExceptionJson(-1, "患者参保信息展示", ex.Message).ToString();
-                return Exception(-1, "", outParam);
+                return Exception(outParam);
             }
         }
     }
