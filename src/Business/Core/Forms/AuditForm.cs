@@ -11,9 +11,9 @@ namespace DordaVik.Business.Core.Forms
         public TabControl tcAudit = new TabControl { Dock = DockStyle.Fill };
         public TabPage tpPatientInfo = new TabPage("患者信息"), tpAdmissionRegistration = new TabPage("入院登记"),
             tpDischargeRegistration = new TabPage("出院登记"), tpOutpatRegistration = new TabPage("门诊登记"), tpFeeDetail = new TabPage("费用明细");
-        public RadioButton rbPass = new RadioButton { Text = "审核通过", Left = 10, Top = 8 },
-            rbNotAudited = new RadioButton { Text = "暂未审核", Left = 120, Top = 8 },
-            rbReject = new RadioButton { Text = "审核被拒", Left = 230, Top = 8 };
+        public RadioButton rbPass = new RadioButton { Text = "审核通过", Left = 10, Top = 8, AutoSize = true },
+            rbNotAudited = new RadioButton { Text = "暂未审核", Left = 120, Top = 8, AutoSize = true },
+            rbReject = new RadioButton { Text = "审核被拒", Left = 230, Top = 8, AutoSize = true };
         public RichTextBox rtbMemo = new RichTextBox { Left = 10, Top = 36, Width = 600, Height = 50 };
         public Button btnConfirm = new Button { Text = "确认", Left = 630, Top = 50 };
 

@@ -14,8 +14,8 @@ namespace DordaVik.Business.Core.Forms.DischargeAudit
     {
         public Panel panel1 = new Panel { Name = "panel1", Dock = DockStyle.Top, Height = 170 };
         public DBLookupCombox dblkcbxInsuranceType, dblkcbxMedicalType, dblkcbxSettelmentWay, dblkcbxDisease, dblkcbxOperation, dblkcbxDiseaseType;
-        public CheckBox chkPersonAccountUsed = new CheckBox { Text = "使用个人账户", ThreeState = true, Left = 10, Top = 100, Width = 120 },
-            chkHalfwaySettlement = new CheckBox { Text = "中途结算", ThreeState = true, Left = 140, Top = 100, Width = 120 };
+        public CheckBox chkPersonAccountUsed = new CheckBox { Text = "使用个人账户", ThreeState = true, Left = 10, Top = 100, AutoSize = true },
+            chkHalfwaySettlement = new CheckBox { Text = "中途结算", ThreeState = true, Left = 140, Top = 100, AutoSize = true };
         public Label lblHint = new Label { Text = "本页审核信息尚未保存，请核对后保存", ForeColor = Color.Red, Left = 280, Top = 104, AutoSize = true };
         public Button btnSave = new Button { Text = "保存", Left = 10, Top = 132 };
         public DataGridView dgvDiagnose = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false };
