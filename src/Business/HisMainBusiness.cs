@@ -1764,6 +1764,7 @@ namespace DordaVik.Business
                     Global.operationType = JsonHelper.getDestValue(joInparam, "operationType") + "-" + businessType;
                     pat.adm_Dr = int.Parse(JsonHelper.getDestValue(joInparam, "params[0].admID"));
                     break;
+                case "IPInRegCancel":
                 case "IPSettl":
                     pat.adm_Dr = int.Parse(JsonHelper.getDestValue(joInparam, "params[0].admID"));
                     pat.psn_no = JsonHelper.getDestValue(joInparam, "insuAdmObj.psn_no");
@@ -2184,7 +2185,7 @@ namespace DordaVik.Business
                     // pat.
                     Global.pat.insuType = JsonHelper.getDestValue(joInparam, "insuAdmObj.insutype");
                     break;
-                case "HistoryPrescription":
+                case "HistoryPrescriptionQuery":
                     pat.certNO = JsonHelper.getDestValue(joInparam, "insuAdmObj.certno");
                     pat.name = JsonHelper.getDestValue(joInparam, "insuAdmObj.psn_name");
                     break;

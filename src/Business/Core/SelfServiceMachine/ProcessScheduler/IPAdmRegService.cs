@@ -36,8 +36,8 @@ namespace DordaVik.Business.Core.SelfServiceMachine.ProcessScheduler
         }
 
         /// <summary>
-        /// The cancel path reads no card; it relies on the global patient already set by an earlier
-        /// run.
+        /// The cancel path reads no card; the patient (psn_no, mdtrt_id) comes from the request's
+        /// insuAdmObj, as for IPSettl.
         /// </summary>
         public string CancelRegister(string operationType, Newtonsoft.Json.Linq.JObject joInput)
         {
