@@ -7,6 +7,7 @@ using DordaVik.Business.Core;
 using DordaVik.Business.Core.Forms;
 using DordaVik.Business.Core.Forms.DischargeAudit;
 using DordaVik.Business.Core.SelfServiceMachine.ProcessScheduler;
+using DordaVik.Forms;
 using DordaVik.Variables;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -152,7 +153,15 @@ namespace DordaVik.Tests
             CardReaderTests.PutCard(Zhangsan);
             req = Start("OPSettl", "03", 2002, iniFolder: ini);
             Assert.True(Global.curEvt.ext.isOpenAnalysis);
+            int warnings = 0;
+            Screens.When<PreAndInProcessAnalysisForm>(f =>
+            {
+                warnings++;
+                Screens.When<PreAndInProcessAnalysisForm>(g => { warnings++; g.DialogResult = DialogResult.OK; });
+                f.DialogResult = DialogResult.OK;
+            });
             Assert.Contains("结算成功", Ok(new OPSettlementService().Charge("OPSettl", req)).ToString());
+            Assert.Equal(2, warnings);
         }
 
         [Fact]
