@@ -42,7 +42,7 @@ namespace DordaVik.Tests
             HisMainBusiness hBus = new HisMainBusiness();
             hBus.GetSelfServiceMachineInfo(businessType, req, out Global.pat);
             Global.curEvt.path = iniFolder ?? HostServerFixture.Bin;
-            Assert.Equal(0, hBus.initEnvironment(req.ToString(), out string err));
+            Assert.Equal(0, hBus.initEnvironment(req.ToString(), out _));
             fx.Use();
             if (!new MIIrisServices().isSigned(ref Global.curEvt.signno))
                 Assert.Equal(0, new SignInProcess().Process(new JObject()).Code);
@@ -111,9 +111,9 @@ namespace DordaVik.Tests
         public void ProcessManagerPassesOnStopsAtFailureAndMergesOriginal()
         {
             JObject original = new JObject { { "params", "p" } };
-            Step empty = new Step(i => new CallResult(0, "", "")), merged = new Step(i => new CallResult(0, "", "{\"b\":2}"), true);
-            string reply = new ProcessManager().Add(new Step(i => new CallResult(0, "", "{\"a\":1}"))).Add(empty).Add(merged).Run(original);
-            Assert.Equal("1", (string)empty.Input["a"]);
+            Step merged = new Step(i => new CallResult(0, "", "{\"b\":2}"), true);
+            string reply = new ProcessManager().Add(new Step(i => new CallResult(0, "", "{\"a\":1}"))).Add(new Step(i => new CallResult(0, "", ""))).Add(merged).Run(original);
+            Assert.Equal("1", (string)merged.Input["a"]);
             Assert.Equal("p", (string)merged.Input["orginalInput"]["params"]);
             Assert.Equal("{\"b\":2}", reply);
 
@@ -145,7 +145,9 @@ namespace DordaVik.Tests
         {
             CardReaderTests.PutCard(Lisi);
             JObject req = Start("OPReg", "03", 2001);
-            Assert.Contains("结算成功", Ok(new OPRegService().Charge("OPReg", req)).ToString());
+            JObject reply = Ok(new OPRegService().Charge("OPReg", req));
+            Assert.Equal("结算成功", (string)reply["errorMessage"]);
+            Assert.Equal("S", (string)reply["result"]["hisInsuInfo"]["status"]);
 
             string ini = Path.Combine(Path.GetTempPath(), "dordavik-kiosk-ini");
             Directory.CreateDirectory(ini);
@@ -200,7 +202,9 @@ namespace DordaVik.Tests
 
             Audit("同意");
             req = Start("IPSettl", "03", 1001, insuAdmObj);
-            Assert.Contains("结算成功", Ok(new IPSettlementService().Charge(req)).ToString());
+            JObject reply = Ok(new IPSettlementService().Charge(req));
+            Assert.Equal("结算成功", (string)reply["errorMessage"]);
+            Assert.Equal("S", (string)reply["result"]["hisInsuInfo"]["status"]);
         }
     }
 }
