@@ -1764,6 +1764,7 @@ namespace DordaVik.Business
                     Global.operationType = JsonHelper.getDestValue(joInparam, "operationType") + "-" + businessType;
                     pat.adm_Dr = int.Parse(JsonHelper.getDestValue(joInparam, "params[0].admID"));
                     break;
+                case "IPInRegCancel":
                 case "IPSettl":
                     pat.adm_Dr = int.Parse(JsonHelper.getDestValue(joInparam, "params[0].admID"));
                     pat.psn_no = JsonHelper.getDestValue(joInparam, "insuAdmObj.psn_no");

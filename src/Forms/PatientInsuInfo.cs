@@ -36,6 +36,13 @@ namespace DordaVik.Forms
         }
 
         /// <summary>
+        /// 嵌入出院审核界面的患者信息页
+        /// </summary>
+        public PatientInsuInfo(JObject convertedInfo, Business.Core.Forms.AuditForm auditForm) : this(convertedInfo)
+        {
+        }
+
+        /// <summary>
         /// 选中的参保信息行
         /// </summary>
         public int insuInfoIndex

@@ -25,7 +25,7 @@ namespace DordaVik.Business.Core.SelfServiceMachine.ProcessScheduler
         {
             ProcessManager processManager = new ProcessManager()
                 //读卡
-                .Add(new ReadCardProcess())
+                .Add(new DordaVik.Business.Core.SelfServiceMachine.Process.ReadCard.ReadCardProcess())
                 //医保中心校验病人信息
                 .Add(new FilterPatInfo())
                 .Add(new SetGlobalVariablesAfaterShowPatInfo())
@@ -36,8 +36,8 @@ namespace DordaVik.Business.Core.SelfServiceMachine.ProcessScheduler
         }
 
         /// <summary>
-        /// The cancel path reads no card; it relies on the global patient already set by an earlier
-        /// run.
+        /// The cancel path reads no card; the patient (psn_no, mdtrt_id) comes from the request's
+        /// insuAdmObj, as for IPSettl.
         /// </summary>
         public string CancelRegister(string operationType, Newtonsoft.Json.Linq.JObject joInput)
         {
