@@ -32,6 +32,15 @@ INSERT INTO HIS_Fee (AdmID, ItemCode, ItemName, Spec, Unit, Qty, Price, OccurTim
 INSERT INTO HIS_Fee (AdmID, PrescNo, ItemCode, ItemName, Spec, Unit, Qty, Price, OccurTime, DeptCode, DeptName, DocCode, DocName, Usage, Frequency, Dose, Days, ValidFlag)
   VALUES (2001, 'RX2001001', 'Y0001', '阿莫西林胶囊', '0.25g*24粒', '盒', 1, 18.5, datetime('now', 'localtime'), 'MZ01', '普通内科门诊', 'D002', '林医生', '口服', '每日三次', '0.5g', 3, 'Y');
 
+-- 门诊就诊 2002（张三，自助机缴费）
+INSERT INTO HIS_Visit (AdmID, PatientID, AdmType, AdmDateTime, DeptCode, DeptName, DocCode, DocName, MainCondDscr)
+  VALUES (2002, 1, 'O', datetime('now', 'localtime'), 'MZ01', '普通内科门诊', 'D002', '林医生', '头晕');
+INSERT INTO HIS_Diagnosis VALUES (5, 2002, '1', 'OPD', '1', 'I10.x00', '高血压', datetime('now', 'localtime'), '普通内科门诊', 'D002', '林医生');
+INSERT INTO HIS_Fee (AdmID, ItemCode, ItemName, Spec, Unit, Qty, Price, OccurTime, DeptCode, DeptName, DocCode, DocName, ValidFlag)
+  VALUES (2002, 'G0001', '普通门诊诊察费', '', '次', 1, 10, datetime('now', 'localtime'), 'MZ01', '普通内科门诊', 'D002', '林医生', 'Y');
+INSERT INTO HIS_Fee (AdmID, ItemCode, ItemName, Spec, Unit, Qty, Price, OccurTime, DeptCode, DeptName, DocCode, DocName, ValidFlag)
+  VALUES (2002, 'Y0001', '阿莫西林胶囊', '0.25g*24粒', '盒', 2, 18.5, datetime('now', 'localtime'), 'MZ01', '普通内科门诊', 'D002', '林医生', 'Y');
+
 -- 门诊就诊 2101、2102 与住院就诊 1101（张三，门诊结算、移动支付、出院结算）
 INSERT INTO HIS_Visit (AdmID, PatientID, AdmType, AdmDateTime, DeptCode, DeptName, DocCode, DocName, Bed, MainCondDscr) VALUES
   (2101, 1, 'O', datetime('now', 'localtime'), 'MZ01', '普通内科门诊', 'D002', '林医生', NULL, '咽痛'),

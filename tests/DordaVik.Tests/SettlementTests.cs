@@ -1,4 +1,4 @@
-using System.IO;
+using System;
 using System.Linq;
 using System.Windows.Forms;
 using DordaVik.Business;
@@ -61,13 +61,79 @@ namespace DordaVik.Tests
         }
 
         /// <summary>The settlement saved on the platform: total = uploaded fees, fund + account + cash = total.</summary>
-        private void AssertSplit(string setlId)
+        private JObject AssertSplit(string setlId)
         {
             JObject st = (JObject)mis.DynamicQuery("SELECT * FROM BS_MedInsuSettlement WHERE SettlementID='" + setlId + "' AND ValidFlag=1", "结算")["result"]["data"][0];
             JObject fee = (JObject)mis.DynamicQuery("SELECT SUM(det_item_fee_sumamt) AS Sumamt, SUM(inscp_scp_amt) AS Inscp FROM BS_MedInsuFeeUpload WHERE Adm_Dr=" + Global.pat.adm_Dr, "费用")["result"]["data"][0];
             Assert.Equal((decimal)fee["Sumamt"], (decimal)st["Sumamt"]);
             Assert.Equal((decimal)fee["Inscp"], (decimal)st["InScopeAmount"]);
             Assert.Equal((decimal)st["Sumamt"], (decimal)st["FundPaySumamt"] + (decimal)st["AccountPaySumamt"] + (decimal)st["PersonCashPay"]);
+            return st;
+        }
+
+        [Fact]
+        public void OutpatientSettlementM5AndCancelM5C()
+        {
+            JObject req = Request("M5", "{'admID':'2101','recordID':'R2101','billID':'B2101'}");
+            new HisMainBusiness().GetSettlementHisInfo("M5", req, out Global.pat);
+            Cashier("440301199001011234", "310");
+            JObject rtn = Reply(new OPSettlementService().Charge("SettlementOP", req));
+            string setlId = JsonHelper.getDestValue(rtn, "result.output.setlinfo.setl_id");
+            Assert.NotEqual("", setlId);
+            AssertSplit(setlId);
+
+            JObject cancel = Request("M5C", "{'admID':'2101'}", "{'psn_no':'" + Global.pat.psn_no + "','mdtrt_id':'" + Global.pat.mdtrtID + "','setl_id':'" + setlId + "','insuplc_admdvs':'440300'}");
+            new HisMainBusiness().GetSettlementHisInfo("M5C", cancel, out Global.pat);
+            Reply(new OPSettlementService().DisCharge((JObject)cancel["params"][0]));
+            Global.pat.settlID = "99999";
+            Assert.Contains("结算信息[99999]不存在", (string)Reply(new OPSettlementService().DisCharge((JObject)cancel["params"][0]), -1)["errorMessage"]);
+        }
+
+        [Fact]
+        public void InpatientSettlementZ5AfterZ4AndCancelZ5C()
+        {
+            HisMainBusiness hBus = new HisMainBusiness();
+            Global.pat = new Patients();
+            Screens.When<ChooseCard>(f => { f.cardType = "02"; f.tbID.Text = "440301199001011234"; f.DialogResult = DialogResult.OK; });
+            Screens.Close<PatientInsuInfo>(DialogResult.OK);
+            Assert.Equal(0, new PatientService().readPatientInfo(out string patInfo));
+            JObject z2 = Request("Z2", "{'admID':'1101'}");
+            z2["params"][0]["patientInfo"] = JObject.Parse(patInfo);
+            hBus.GetRegPatInfo("Z2", z2, out Global.pat);
+            Screens.When<InpatientRegistration>(f => { f.diseCodg = "J18.900"; f.diseName = "肺炎"; f.DialogResult = DialogResult.OK; });
+            Ok(new InpatientRegistionProcess().Process((JObject)z2["params"][0]));
+
+            string adm = "{'admID':'1101','psn_no':'" + Global.pat.psn_no + "','mdtrt_id':'" + Global.pat.mdtrtID + "','insuplc_admdvs':'440300','psn_name':'张三','disDateTime':'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'}";
+            JObject z3 = Request("Z3", "{'billID':'B1101'}", adm);
+            hBus.GetFeeHisInfo("Z3", z3, out Global.pat);
+            Ok(new InpatientFeeUploadProcess().Process((JObject)z3["params"][0]));
+
+            for (int i = 0; i < 2; i++)
+            {
+                Screens.Close<InpatientRegistration>(DialogResult.OK);
+                Screens.Close<SettlementForm>(DialogResult.OK);
+            }
+            JObject z4 = Request("Z4", "{'billID':'B1101'}", adm);
+            hBus.GetSettlementHisInfo("Z4", z4, out Global.pat);
+            Global.pat.RYorCY = "2";
+            Ok(new IPPreSettlementProcess().Process((JObject)z4["params"][0]));
+
+            JObject z5 = Request("Z5", "{'admID':'1101','billID':'B1101'}", adm);
+            hBus.GetSettlementHisInfo("Z5", z5, out Global.pat);
+            Global.pat.RYorCY = "2";
+            JObject rtn = Reply(new IPSettlementService().Charge("", (JObject)z5["params"][0]));
+            string setlId = JsonHelper.getDestValue(rtn, "result.output.setlinfo.setl_id");
+            // 1101: bed 3×45 in the center catalogue, fund 70% of it; X-ray 80 self-paid
+            Assert.Equal(94.5m, (decimal)AssertSplit(setlId)["FundPaySumamt"]);
+
+            JObject z5c = Request("Z5C", "{'admID':'1101','billID':'B1101'}", adm.Replace("'admID'", "'setl_id':'" + setlId + "','admID'"));
+            hBus.GetSettlementHisInfo("Z5C", z5c, out Global.pat);
+            Reply(new IPSettlementService().DisCharge((JObject)z5c["params"][0]));
+            Global.pat.settlID = "99999";
+            Assert.Contains("结算信息[99999]不存在", (string)Reply(new IPSettlementService().DisCharge((JObject)z5c["params"][0]), -1)["errorMessage"]);
+            JObject z2c = Request("Z2C", adm);
+            hBus.GetRegPatInfo("Z2C", z2c, out Global.pat);
+            Ok(new InpatientRegCancelProcess().Process((JObject)z2c["params"][0]));
         }
 
         private static string Mobile(string businessType, string order)
