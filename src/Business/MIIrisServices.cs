@@ -209,10 +209,11 @@ namespace DordaVik.Business
             joInput.Add("code", "09010102");
 
             JObject joRtn = invoker.invokeInsuService(joInput.ToString(), "查询电子处方电子签名信息");
-            // Same shape as the pre-check query but reads result.data. A missing key throws here
-            // as well.
-            OutMsg = joRtn["result"]["data"].ToString();
-            return 0;
+            // result.data lists the rows; the latest signature is returned as one object, and no
+            // row is a failure. A missing key throws.
+            JArray rows = (JArray)joRtn["result"]["data"];
+            OutMsg = rows.Count == 0 ? "未找到处方" + HospRxNo + "的电子签名记录" : rows[rows.Count - 1].ToString();
+            return rows.Count == 0 ? -1 : 0;
         }
 
         //查询电子处方上传中指定医院处方号的记录

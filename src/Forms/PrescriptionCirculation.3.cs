@@ -81,10 +81,10 @@ namespace DordaVik.Forms
                 inpar.Add("OtpIptFlag", JsonHelper.getDestValue(JoInput, "mdtrtinfo.otpIptFlag"));
                 inpar.Add("PsnNo", JsonHelper.getDestValue(JoInput, "mdtrtinfo.psnNo"));
                 inpar.Add("PatnName", JsonHelper.getDestValue(JoInput, "mdtrtinfo.patnName"));
-                if (JsonHelper.getDestValue(JoInput, "mdtrtinfo.PsnCertType") == "")
+                if (JsonHelper.getDestValue(JoInput, "mdtrtinfo.psnCertType") == "")
                     inpar.Add("PsnCertType", "01");
                 else
-                    inpar.Add("PsnCertType", JsonHelper.getDestValue(JoInput, "mdtrtinfo.PsnCertType"));
+                    inpar.Add("PsnCertType", JsonHelper.getDestValue(JoInput, "mdtrtinfo.psnCertType"));
                 inpar.Add("Certno", JsonHelper.getDestValue(JoInput, "mdtrtinfo.certno"));
                 inpar.Add("PatnAge", JsonHelper.getDestValue(JoInput, "mdtrtinfo.patnAge"));
                 inpar.Add("Gend", JsonHelper.getDestValue(JoInput, "mdtrtinfo.gend"));

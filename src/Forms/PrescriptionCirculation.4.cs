@@ -147,7 +147,7 @@ namespace DordaVik.Forms
                 JoInpar.Add("SignDigest", JsonHelper.getDestValue(JoInput, "signDigest"));
                 JoInpar.Add("Extras", JsonHelper.getDestValue(JoInput, "extras"));
                 JoInpar.Add("RxStasCodg", JsonHelper.getDestValue(JoRtn, "output.rx_stas_codg"));
-                JoInpar.Add("RxStasName", JsonHelper.getDestValue(JoRtn, "output.rx_stas_codg"));
+                JoInpar.Add("RxStasName", JsonHelper.getDestValue(JoRtn, "output.rx_stas_name"));
                 // "Y" marks the record as uploaded. btnQueryRxInfo_Click only finds records with
                 // this flag.
                 JoInpar.Add("Upload", "Y");
@@ -274,7 +274,7 @@ namespace DordaVik.Forms
             visitJo.Add("medinsProdInvChgDDTOList", JaMedListCodgDataArr);
             visitJo.Add("orderType", "0");
             visitJo.Add("isProvince", "0");
-            visitJo.Add("poolareaNo", Global.pat.mdtrtarea_admvs);//就诊所属统筹区编号
+            visitJo.Add("poolareaNo", Global.inf.areaCode);//就诊所属统筹区编号
             JObject retJo = invoker.invokeCenterService(TradeEnum.RxDrugStoreQuery, visitJo);
             // The drug store query succeeds only when infcode is the string "0". Otherwise err_msg
             // is shown.

@@ -146,7 +146,6 @@ namespace DordaVik.Forms
             this.dt_ET_PPC.Text = DateTime.Now.ToString("yyyy-MM-dd 23:59:59");
             this.rg_type.SelectedIndex = 0;
 
-            tb_CertNo.Text = "110101190001010000";
 
             JObject DocList = hIS.GetHosUserInfo("");
             DataTable dt1 = (DataTable)DocList["result"]["rows"].ToObject(typeof(DataTable));

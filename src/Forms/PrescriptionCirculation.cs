@@ -146,8 +146,6 @@ namespace DordaVik.Forms
             {
                 string strMsg = "";
                 DataTable dtRegInfo = null;
-                // Any return in this block also skips the Global.inf credential assignments at the
-                // end of the constructor.
                 if (GetHISRegInfo(dtST.Text, dtED.Text, PatInfo, ref strMsg, ref dtRegInfo) != 0)
                 {
                     MessageBox.Show(strMsg);
@@ -155,17 +153,16 @@ namespace DordaVik.Forms
                 }
                 dgv_HISRegInfo.DataSource = dtRegInfo;
                 tb_CertNo.Text = PatInfo;
-                // With no rows there is no current row, so the code must stop before CurrentRow is
-                // read below.
+                // With no rows the code stops before the first row is read below.
                 if (dtRegInfo.Rows.Count == 0) return;
-                if (dgv_HISRegInfo.Rows[dgv_HISRegInfo.CurrentRow.Index].Cells["ID"].Value.ToString() == "") return;
+                if (dgv_HISRegInfo.Rows[0].Cells["ID"].Value.ToString() == "") return;
 
                 DataTable dtPrescFeeInfo = null;
-                presAdmDoc = dgv_HISRegInfo.Rows[dgv_HISRegInfo.CurrentRow.Index].Cells["doc"].Value.ToString();
-                presAdmLoc = dgv_HISRegInfo.Rows[dgv_HISRegInfo.CurrentRow.Index].Cells["loc"].Value.ToString();
-                presNo = dgv_HISRegInfo.Rows[dgv_HISRegInfo.CurrentRow.Index].Cells["prescNo"].Value.ToString();
+                presAdmDoc = dgv_HISRegInfo.Rows[0].Cells["doc"].Value.ToString();
+                presAdmLoc = dgv_HISRegInfo.Rows[0].Cells["loc"].Value.ToString();
+                presNo = dgv_HISRegInfo.Rows[0].Cells["prescNo"].Value.ToString();
 
-                presAdmID = dgv_HISRegInfo.Rows[dgv_HISRegInfo.CurrentRow.Index].Cells["admID"].Value.ToString();
+                presAdmID = dgv_HISRegInfo.Rows[0].Cells["admID"].Value.ToString();
                 // int.Parse throws FormatException when admID is empty or not an integer.
                 // Global.pat.adm_Dr is set before presNo is checked, so it changes even when the
                 // visit has no prescription.
@@ -179,12 +176,6 @@ namespace DordaVik.Forms
                 }
                 dgv_PrescriptionInfo.DataSource = dtPrescFeeInfo;
             }
-
-            //外网医保电子处方测试使用
-            Global.inf.appId = "YOUR_APP_ID";
-            Global.inf.secretKey = "YOUR_SECRET_KEY";
-            Global.inf.privateKey = "YOUR_PRIVATE_KEY";
-            Global.inf.publicKey = "YOUR_PUBLIC_KEY";
         }
         /// <summary>
         /// These fields carry state between button handlers. presNo and presAdmID come from the
@@ -347,8 +338,8 @@ namespace DordaVik.Forms
             joPresUploadChk["mdtrtinfo"]["fixmedinsName"] = Global.inf.hospitalName;
             joPresUploadChk["mdtrtinfo"]["psnNo"] = Global.pat.psn_no;
             joPresUploadChk["mdtrtinfo"]["medType"] = Global.pat.medType;
-            joPresUploadChk["mdtrtinfo"]["dise_codg"] = Global.pat.DiseasecCode;
-            joPresUploadChk["mdtrtinfo"]["dise_name"] = Global.pat.DiseasecName;
+            joPresUploadChk["mdtrtinfo"]["diseCodg"] = Global.pat.DiseasecCode;
+            joPresUploadChk["mdtrtinfo"]["diseName"] = Global.pat.DiseasecName;
             joPresUploadChk["mdtrtinfo"]["extras"]["insutype"] = Global.pat.insuType;
             // insuPlcNo and insuAdmdvs both take the insured area code.
             joPresUploadChk["insuPlcNo"] = Global.pat.insuplc_admdvs;
@@ -357,7 +348,7 @@ namespace DordaVik.Forms
             joPresUploadChk["authNo"] = "";
             joPresUploadChk["insuAdmdvs"] = Global.pat.insuplc_admdvs;
             joPresUploadChk["rxExraAttrCode"] = "01";
-            joPresUploadChk["mdtrtareaNo"] = Global.pat.mdtrtarea_admvs;
+            joPresUploadChk["mdtrtareaNo"] = Global.inf.areaCode;
             // ToSnakeCase renames every key, including mdtrtareaNo, which becomes mdtrtarea_no.
             JObject joInput = tools.ToSnakeCase(joPresUploadChk);
             string str = joInput.ToString();
@@ -507,11 +498,11 @@ namespace DordaVik.Forms
             // stored. The insurer upload is not undone if either local step fails.
             if (insertPresCirUploadRecord(joIn, joRtnValue, out strMsg) != 0)
             {
-                MessageBox.Show("【7101】电子处方上传预核验成功，调用IRIS服务插入记录失败：" + strMsg);
+                MessageBox.Show("【7103】电子处方上传成功，调用IRIS服务插入记录失败：" + strMsg);
             }
             else if (hIS.updateHISPrecNoStatus(presNo, hiRxno, "B", out strMsg) != 0)
             {
-                MessageBox.Show("【7101】电子处方上传预核验成功，调用IRIS服务插入记录成功，更新HIS处方状态失败：" + strMsg);
+                MessageBox.Show("【7103】电子处方上传成功，调用IRIS服务插入记录成功，更新HIS处方状态失败：" + strMsg);
             }
             else
             {
