@@ -25,15 +25,15 @@ namespace DordaVik.FormSetter
         //HIS就诊信息
         public void SetHeaderTextOfHISRegister(DataGridView dgv)
         {
-            SetPresColumns(dgv, "ID", "ID", "就诊号", "admID", "姓名", "patName", "证件号码", "certNo", "就诊科室", "loc",
-                "医生", "doc", "就诊时间", "admDate", "处方号", "prescNo");
+            SetPresColumns(dgv, "ID", "ID", "就诊号", "admID", "姓名", "patName", "就诊科室", "loc", "医生", "doc",
+                "就诊时间", "admDate", "处方号", "prescNo", "处方状态", "prescStatus");
         }
 
         //HIS处方明细
         public void SetHeaderTextOfHISPrescFee(DataGridView dgv)
         {
             SetPresColumns(dgv, "处方号", "prescNo", "项目编码", "itemCode", "项目名称", "itemName", "规格", "spec",
-                "数量", "qty", "单位", "uom", "单价", "price", "金额", "amount");
+                "数量", "qty", "单位", "unit", "单价", "price", "金额", "amount", "用法", "usage", "频次", "frequency", "用量", "dose", "天数", "days");
         }
 
         //电子处方上传记录（撤销）
@@ -64,7 +64,7 @@ namespace DordaVik.FormSetter
         {
             SetPresColumns(dgv, "ID", "ID", "医院处方号", "HospRxno", "医保处方编号", "HiRxno", "处方追溯码", "RxTraceCode",
                 "就诊ID", "MdtrtID", "姓名", "PatnName", "证件号码", "Certno", "参保地", "InsuPlcNo", "开方科室", "PrscDeptName",
-                "开方医师", "PrscDrName", "诊断", "DiseName", "开方时间", "PrscTime", "核验时间", "OccurTime");
+                "开方医师", "PrscDrName", "主诊断", "MaindiagName", "开方时间", "PrscTime", "核验时间", "OccurTime");
         }
 
         //7105处方信息
@@ -79,9 +79,9 @@ namespace DordaVik.FormSetter
         //7105处方明细
         public void SetHeaderTextOfPresDetlListInfo(DataGridView dgv)
         {
-            SetPresColumns(dgv, "医保目录编码", "medListCodg", "院内目录编号", "fixmedinsHilistId", "通用名", "drugGenname",
-                "剂型", "drugDosform", "规格", "drugSpec", "单次用量", "sinDoscnt", "用量单位", "sinDosunt", "频次", "usedFrquName",
-                "用药途径", "medcWayDscr", "用药天数", "medcDays", "总量", "drugTotlcnt", "总量单位", "drugTotlcntEmp");
+            SetPresColumns(dgv, "医保目录编码", "medListCodg", "院内目录编号", "fixmedinsHilistId", "院内目录名称", "fixmedinsHilistName",
+                "通用名", "drugGenname", "规格", "drugSpec", "数量", "drugCnt", "单位", "drugDosunt", "单次用量", "sinDosDscr",
+                "频次", "usedFrquDscr", "用药途径", "medcWayDscr", "用药天数", "medcDays", "总量", "drugTotlcnt");
         }
 
         //7105就诊信息

@@ -610,7 +610,7 @@ namespace HostServer
             foreach (string k in "long_rx_flag,prsc_time,rx_type_code,rx_type_name,vali_days,vali_end_time".Split(','))
                 o[k] = S(body, k);
             o["rx_detl_list"] = body["rxdrugdetail"] ?? body["rx_drug_detail"] ?? new JArray();
-            o["rx_otpinfo"] = body["mdtrtinfo"] ?? new JObject();
+            o["rx_otpinfo"] = new JObject((body["mdtrtinfo"] as JObject ?? new JObject()).Properties().Where(f => f.Value is JValue));
             o["rx_dise_list"] = body["diseinfo"] ?? new JArray();
             return o;
         }

@@ -173,7 +173,7 @@ namespace HostServer
         {
             JObject r = Prescription(p["prescNo"]);
             JArray drugs = Db.Query("SELECT ItemCode AS medListCodg, ItemCode AS fixmedinsHilistId, ItemName AS fixmedinsHilistName, ItemName AS drugGenname, Spec AS drugSpec, "
-                + "Unit AS drugDosunt, Qty AS drugCnt, Usage AS medcWayDscr, Frequency AS usedFrquDscr, Dose AS sinDosDscr, Days AS medcDays, '0' AS hospApprFlag "
+                + "Unit AS drugDosunt, Qty AS drugCnt, Qty AS drugTotlcnt, Usage AS medcWayDscr, Frequency AS usedFrquDscr, Dose AS sinDosDscr, Days AS medcDays, '0' AS hospApprFlag "
                 + "FROM HIS_Fee WHERE PrescNo=@p0 AND ValidFlag='Y' ORDER BY ID", r["PrescNo"].ToString());
             JArray diags = Db.Query("SELECT DiagType AS diagType, MainFlag AS maindiagFlag, ID AS diagSrtNo, DiagCode AS diagCode, DiagName AS diagName, DeptName AS diagDept, "
                 + "DocCode AS diagDrNo, DocName AS diagDrName, DiagTime AS diagTime FROM HIS_Diagnosis WHERE AdmID=@p0 ORDER BY ID", V(r["AdmID"]));

@@ -31,6 +31,18 @@ INSERT INTO HIS_Fee (AdmID, ItemCode, ItemName, Spec, Unit, Qty, Price, OccurTim
   VALUES (2001, 'G0001', '普通门诊诊察费', '', '次', 1, 10, datetime('now', 'localtime'), 'MZ01', '普通内科门诊', 'D002', '林医生', 'Y');
 INSERT INTO HIS_Fee (AdmID, PrescNo, ItemCode, ItemName, Spec, Unit, Qty, Price, OccurTime, DeptCode, DeptName, DocCode, DocName, Usage, Frequency, Dose, Days, ValidFlag)
   VALUES (2001, 'RX2001001', 'Y0001', '阿莫西林胶囊', '0.25g*24粒', '盒', 1, 18.5, datetime('now', 'localtime'), 'MZ01', '普通内科门诊', 'D002', '林医生', '口服', '每日三次', '0.5g', 3, 'Y');
+-- 门诊就诊 2101、2102（王五）及处方（电子处方流转）
+INSERT INTO HIS_Visit (AdmID, PatientID, AdmType, AdmDateTime, DeptCode, DeptName, DocCode, DocName, MainCondDscr) VALUES
+  (2101, 3, 'O', datetime('now', 'localtime', '-1 minutes'), 'MZ01', '普通内科门诊', 'D002', '林医生', '咽痛'),
+  (2102, 3, 'O', datetime('now', 'localtime'), 'MZ01', '普通内科门诊', 'D002', '林医生', '咽痛');
+INSERT INTO HIS_Diagnosis (AdmID, DiagType, DiaTypeCode, MainFlag, DiagCode, DiagName, DiagTime, DeptName, DocCode, DocName) VALUES
+  (2101, '1', 'OPD', '1', 'J02.900', '急性咽炎', datetime('now', 'localtime'), '普通内科门诊', 'D002', '林医生'),
+  (2102, '1', 'OPD', '1', 'J02.900', '急性咽炎', datetime('now', 'localtime'), '普通内科门诊', 'D002', '林医生');
+INSERT INTO HIS_Prescription (PrescNo, AdmID, DocCode, DeptCode, DeptName, PrescTime, ValiDays) VALUES
+  ('RX2101001', 2101, 'D002', 'MZ01', '普通内科门诊', datetime('now', 'localtime'), 3), ('RX2102001', 2102, 'D002', 'MZ01', '普通内科门诊', datetime('now', 'localtime'), 3);
+INSERT INTO HIS_Fee (AdmID, PrescNo, ItemCode, ItemName, Spec, Unit, Qty, Price, OccurTime, DeptCode, DeptName, DocCode, DocName, Usage, Frequency, Dose, Days, ValidFlag) VALUES
+  (2101, 'RX2101001', 'Y0001', '阿莫西林胶囊', '0.25g*24粒', '盒', 2, 18.5, datetime('now', 'localtime'), 'MZ01', '普通内科门诊', 'D002', '林医生', '口服', '每日三次', '0.5g', 3, 'Y'),
+  (2102, 'RX2102001', 'Y0001', '阿莫西林胶囊', '0.25g*24粒', '盒', 1, 18.5, datetime('now', 'localtime'), 'MZ01', '普通内科门诊', 'D002', '林医生', '口服', '每日三次', '0.5g', 3, 'Y');
 
 -- == insurance platform ==
 INSERT INTO BS_MedInsuInterface VALUES (1, '深圳市医保', '440300', 1, 'H44030300001', '示例医院', 'http://127.0.0.1:8090/center', '', '440300', 'DordaVik.dll', 1, 1);
@@ -126,7 +138,8 @@ INSERT INTO center_store_inv (medinsProdInvChgNo, fixmedinsCode, medListCodg, in
  ('INV0001','P44030500001','XJ01CRA184E001010101924','101','YP0101','阿莫西林克拉维酸钾片','B2301',25.80,50,'1','1','2024-01-05 09:00:00','440300','2023-10-01','2025-09-30'),
  ('INV0002','P44030500001','ZA01AAF0046010103458','101','YP0102','感冒清热颗粒','B2302',18.50,20,'0','1','2024-01-05 09:00:00','440300','2023-11-01','2025-10-31'),
  ('INV0003','P44030500002','XJ01CRA184E001010101924','101','Y-2001','阿莫西林克拉维酸钾片','N2301',26.00,2,'1','1','2024-01-06 10:00:00','440300','2023-09-01','2025-08-31'),
- ('INV0004','P44030500002','XA01ABD075A002010100445','101','Y-2002','地喀铵片','N2302',12.00,30,'1','1','2024-01-06 10:00:00','440300','2023-08-01','2025-07-31');
+ ('INV0004','P44030500002','XA01ABD075A002010100445','101','Y-2002','地喀铵片','N2302',12.00,30,'1','1','2024-01-06 10:00:00','440300','2023-08-01','2025-07-31'),
+ ('INV0005','P44030500002','XJ01CAA040A001010100001','101','Y-2003','阿莫西林胶囊','N2303',17.80,40,'1','1','2024-01-06 10:00:00','440300','2023-08-01','2025-07-31');
 -- 2024年11月已结算的就诊与结算（与医保平台 BS_MedInsuSettlement 一致；王五为跨省异地）
 INSERT INTO center_mdtrt (mdtrt_id, psn_no, insutype, med_type, ipt_otp_no, begntime, endtime, fixmedins_code, mdtrtarea_admvs, dscg_flag) VALUES
  (1,'44030000000001','310','11','3001','2024-11-05 09:30:00','2024-11-05 10:00:00','H44030300001','440300',1),
