@@ -300,9 +300,7 @@ namespace DordaVik.Business
                 joList.Add("RxChkStasCodg", JsonHelper.getDestValue(JoRtn, "rxChkStasCodg"));
                 joList.Add("RxChkStasName", JsonHelper.getDestValue(JoRtn, "rxChkStasName"));
                 joList.Add("RxChkOpnn", JsonHelper.getDestValue(JoRtn, "rxChkOpnn"));
-                // This key is looked up as "RxChkTime" with a capital R, unlike the lower-camel
-                // keys around it.
-                joList.Add("RxChkTime", JsonHelper.getDestValue(JoRtn, "RxChkTime"));
+                joList.Add("RxChkTime", JsonHelper.getDestValue(JoRtn, "rxChkTime"));
                 joList.Add("RxStasCodg", JsonHelper.getDestValue(JoRtn, "rxStasCodg"));
                 joList.Add("RxStasName", JsonHelper.getDestValue(JoRtn, "rxStasName"));
                 joList.Add("UpdateUserID", Global.user.ID);

@@ -186,11 +186,13 @@ namespace DordaVik.Tests
             string hiRxno = Shared();
             using (PrescriptionCirculation f = Open())
             {
-                Get<Sunny.UI.UITextBox>(f, "tb_CertnoQuery").Text = WangWu;
                 Assert.Null(Click(f, "btn_QueryUploadInfo_Click"));
                 Select(Get<DataGridView>(f, "dgv_PresUploadInfo"), "HiRxno", hiRxno);
                 Assert.Equal("【7106】电子处方审核结果查询成功！", Click(f, "uiButton5_Click"));
                 Assert.Equal("审核通过", Get<DataGridView>(f, "dgv_PresAuditResults").Rows[0].Cells["rxChkStasName"].Value);
+                Click(f, "btn_QueryUploadInfo_Click");
+                Select(Get<DataGridView>(f, "dgv_PresUploadInfo"), "HiRxno", hiRxno);
+                Assert.NotEqual("", Get<DataGridView>(f, "dgv_PresUploadInfo").CurrentRow.Cells["RxChkTime"].Value.ToString());
                 Assert.Null(Click(f, "btnTakeDrug_Click"));
                 Assert.Equal(hiRxno, Get<Sunny.UI.UITextBox>(f, "tbHiRxNO_3").Text);
                 Assert.Equal("有效", Get<Sunny.UI.UITextBox>(f, "tbRxStateName_3").Text);
