@@ -21,6 +21,18 @@ INSERT INTO HIS_Fee (AdmID, ItemCode, ItemName, Spec, Unit, Qty, Price, OccurTim
   VALUES (1001, 'J0001', '胸部X线摄影', '', '次', 1, 80, datetime('now', 'localtime', '-4 days'), 'NK01', '内科', 'D001', '陈医生', 'Y');
 INSERT INTO HIS_Fee (AdmID, ItemCode, ItemName, Spec, Unit, Qty, Price, OccurTime, DeptCode, DeptName, DocCode, DocName, ValidFlag)
   VALUES (1001, 'Y0002', '头孢克肟片', '0.1g*6片', '盒', 1, 32, datetime('now', 'localtime', '-3 days'), 'NK01', '内科', 'D001', '陈医生', 'N');
+-- 门诊就诊 2101、2102（王五）及处方（电子处方流转）
+INSERT INTO HIS_Visit (AdmID, PatientID, AdmType, AdmDateTime, DeptCode, DeptName, DocCode, DocName, MainCondDscr) VALUES
+  (2101, 3, 'O', datetime('now', 'localtime', '-1 minutes'), 'MZ01', '普通内科门诊', 'D002', '林医生', '咽痛'),
+  (2102, 3, 'O', datetime('now', 'localtime'), 'MZ01', '普通内科门诊', 'D002', '林医生', '咽痛');
+INSERT INTO HIS_Diagnosis VALUES
+  (21, 2101, '1', 'OPD', '1', 'J02.900', '急性咽炎', datetime('now', 'localtime'), '普通内科门诊', 'D002', '林医生'),
+  (22, 2102, '1', 'OPD', '1', 'J02.900', '急性咽炎', datetime('now', 'localtime'), '普通内科门诊', 'D002', '林医生');
+INSERT INTO HIS_Prescription (PrescNo, AdmID, DocCode, DeptCode, DeptName, PrescTime, ValiDays) VALUES
+  ('RX2101001', 2101, 'D002', 'MZ01', '普通内科门诊', datetime('now', 'localtime'), 3), ('RX2102001', 2102, 'D002', 'MZ01', '普通内科门诊', datetime('now', 'localtime'), 3);
+INSERT INTO HIS_Fee (AdmID, PrescNo, ItemCode, ItemName, Spec, Unit, Qty, Price, OccurTime, DeptCode, DeptName, DocCode, DocName, Usage, Frequency, Dose, Days, ValidFlag) VALUES
+  (2101, 'RX2101001', 'Y0001', '阿莫西林胶囊', '0.25g*24粒', '盒', 2, 18.5, datetime('now', 'localtime'), 'MZ01', '普通内科门诊', 'D002', '林医生', '口服', '每日三次', '0.5g', 3, 'Y'),
+  (2102, 'RX2102001', 'Y0001', '阿莫西林胶囊', '0.25g*24粒', '盒', 1, 18.5, datetime('now', 'localtime'), 'MZ01', '普通内科门诊', 'D002', '林医生', '口服', '每日三次', '0.5g', 3, 'Y');
 -- 门诊就诊 2001（李四）及处方
 INSERT INTO HIS_Visit (AdmID, PatientID, AdmType, AdmDateTime, DeptCode, DeptName, DocCode, DocName, MainCondDscr)
   VALUES (2001, 2, 'O', datetime('now', 'localtime'), 'MZ01', '普通内科门诊', 'D002', '林医生', '咽痛');
@@ -31,18 +43,6 @@ INSERT INTO HIS_Fee (AdmID, ItemCode, ItemName, Spec, Unit, Qty, Price, OccurTim
   VALUES (2001, 'G0001', '普通门诊诊察费', '', '次', 1, 10, datetime('now', 'localtime'), 'MZ01', '普通内科门诊', 'D002', '林医生', 'Y');
 INSERT INTO HIS_Fee (AdmID, PrescNo, ItemCode, ItemName, Spec, Unit, Qty, Price, OccurTime, DeptCode, DeptName, DocCode, DocName, Usage, Frequency, Dose, Days, ValidFlag)
   VALUES (2001, 'RX2001001', 'Y0001', '阿莫西林胶囊', '0.25g*24粒', '盒', 1, 18.5, datetime('now', 'localtime'), 'MZ01', '普通内科门诊', 'D002', '林医生', '口服', '每日三次', '0.5g', 3, 'Y');
--- 门诊就诊 2101、2102（王五）及处方（电子处方流转）
-INSERT INTO HIS_Visit (AdmID, PatientID, AdmType, AdmDateTime, DeptCode, DeptName, DocCode, DocName, MainCondDscr) VALUES
-  (2101, 3, 'O', datetime('now', 'localtime', '-1 minutes'), 'MZ01', '普通内科门诊', 'D002', '林医生', '咽痛'),
-  (2102, 3, 'O', datetime('now', 'localtime'), 'MZ01', '普通内科门诊', 'D002', '林医生', '咽痛');
-INSERT INTO HIS_Diagnosis (AdmID, DiagType, DiaTypeCode, MainFlag, DiagCode, DiagName, DiagTime, DeptName, DocCode, DocName) VALUES
-  (2101, '1', 'OPD', '1', 'J02.900', '急性咽炎', datetime('now', 'localtime'), '普通内科门诊', 'D002', '林医生'),
-  (2102, '1', 'OPD', '1', 'J02.900', '急性咽炎', datetime('now', 'localtime'), '普通内科门诊', 'D002', '林医生');
-INSERT INTO HIS_Prescription (PrescNo, AdmID, DocCode, DeptCode, DeptName, PrescTime, ValiDays) VALUES
-  ('RX2101001', 2101, 'D002', 'MZ01', '普通内科门诊', datetime('now', 'localtime'), 3), ('RX2102001', 2102, 'D002', 'MZ01', '普通内科门诊', datetime('now', 'localtime'), 3);
-INSERT INTO HIS_Fee (AdmID, PrescNo, ItemCode, ItemName, Spec, Unit, Qty, Price, OccurTime, DeptCode, DeptName, DocCode, DocName, Usage, Frequency, Dose, Days, ValidFlag) VALUES
-  (2101, 'RX2101001', 'Y0001', '阿莫西林胶囊', '0.25g*24粒', '盒', 2, 18.5, datetime('now', 'localtime'), 'MZ01', '普通内科门诊', 'D002', '林医生', '口服', '每日三次', '0.5g', 3, 'Y'),
-  (2102, 'RX2102001', 'Y0001', '阿莫西林胶囊', '0.25g*24粒', '盒', 1, 18.5, datetime('now', 'localtime'), 'MZ01', '普通内科门诊', 'D002', '林医生', '口服', '每日三次', '0.5g', 3, 'Y');
 
 -- == insurance platform ==
 INSERT INTO BS_MedInsuInterface VALUES (1, '深圳市医保', '440300', 1, 'H44030300001', '示例医院', 'http://127.0.0.1:8090/center', '', '440300', 'DordaVik.dll', 1, 1);
