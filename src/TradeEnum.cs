@@ -71,6 +71,8 @@ namespace DordaVik
         [Trade("1314", "中医疾病目录下载")] CMDiseaseDirectory,
         [Trade("1315", "中医证候目录下载")] CMSyndromeDirectory,
         [Trade("1901", "字典表查询")] DictionaryDownload,
+        [Trade("5203", "结算信息查询")] SettlementInfoQuery,
+        [Trade("5205", "人员慢特病用药记录查询")] PsnChronicDrugQuery,
     }
 
     public static class TradeEnumExtension

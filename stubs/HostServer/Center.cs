@@ -8,6 +8,8 @@ namespace HostServer
     {
         public static object Handle(JObject req)
         {
+            string infno = (string)req["infno"];
+            if (infno == "5203" || infno == "5205") return CenterQuery.Handle(infno, (JObject)req["input"]["data"]);
             throw new NotImplementedException();
         }
     }

@@ -8,6 +8,8 @@ namespace HostServer
     {
         public static object Handle(JObject req)
         {
+            JObject reply = InsuDirectory.Handle((string)req["code"], (JObject)req["params"][0]);
+            if (reply != null) return reply;
             throw new NotImplementedException();
         }
     }
