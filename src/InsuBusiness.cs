@@ -568,7 +568,7 @@ namespace DordaVik
                         break;
                     case "Exception":
                         HandleException frmException = new HandleException();
-                        if (frmException.ShowDialog() == DialogResult.OK)
+                        if (frmException.ShowDialog() != DialogResult.OK)
                         {
                             outParam = (JsonHelper.setExceptionJson(-100, "", "已退出异常处理界面")).ToString();
                             return outParam;
@@ -704,26 +704,12 @@ namespace DordaVik
 
         /// <summary>
         /// With no insuAdmObj, the print screen opens for the user to choose a record. With one,
-        /// the screen is built for that record and printing starts at once without showing the
-        /// screen.
+        /// the screen is built for that record: exactly one settlement prints at once without
+        /// showing the screen, none or several open it (SettleBillPrintProcess).
         /// </summary>
         private void printFastReport()
         {
-            SettlementBillPrint sbp;
-            string insuAdmObj = JsonHelper.getDestValue(joInParam, "insuAdmObj");
-            if (insuAdmObj == "")
-            {
-                sbp = new SettlementBillPrint();
-                sbp.ShowDialog();
-            }
-            else
-            {
-                JObject joInput = JObject.Parse(insuAdmObj);
-                sbp = new SettlementBillPrint(joInput);
-                string groupId = JsonHelper.getDestValue((JObject)Global.curEvt.jaSession[0], "groupID");
-                DataTable dt = (DataTable)sbp.dgvSettlRecord.DataSource;
-                sbp.btnPrint_Click(null, null); //快速报表打印结算单
-            }
+            new SettleBillPrintProcess().Process(joInParam);
         }
 
         /// <summary>

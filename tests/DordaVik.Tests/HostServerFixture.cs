@@ -34,8 +34,7 @@ namespace DordaVik.Tests
                 RedirectStandardOutput = true,
             });
             server.StandardOutput.ReadLine();
-            server.OutputDataReceived += (s, e) => { };
-            server.BeginOutputReadLine();
+            new Thread(() => server.StandardOutput.ReadToEnd()) { IsBackground = true }.Start();
             Use();
         }
 
