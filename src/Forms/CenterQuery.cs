@@ -13,9 +13,9 @@ namespace DordaVik.Forms
     /// </summary>
     public class CenterQuery : Form
     {
-        private TextBox tbPsnNo = new TextBox();
-        private TextBox tbSetlID = new TextBox();
-        private TextBox tbMdtrtID = new TextBox();
+        private TextBox tbPsnNo = new TextBox { Name = "tbPsnNo" };
+        private TextBox tbSetlID = new TextBox { Name = "tbSetlID" };
+        private TextBox tbMdtrtID = new TextBox { Name = "tbMdtrtID" };
         private DateTimePicker dtST = new DateTimePicker();
         private DateTimePicker dtED = new DateTimePicker();
         public DataGridView dgvResult1 = new DataGridView();
@@ -29,14 +29,14 @@ namespace DordaVik.Forms
             Text = "中心查询";
             Size = new Size(1100, 650);
             StartPosition = FormStartPosition.CenterScreen;
-            FlowLayoutPanel pnlTop = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 40, Padding = new Padding(5) };
+            FlowLayoutPanel pnlTop = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 70, Padding = new Padding(5) };
             dtST.Format = dtED.Format = DateTimePickerFormat.Custom;
             dtST.CustomFormat = dtED.CustomFormat = "yyyy-MM-dd HH:mm:ss";
             dtST.Width = dtED.Width = 160;
             dtST.Value = DateTime.Today.AddDays(1 - DateTime.Today.Day);
             dtED.Value = DateTime.Today.AddDays(1).AddSeconds(-1);
-            Button btnQueryDrug = new Button { Text = "用药记录查询", AutoSize = true };
-            Button btnQuerySettl = new Button { Text = "结算信息查询", AutoSize = true };
+            Button btnQueryDrug = new Button { Name = "btnQueryDrug", Text = "用药记录查询", AutoSize = true };
+            Button btnQuerySettl = new Button { Name = "btnQuerySettl", Text = "结算信息查询", AutoSize = true };
             Button btnClose = new Button { Text = "关闭" };
             btnQueryDrug.Click += btnQueryDrug_Click;
             btnQuerySettl.Click += btnQuerySettl_Click;
@@ -87,7 +87,7 @@ namespace DordaVik.Forms
                 MessageBox.Show("用药记录查询失败：" + err);
                 return;
             }
-            dgvResult1.DataSource = toTable(joRtn["output"]["feedetail"]);
+            dgvResult1.DataSource = joRtn["output"]["feedetail"].ToObject<DataTable>();
         }
 
         /// <summary>
@@ -105,13 +105,8 @@ namespace DordaVik.Forms
                 MessageBox.Show("结算信息查询失败：" + err);
                 return;
             }
-            dgvSettlResult3.DataSource = toTable(new JArray(joRtn["output"]["setlinfo"]));
-            dgvSettlResultDetail3.DataSource = toTable(joRtn["output"]["setldetail"]);
-        }
-
-        private static DataTable toTable(JToken rows)
-        {
-            return rows.ToObject<DataTable>();
+            dgvSettlResult3.DataSource = new JArray(joRtn["output"]["setlinfo"]).ToObject<DataTable>();
+            dgvSettlResultDetail3.DataSource = joRtn["output"]["setldetail"].ToObject<DataTable>();
         }
     }
 }

@@ -15,8 +15,8 @@ namespace DordaVik.Forms
     public class SettlementBillPrint : Form
     {
         public DataGridView dgvSettlRecord = new DataGridView();
-        private TextBox tbPatName = new TextBox();
-        private TextBox tbAdmID = new TextBox();
+        private TextBox tbPatName = new TextBox { Name = "tbPatName" };
+        private TextBox tbAdmID = new TextBox { Name = "tbAdmID" };
         private DateTimePicker dtST = new DateTimePicker();
         private DateTimePicker dtED = new DateTimePicker();
 
@@ -52,7 +52,7 @@ namespace DordaVik.Forms
             Text = "医保结算单打印";
             Size = new Size(1000, 600);
             StartPosition = FormStartPosition.CenterScreen;
-            FlowLayoutPanel pnlTop = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 40, Padding = new Padding(5) };
+            FlowLayoutPanel pnlTop = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 70, Padding = new Padding(5) };
             dtST.Format = dtED.Format = DateTimePickerFormat.Custom;
             dtST.CustomFormat = dtED.CustomFormat = "yyyy-MM-dd HH:mm:ss";
             dtST.Width = dtED.Width = 160;

@@ -42,5 +42,42 @@ namespace DordaVik.Tests
             new STA().ToPutOnRecord();
             Assert.True(opened);
         }
+
+        /// <summary>A stored settlement in the center: visit, one drug fee, settlement; returns setl_id.</summary>
+        private static string CenterSettlement(string psnNo)
+        {
+            InvokeHelper inv = new InvokeHelper();
+            JObject reg = inv.invokeCenterService(TradeEnum.OutpatientRegistration, new JObject { { "data", new JObject { { "psn_no", psnNo },
+                { "insutype", "310" }, { "med_type", "11" }, { "ipt_otp_no", "MZ" + DateTime.Now.Ticks } } } });
+            string mdtrtId = JsonHelper.getDestValue(reg, "output.data.mdtrt_id");
+            inv.invokeCenterService(TradeEnum.OutpatientFeeUpload, new JObject { { "feedetail", new JArray(new JObject { { "feedetl_sn", "1" },
+                { "mdtrt_id", mdtrtId }, { "psn_no", psnNo }, { "med_list_codg", "XJ01CRA184E001010101924" }, { "cnt", 2 }, { "pric", 25.8 } }) } });
+            JObject setl = inv.invokeCenterService(TradeEnum.OutpatientSettlement, new JObject { { "data", new JObject { { "psn_no", psnNo },
+                { "mdtrt_id", mdtrtId }, { "insutype", "310" } } } });
+            return JsonHelper.getDestValue(setl, "output.setlinfo.setl_id");
+        }
+
+        [Fact]
+        public void CenterQueryFillsItsGrids()
+        {
+            string setlId = CenterSettlement("44030000000001");
+            int drugRows = 0, settlRows = 0, detailRows = 0;
+            Screens.When<CenterQuery>(f =>
+            {
+                Find<TextBox>(f, "tbPsnNo").Text = "44030000000001";
+                Find<Button>(f, "btnQueryDrug").PerformClick();
+                drugRows = f.dgvResult1.Rows.Count;
+                Find<TextBox>(f, "tbSetlID").Text = setlId;
+                Find<Button>(f, "btnQuerySettl").PerformClick();
+                settlRows = f.dgvSettlResult3.Rows.Count;
+                detailRows = f.dgvSettlResultDetail3.Rows.Count;
+                f.Close();
+            });
+            new STA().CenterQuery();
+            Assert.NotEqual("", setlId);
+            Assert.True(drugRows >= 1);
+            Assert.Equal(1, settlRows);
+            Assert.Equal(1, detailRows);
+        }
     }
 }
