@@ -34,6 +34,7 @@ namespace DordaVik.Tests
                 RedirectStandardOutput = true,
             });
             server.StandardOutput.ReadLine();
+            // Mono does not allow async reads after a sync read on the same stream: drain the rest on a thread.
             new Thread(() => server.StandardOutput.ReadToEnd()) { IsBackground = true }.Start();
             Use();
         }
