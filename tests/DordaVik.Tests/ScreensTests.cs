@@ -79,5 +79,20 @@ namespace DordaVik.Tests
             Assert.Equal(1, settlRows);
             Assert.Equal(1, detailRows);
         }
+
+        [Fact]
+        public void PrintOneSettlementAtOnceElseOpensScreen()
+        {
+            Global.curEvt.jaSession = new JArray(new JObject { { "groupID", "1" } });
+            Global.pat = new Patients { adm_Dr = 880001 };
+            string setlId = "P" + DateTime.Now.Ticks;
+            Assert.True(0 == new MIIrisServices().saveSettlement(JObject.Parse("{\"output\":{\"setlinfo\":{\"setl_id\":\"" + setlId
+                + "\",\"psn_name\":\"张三\",\"medfee_sumamt\":51.6,\"fund_pay_sumamt\":36.12,\"acct_pay\":15.48,\"psn_cash_pay\":0}}}"), out string err), err);
+            string png = Path.Combine(Environment.CurrentDirectory, "Print", "结算单_" + setlId + ".png");
+            SettlementBillPrint f = new SettlementBillPrint(JObject.Parse("{\"admID\":\"880001\"}"));
+            Assert.Equal(1, ((DataTable)f.dgvSettlRecord.DataSource).Rows.Count);
+            f.btnPrint_Click(null, null);
+            Assert.True(File.Exists(png));
+        }
     }
 }
