@@ -21,12 +21,16 @@ namespace DordaVik.Business
             errorMessage = "";
             try
             {
-                // Loops while the result is 0, so a download that keeps returning 0 repeats with a
-                // freshly queried max version each pass; any nonzero result ends the loop.
+                // 逐版本下载，直到最大版本号不再变化（已是最新）或下载出错；
+                // 已下载过一次后，中心再无更新版本的数据（下载不成功）即为下载完成
+                string lastVersion = null;
+                bool downloaded = false;
                 while (result == 0)
                 {
                     JObject joResult = mIS.getDirectoryMaxVersionNO(directoryType);
                     string version = joResult["result"]["MaxVersionNO"].ToString();
+                    if (version == lastVersion) break;
+                    lastVersion = version;
                     // Subscribers are told of the new version before the download starts, and only
                     // when the version is non-empty.
                     if (!string.IsNullOrEmpty(version) && VerChangeEvent != null)
@@ -37,7 +41,12 @@ namespace DordaVik.Business
                     // result drives the loop; its error message is also replaced.
                     result = JsonHelper.parseIrisRtnValue(joResult, out errorMessage);
                     result = SingleDownload(version, directoryType, uiProcessBar, out errorMessage);
-
+                    if (result != 0 && downloaded)
+                    {
+                        errorMessage = "";
+                        return 0;
+                    }
+                    downloaded = true;
                 }
                 return result;
             }

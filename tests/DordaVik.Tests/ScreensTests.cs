@@ -89,10 +89,57 @@ namespace DordaVik.Tests
             Assert.True(0 == new MIIrisServices().saveSettlement(JObject.Parse("{\"output\":{\"setlinfo\":{\"setl_id\":\"" + setlId
                 + "\",\"psn_name\":\"张三\",\"medfee_sumamt\":51.6,\"fund_pay_sumamt\":36.12,\"acct_pay\":15.48,\"psn_cash_pay\":0}}}"), out string err), err);
             string png = Path.Combine(Environment.CurrentDirectory, "Print", "结算单_" + setlId + ".png");
-            SettlementBillPrint f = new SettlementBillPrint(JObject.Parse("{\"admID\":\"880001\"}"));
-            Assert.Equal(1, ((DataTable)f.dgvSettlRecord.DataSource).Rows.Count);
-            f.btnPrint_Click(null, null);
+            new SettleBillPrintProcess().Process(JObject.Parse("{\"insuAdmObj\":{\"admID\":\"880001\"}}"));
             Assert.True(File.Exists(png));
+            // no settlement for this admission: the screen opens with no rows
+            int rows = -1;
+            Screens.When<SettlementBillPrint>(f => { rows = ((DataTable)f.dgvSettlRecord.DataSource).Rows.Count; f.Close(); });
+            new SettleBillPrintProcess().Process(JObject.Parse("{\"insuAdmObj\":{\"admID\":\"880002\"}}"));
+            Assert.Equal(0, rows);
+        }
+
+        private static JArray Catalogue(int hisType)
+        {
+            return (JArray)new InvokeHelper().invokeInsuService(JsonHelper.setIrisInpar("09010142", new JObject { { "Interface_Dr", Global.inf.InsuCurrencyCataLogue != 0 ? Global.inf.InsuCurrencyCataLogue : Global.inf.interfaceDr },
+                { "HisType", hisType } }).ToString(), "")["result"]["data"];
+        }
+
+        [Fact]
+        public void BasicDataDownloadsOneCatalogueType()
+        {
+            foreach (string dir in new[] { "YBDLOAD", "Download" })
+                if (Directory.Exists(dir)) Directory.Delete(dir, true);
+            MedDirDownloadProcess process = new MedDirDownloadProcess();
+            string version = "";
+            process.VerChangeEvent += (s, v) => version = v;
+            Assert.True(0 == process.AutoDownload(2, new Sunny.UI.UIProcessBar(), out string err), err);
+            Assert.Single(Catalogue(3), r => (string)r["Code"] == "C01020100101000000001" && (string)r["VersionNO"] == "20230101000001");
+            Assert.Equal("20230101000001", version);
+            // the center has no newer version: reported, nothing changes
+            Assert.NotEqual(0, new MedDirDownloadProcess().AutoDownload(2, new Sunny.UI.UIProcessBar(), out err));
+            Assert.Contains("20230101000001", err);
+            Assert.Single(Catalogue(3), r => (string)r["Code"] == "C01020100101000000001");
+        }
+
+        [Fact]
+        public void BasicDataAddsAndEditsAnEntry()
+        {
+            string code = "T" + DateTime.Now.Ticks;
+            Screens.When<BasicData>(f =>
+            {
+                Find<ComboBox>(f, "cbxDirecType").SelectedIndex = 1;
+                Screens.When<AddSingleDirectory>(a => { Find<TextBox>(a, "tbCode").Text = code; Find<TextBox>(a, "tbName").Text = "新增项目"; Find<Button>(a, "btnYes").PerformClick(); });
+                Find<Button>(f, "btnAdd").PerformClick();
+                DataGridView dgv = Find<DataGridView>(f, "dgvDirectory");
+                dgv.CurrentCell = dgv.Rows.Cast<DataGridViewRow>().Last(r => r.Cells["Code"].Value.ToString() == code).Cells["Name"];
+                Screens.When<AddSingleDirectory>(a => { Find<TextBox>(a, "tbName").Text = "修改项目"; Find<Button>(a, "btnYes").PerformClick(); });
+                Find<Button>(f, "btnEdit").PerformClick();
+                Find<Button>(f, "btnOK").PerformClick();
+            });
+            Assert.Equal(DialogResult.OK, new BasicData().ShowDialog());
+            JArray rows = Catalogue(2);
+            Assert.Single(rows, r => (string)r["Code"] == code);
+            Assert.Equal("修改项目", (string)rows.First(r => (string)r["Code"] == code)["Name"]);
         }
     }
 }
