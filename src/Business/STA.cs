@@ -13,5 +13,21 @@ namespace DordaVik.Business
         {
             new PrescriptionCirculation(Global.pat.certNO ?? "").ShowDialog();
         }
+
+        /// <summary>
+        /// 备案
+        /// </summary>
+        public void ToPutOnRecord()
+        {
+            new ToPutOnRecordForm().ShowDialog();
+        }
+
+        /// <summary>
+        /// 中心查询
+        /// </summary>
+        public void CenterQuery()
+        {
+            new Forms.CenterQuery().ShowDialog();
+        }
     }
 }

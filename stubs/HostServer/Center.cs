@@ -59,6 +59,7 @@ namespace HostServer
                 case "9102": return LoadFile(S(d, "file_qury_no"), S(d, "filename"));
                 case "1301": case "1302": case "1303": case "1305": case "1306": case "1307": case "1308": case "1309":
                 case "1310": case "1311": case "1313": case "1314": case "1315": case "1901": return Ok(Catalog(infno, d));
+                case "5203": case "5205": return CenterQuery.Handle(infno, d);
                 case "7101": return Ok(RxUpload(input));
                 case "7102": return Ok(RxSign(d));
                 case "7103": return Ok(RxFile(d));

@@ -27,6 +27,8 @@ namespace HostServer
             JArray ps = req["params"] as JArray ?? new JArray();
             JObject p = ps.Count > 0 && ps[0] is JObject first ? first : new JObject();
             object[] adm = { V(p["Hospital_Dr"]), V(p["Interface_Dr"]), V(p["Adm_Dr"]) };
+            JObject catalogue = InsuDirectory.Handle(code, p);
+            if (catalogue != null) return catalogue;
             if (code == "09010014") return Db.Reply(Sql(p));
             if (SqlCodes.Contains(code)) return Rows(Sql(p));
             switch (code)

@@ -32,7 +32,14 @@ CREATE TABLE HB_Dictionary (ID INTEGER PRIMARY KEY, Interface_Dr INTEGER, InsuCo
 CREATE TABLE HB_DictionaryDataDetail (ID INTEGER PRIMARY KEY, HBDictionary_Dr INTEGER, Code TEXT, Descripts TEXT);
 CREATE TABLE HB_MedInsuDirectory (ID INTEGER PRIMARY KEY, Interface_Dr INTEGER, HisType INTEGER, Code TEXT, Name TEXT,
   ChargeItemLevel TEXT, ChargeItemType TEXT, ListType TEXT, Specification TEXT, VersionNO TEXT,
-  UseFlag TEXT DEFAULT '1', ValidFlag INTEGER DEFAULT 1);
+  UseFlag TEXT DEFAULT '1', ValidFlag INTEGER DEFAULT 1,
+  -- the rest of a catalogue entry (目录维护 AddSingleDirectory, 目录导入)
+  HisTypeName TEXT, LocateCode TEXT, LocateName TEXT, DrugSafetyStandardCode TEXT, DosageFormCode TEXT, DosageFormName TEXT,
+  CategoryCode TEXT, CategoryName TEXT, SpecificationCode TEXT, UnitOfPackag TEXT, UnitOfValuation TEXT, StartDate TEXT,
+  EndDate TEXT, PinyinSearchCode TEXT, Instructions TEXT, ExceptContent TEXT, Connotation TEXT, Note TEXT, ApprovalNO TEXT,
+  VersionName TEXT, SpecialFlag TEXT, LimitFlag TEXT, LimitRange TEXT, UniqueRecordNO TEXT, NationalCode TEXT,
+  NationalName TEXT, Manufacturers TEXT, UpdateTime TEXT, Company TEXT, CumulativeNegativeBurdenFlag TEXT,
+  MinPackagingQuantity TEXT);
 -- HIS 项目与医保目录的对照
 CREATE TABLE HB_MedInsuDirectoryContrast (ID INTEGER PRIMARY KEY, Interface_Dr INTEGER, HisCode TEXT, HisName TEXT,
   Directory_Dr INTEGER, ValidFlag INTEGER DEFAULT 1);
