@@ -59,6 +59,7 @@ namespace HostServer
                 case "9102": return LoadFile(S(d, "file_qury_no"), S(d, "filename"));
                 case "1301": case "1302": case "1303": case "1305": case "1306": case "1307": case "1308": case "1309":
                 case "1310": case "1311": case "1313": case "1314": case "1315": case "1901": return Ok(Catalog(infno, d));
+                case "5203": case "5205": return CenterQuery.Handle(infno, d);
                 case "7101": return Ok(RxUpload(input));
                 case "7102": return Ok(RxSign(d));
                 case "7103": return Ok(RxFile(d));
@@ -610,7 +611,7 @@ namespace HostServer
             foreach (string k in "long_rx_flag,prsc_time,rx_type_code,rx_type_name,vali_days,vali_end_time".Split(','))
                 o[k] = S(body, k);
             o["rx_detl_list"] = body["rxdrugdetail"] ?? body["rx_drug_detail"] ?? new JArray();
-            o["rx_otpinfo"] = body["mdtrtinfo"] ?? new JObject();
+            o["rx_otpinfo"] = new JObject((body["mdtrtinfo"] as JObject ?? new JObject()).Properties().Where(f => f.Value is JValue));
             o["rx_dise_list"] = body["diseinfo"] ?? new JArray();
             return o;
         }

@@ -74,7 +74,7 @@ namespace DordaVik.Tests
         [Fact]
         public void OutpatientSettlementM5AndCancelM5C()
         {
-            JObject req = Request("M5", "{'admID':'2101','recordID':'R2101','billID':'B2101'}");
+            JObject req = Request("M5", "{'admID':'2701','recordID':'R2701','billID':'B2701'}");
             new HisMainBusiness().GetSettlementHisInfo("M5", req, out Global.pat);
             Cashier("440301199001011234", "310");
             JObject rtn = Reply(new OPSettlementService().Charge("SettlementOP", req));
@@ -82,7 +82,7 @@ namespace DordaVik.Tests
             Assert.NotEqual("", setlId);
             AssertSplit(setlId);
 
-            JObject cancel = Request("M5C", "{'admID':'2101'}", "{'psn_no':'" + Global.pat.psn_no + "','mdtrt_id':'" + Global.pat.mdtrtID + "','setl_id':'" + setlId + "','insuplc_admdvs':'440300'}");
+            JObject cancel = Request("M5C", "{'admID':'2701'}", "{'psn_no':'" + Global.pat.psn_no + "','mdtrt_id':'" + Global.pat.mdtrtID + "','setl_id':'" + setlId + "','insuplc_admdvs':'440300'}");
             new HisMainBusiness().GetSettlementHisInfo("M5C", cancel, out Global.pat);
             Reply(new OPSettlementService().DisCharge((JObject)cancel["params"][0]));
             Global.pat.settlID = "99999";
@@ -97,14 +97,14 @@ namespace DordaVik.Tests
             Screens.When<ChooseCard>(f => { f.cardType = "02"; f.tbID.Text = "440301199001011234"; f.DialogResult = DialogResult.OK; });
             Screens.Close<PatientInsuInfo>(DialogResult.OK);
             Assert.Equal(0, new PatientService().readPatientInfo(out string patInfo));
-            JObject z2 = Request("Z2", "{'admID':'1101'}");
+            JObject z2 = Request("Z2", "{'admID':'1701'}");
             z2["params"][0]["patientInfo"] = JObject.Parse(patInfo);
             hBus.GetRegPatInfo("Z2", z2, out Global.pat);
             Screens.When<InpatientRegistration>(f => { f.diseCodg = "J18.900"; f.diseName = "肺炎"; f.DialogResult = DialogResult.OK; });
             Ok(new InpatientRegistionProcess().Process((JObject)z2["params"][0]));
 
-            string adm = "{'admID':'1101','psn_no':'" + Global.pat.psn_no + "','mdtrt_id':'" + Global.pat.mdtrtID + "','insuplc_admdvs':'440300','psn_name':'张三','disDateTime':'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'}";
-            JObject z3 = Request("Z3", "{'billID':'B1101'}", adm);
+            string adm = "{'admID':'1701','psn_no':'" + Global.pat.psn_no + "','mdtrt_id':'" + Global.pat.mdtrtID + "','insuplc_admdvs':'440300','psn_name':'张三','disDateTime':'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'}";
+            JObject z3 = Request("Z3", "{'billID':'B1701'}", adm);
             hBus.GetFeeHisInfo("Z3", z3, out Global.pat);
             Ok(new InpatientFeeUploadProcess().Process((JObject)z3["params"][0]));
 
@@ -113,20 +113,20 @@ namespace DordaVik.Tests
                 Screens.Close<InpatientRegistration>(DialogResult.OK);
                 Screens.Close<SettlementForm>(DialogResult.OK);
             }
-            JObject z4 = Request("Z4", "{'billID':'B1101'}", adm);
+            JObject z4 = Request("Z4", "{'billID':'B1701'}", adm);
             hBus.GetSettlementHisInfo("Z4", z4, out Global.pat);
             Global.pat.RYorCY = "2";
             Ok(new IPPreSettlementProcess().Process((JObject)z4["params"][0]));
 
-            JObject z5 = Request("Z5", "{'admID':'1101','billID':'B1101'}", adm);
+            JObject z5 = Request("Z5", "{'admID':'1701','billID':'B1701'}", adm);
             hBus.GetSettlementHisInfo("Z5", z5, out Global.pat);
             Global.pat.RYorCY = "2";
             JObject rtn = Reply(new IPSettlementService().Charge("", (JObject)z5["params"][0]));
             string setlId = JsonHelper.getDestValue(rtn, "result.output.setlinfo.setl_id");
-            // 1101: bed 3×45 in the center catalogue, fund 70% of it; X-ray 80 self-paid
+            // 1701: bed 3×45 in the center catalogue, fund 70% of it; X-ray 80 self-paid
             Assert.Equal(94.5m, (decimal)AssertSplit(setlId)["FundPaySumamt"]);
 
-            JObject z5c = Request("Z5C", "{'admID':'1101','billID':'B1101'}", adm.Replace("'admID'", "'setl_id':'" + setlId + "','admID'"));
+            JObject z5c = Request("Z5C", "{'admID':'1701','billID':'B1701'}", adm.Replace("'admID'", "'setl_id':'" + setlId + "','admID'"));
             hBus.GetSettlementHisInfo("Z5C", z5c, out Global.pat);
             Reply(new IPSettlementService().DisCharge((JObject)z5c["params"][0]));
             Global.pat.settlID = "99999";
@@ -138,7 +138,7 @@ namespace DordaVik.Tests
 
         private static string Mobile(string businessType, string order)
         {
-            return Request(businessType, "{'admID':'2102','billID':'M2102','payAuthNo':'AUTH2102','psn_no':'44030000000001','insutype':'310',"
+            return Request(businessType, "{'admID':'2702','billID':'M2702','payAuthNo':'AUTH2702','psn_no':'44030000000001','insutype':'310',"
                 + "'mdtrt_cert_type':'02','mdtrt_cert_no':'440301199001011234','insuplc_admdvs':'440300'" + order + "}").ToString();
         }
 
@@ -150,7 +150,7 @@ namespace DordaVik.Tests
             Assert.Equal(0, mp.MobilePaySettlement(out string s));
             JObject ord = (JObject)Reply(s)["result"];
             Assert.Equal("6", (string)ord["ordStas"]);
-            JObject fee = (JObject)mis.DynamicQuery("SELECT SUM(det_item_fee_sumamt) AS Sumamt FROM BS_MedInsuFeeUpload WHERE Adm_Dr=2102", "费用")["result"]["data"][0];
+            JObject fee = (JObject)mis.DynamicQuery("SELECT SUM(det_item_fee_sumamt) AS Sumamt FROM BS_MedInsuFeeUpload WHERE Adm_Dr=2702", "费用")["result"]["data"][0];
             Assert.Equal((decimal)fee["Sumamt"], (decimal)ord["feeSumamt"]);
 
             string order = ",'payOrdId':'" + ord["payOrdId"] + "','payToken':'" + ord["payToken"] + "'";

@@ -1,0 +1,145 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DordaVik.Business;
+using DordaVik.Forms;
+using DordaVik.Helper;
+using DordaVik.Variables;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace DordaVik.Tests
+{
+    [Collection("HostServer")]
+    public class ScreensTests
+    {
+        public ScreensTests(HostServerFixture fx)
+        {
+            fx.Use();
+        }
+
+        private static T Find<T>(Control f, string name) where T : Control
+        {
+            return (T)f.Controls.Find(name, true)[0];
+        }
+
+        [Fact]
+        public void NamedScreensAnswerOkAndCancel()
+        {
+            foreach (Func<Form> open in new Func<Form>[] { () => new HandleException(), () => new ToRecordChoose(),
+                () => new DualChannelRecordForm(), () => new MedInsuQuery(), () => new ToPutOnRecordForm() })
+            {
+                foreach (DialogResult r in new[] { DialogResult.OK, DialogResult.Cancel })
+                {
+                    Screens.Close<Form>(r);
+                    Assert.Equal(r, open().ShowDialog());
+                }
+            }
+            bool opened = false;
+            Screens.When<ToPutOnRecordForm>(f => { opened = true; f.Close(); });
+            new STA().ToPutOnRecord();
+            Assert.True(opened);
+        }
+
+        /// <summary>A stored settlement in the center: visit, one drug fee, settlement; returns setl_id.</summary>
+        private static string CenterSettlement(string psnNo)
+        {
+            InvokeHelper inv = new InvokeHelper();
+            JObject reg = inv.invokeCenterService(TradeEnum.OutpatientRegistration, new JObject { { "data", new JObject { { "psn_no", psnNo },
+                { "insutype", "310" }, { "med_type", "11" }, { "ipt_otp_no", "MZ" + DateTime.Now.Ticks } } } });
+            string mdtrtId = JsonHelper.getDestValue(reg, "output.data.mdtrt_id");
+            inv.invokeCenterService(TradeEnum.OutpatientFeeUpload, new JObject { { "feedetail", new JArray(new JObject { { "feedetl_sn", "1" },
+                { "mdtrt_id", mdtrtId }, { "psn_no", psnNo }, { "med_list_codg", "XJ01CRA184E001010101924" }, { "cnt", 2 }, { "pric", 25.8 } }) } });
+            JObject setl = inv.invokeCenterService(TradeEnum.OutpatientSettlement, new JObject { { "data", new JObject { { "psn_no", psnNo },
+                { "mdtrt_id", mdtrtId }, { "insutype", "310" } } } });
+            return JsonHelper.getDestValue(setl, "output.setlinfo.setl_id");
+        }
+
+        [Fact]
+        public void CenterQueryFillsItsGrids()
+        {
+            string setlId = CenterSettlement("44030000000001");
+            int drugRows = 0, settlRows = 0, detailRows = 0;
+            Screens.When<CenterQuery>(f =>
+            {
+                Find<TextBox>(f, "tbPsnNo").Text = "44030000000001";
+                Find<Button>(f, "btnQueryDrug").PerformClick();
+                drugRows = f.dgvResult1.Rows.Count;
+                Find<TextBox>(f, "tbSetlID").Text = setlId;
+                Find<Button>(f, "btnQuerySettl").PerformClick();
+                settlRows = f.dgvSettlResult3.Rows.Count;
+                detailRows = f.dgvSettlResultDetail3.Rows.Count;
+                f.Close();
+            });
+            new STA().CenterQuery();
+            Assert.NotEqual("", setlId);
+            Assert.True(drugRows >= 1);
+            Assert.Equal(1, settlRows);
+            Assert.Equal(1, detailRows);
+        }
+
+        [Fact]
+        public void PrintOneSettlementAtOnceElseOpensScreen()
+        {
+            Global.curEvt.jaSession = new JArray(new JObject { { "groupID", "1" } });
+            Global.pat = new Patients { adm_Dr = 880001 };
+            string setlId = "P" + DateTime.Now.Ticks;
+            Assert.True(0 == new MIIrisServices().saveSettlement(JObject.Parse("{\"output\":{\"setlinfo\":{\"setl_id\":\"" + setlId
+                + "\",\"psn_name\":\"张三\",\"medfee_sumamt\":51.6,\"fund_pay_sumamt\":36.12,\"acct_pay\":15.48,\"psn_cash_pay\":0}}}"), out string err), err);
+            string png = Path.Combine(Environment.CurrentDirectory, "Print", "结算单_" + setlId + ".png");
+            new SettleBillPrintProcess().Process(JObject.Parse("{\"insuAdmObj\":{\"admID\":\"880001\"}}"));
+            Assert.True(File.Exists(png));
+            // no settlement for this admission: the screen opens with no rows
+            int rows = -1;
+            Screens.When<SettlementBillPrint>(f => { rows = ((DataTable)f.dgvSettlRecord.DataSource).Rows.Count; f.Close(); });
+            new SettleBillPrintProcess().Process(JObject.Parse("{\"insuAdmObj\":{\"admID\":\"880002\"}}"));
+            Assert.Equal(0, rows);
+        }
+
+        private static JArray Catalogue(int hisType)
+        {
+            return (JArray)new InvokeHelper().invokeInsuService(JsonHelper.setIrisInpar("09010142", new JObject { { "Interface_Dr", Global.inf.InsuCurrencyCataLogue != 0 ? Global.inf.InsuCurrencyCataLogue : Global.inf.interfaceDr },
+                { "HisType", hisType } }).ToString(), "")["result"]["data"];
+        }
+
+        [Fact]
+        public void BasicDataDownloadsOneCatalogueType()
+        {
+            foreach (string dir in new[] { "YBDLOAD", "Download" })
+                if (Directory.Exists(dir)) Directory.Delete(dir, true);
+            MedDirDownloadProcess process = new MedDirDownloadProcess();
+            string version = "";
+            process.VerChangeEvent += (s, v) => version = v;
+            Assert.True(0 == process.AutoDownload(2, new Sunny.UI.UIProcessBar(), out string err), err);
+            Assert.Single(Catalogue(3), r => (string)r["Code"] == "C01020100101000000001" && (string)r["VersionNO"] == "20230101000001");
+            Assert.Equal("20230101000001", version);
+            // the center has no newer version: reported, nothing changes
+            Assert.NotEqual(0, new MedDirDownloadProcess().AutoDownload(2, new Sunny.UI.UIProcessBar(), out err));
+            Assert.Contains("20230101000001", err);
+            Assert.Single(Catalogue(3), r => (string)r["Code"] == "C01020100101000000001");
+        }
+
+        [Fact]
+        public void BasicDataAddsAndEditsAnEntry()
+        {
+            string code = "T" + DateTime.Now.Ticks;
+            Screens.When<BasicData>(f =>
+            {
+                Find<ComboBox>(f, "cbxDirecType").SelectedIndex = 1;
+                Screens.When<AddSingleDirectory>(a => { Find<TextBox>(a, "tbCode").Text = code; Find<TextBox>(a, "tbName").Text = "新增项目"; Find<Button>(a, "btnYes").PerformClick(); });
+                Find<Button>(f, "btnAdd").PerformClick();
+                DataGridView dgv = Find<DataGridView>(f, "dgvDirectory");
+                dgv.CurrentCell = dgv.Rows.Cast<DataGridViewRow>().Last(r => r.Cells["Code"].Value.ToString() == code).Cells["Name"];
+                Screens.When<AddSingleDirectory>(a => { Find<TextBox>(a, "tbName").Text = "修改项目"; Find<Button>(a, "btnYes").PerformClick(); });
+                Find<Button>(f, "btnEdit").PerformClick();
+                Find<Button>(f, "btnOK").PerformClick();
+            });
+            Assert.Equal(DialogResult.OK, new BasicData().ShowDialog());
+            JArray rows = Catalogue(2);
+            Assert.Single(rows, r => (string)r["Code"] == code);
+            Assert.Equal("修改项目", (string)rows.First(r => (string)r["Code"] == code)["Name"]);
+        }
+    }
+}
