@@ -102,9 +102,9 @@ namespace PTControl
                     DataGridView.CurrentCell = DataGridView.Rows[row].Cells[0];
                 e.Handled = true;
             }
-            else if (e.KeyCode == Keys.Enter && DataGridView.Visible && row >= 0)
+            else if (e.KeyCode == Keys.Enter && DataGridView.Visible && DataGridView.Rows.Count > 0)
             {
-                Choose(DataGridView.Rows[row]);
+                Choose(DataGridView.Rows[Math.Max(row, 0)]);
                 e.Handled = e.SuppressKeyPress = true;
             }
             else if (e.KeyCode == Keys.Escape)
