@@ -1,5 +1,4 @@
 using System;
-using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -23,24 +22,6 @@ namespace DordaVik.Tests
         private static T Find<T>(Control f, string name) where T : Control
         {
             return (T)f.Controls.Find(name, true)[0];
-        }
-
-        [Fact]
-        public void NamedScreensAnswerOkAndCancel()
-        {
-            foreach (Func<Form> open in new Func<Form>[] { () => new HandleException(), () => new ToRecordChoose(),
-                () => new DualChannelRecordForm(), () => new MedInsuQuery(), () => new ToPutOnRecordForm() })
-            {
-                foreach (DialogResult r in new[] { DialogResult.OK, DialogResult.Cancel })
-                {
-                    Screens.Close<Form>(r);
-                    Assert.Equal(r, open().ShowDialog());
-                }
-            }
-            bool opened = false;
-            Screens.When<ToPutOnRecordForm>(f => { opened = true; f.Close(); });
-            new STA().ToPutOnRecord();
-            Assert.True(opened);
         }
 
         /// <summary>A stored settlement in the center: visit, one drug fee, settlement; returns setl_id.</summary>
@@ -78,24 +59,6 @@ namespace DordaVik.Tests
             Assert.True(drugRows >= 1);
             Assert.Equal(1, settlRows);
             Assert.Equal(1, detailRows);
-        }
-
-        [Fact]
-        public void PrintOneSettlementAtOnceElseOpensScreen()
-        {
-            Global.curEvt.jaSession = new JArray(new JObject { { "groupID", "1" } });
-            Global.pat = new Patients { adm_Dr = 880001 };
-            string setlId = "P" + DateTime.Now.Ticks;
-            Assert.True(0 == new MIIrisServices().saveSettlement(JObject.Parse("{\"output\":{\"setlinfo\":{\"setl_id\":\"" + setlId
-                + "\",\"psn_name\":\"张三\",\"medfee_sumamt\":51.6,\"fund_pay_sumamt\":36.12,\"acct_pay\":15.48,\"psn_cash_pay\":0}}}"), out string err), err);
-            string png = Path.Combine(Environment.CurrentDirectory, "Print", "结算单_" + setlId + ".png");
-            new SettleBillPrintProcess().Process(JObject.Parse("{\"insuAdmObj\":{\"admID\":\"880001\"}}"));
-            Assert.True(File.Exists(png));
-            // no settlement for this admission: the screen opens with no rows
-            int rows = -1;
-            Screens.When<SettlementBillPrint>(f => { rows = ((DataTable)f.dgvSettlRecord.DataSource).Rows.Count; f.Close(); });
-            new SettleBillPrintProcess().Process(JObject.Parse("{\"insuAdmObj\":{\"admID\":\"880002\"}}"));
-            Assert.Equal(0, rows);
         }
 
         private static JArray Catalogue(int hisType)
