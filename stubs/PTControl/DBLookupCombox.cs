@@ -102,15 +102,21 @@ namespace PTControl
                     DataGridView.CurrentCell = DataGridView.Rows[row].Cells[0];
                 e.Handled = true;
             }
-            else if (e.KeyCode == Keys.Enter && DataGridView.Visible && DataGridView.Rows.Count > 0)
-            {
-                Choose(DataGridView.Rows[Math.Max(row, 0)]);
-                e.Handled = e.SuppressKeyPress = true;
-            }
             else if (e.KeyCode == Keys.Escape)
             {
                 DataGridView.Visible = false;
             }
+        }
+
+        /// <summary>下拉表格显示时回车选中当前行（无当前行时为第一行），不交给窗体的确定按钮</summary>
+        protected override bool ProcessDialogKey(Keys keyData)
+        {
+            if (keyData == Keys.Enter && DataGridView.Visible && DataGridView.Rows.Count > 0)
+            {
+                Choose(DataGridView.CurrentRow ?? DataGridView.Rows[0]);
+                return true;
+            }
+            return base.ProcessDialogKey(keyData);
         }
 
         /// <summary>按输入内容对 sKeyWords 各字段做 LIKE 筛选，并把下拉表格显示在文本框下方</summary>
