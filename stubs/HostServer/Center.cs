@@ -377,7 +377,9 @@ namespace HostServer
         private static JObject Sums(JObject d, string begnKey, string endKey, string cond, params object[] args)
         {
             string end = S(d, endKey);
-            return (JObject)Db.Query("SELECT COUNT(*) cnt, IFNULL(SUM(medfee_sumamt),0) medfee, IFNULL(SUM(fund_pay_sumamt),0) fund, IFNULL(SUM(acct_pay),0) acct FROM center_setl WHERE vali_flag=1 AND setl_time>=@p0 AND setl_time<=@p1" + cond,
+            // a cancelled settlement stands as itself and its reversal: two bills that net to zero, as the hospital records them
+            return (JObject)Db.Query("SELECT IFNULL(SUM(2-vali_flag),0) cnt, IFNULL(SUM(medfee_sumamt*vali_flag),0) medfee, IFNULL(SUM(fund_pay_sumamt*vali_flag),0) fund, "
+                + "IFNULL(SUM(acct_pay*vali_flag),0) acct FROM center_setl WHERE setl_time>=@p0 AND setl_time<=@p1" + cond,
                 new object[] { S(d, begnKey), end.Length == 10 ? end + " 23:59:59" : end }.Concat(args).ToArray())[0];
         }
 
