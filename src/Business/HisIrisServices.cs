@@ -40,22 +40,7 @@ namespace DordaVik.Business
         /// </summary>
         private int invoke(string code, JObject joParam, string desc, bool whole, out string outParam)
         {
-            try
-            {
-                JObject joRtn = invoker.invokeHisService(JsonHelper.setIrisInpar(code, joParam).ToString(), desc);
-                if (JsonHelper.parseIrisRtnValue(joRtn, out outParam) != 0)
-                {
-                    outParam = desc + "：" + outParam;
-                    return -1;
-                }
-                outParam = whole ? joRtn.ToString() : JsonHelper.getDestValue(joRtn, "result");
-                return 0;
-            }
-            catch (Exception ex)
-            {
-                outParam = desc + "：" + ex.Message;
-                return -1;
-            }
+            return invoker.invokeIrisService(Global.hisConfig, code, joParam, desc, whole, out outParam);
         }
 
         private JObject query(string code, JObject joParam, string desc)

@@ -45,22 +45,7 @@ namespace DordaVik.Business
         /// </summary>
         private int invoke(string code, JObject joParam, string desc, bool whole, out string outParam)
         {
-            try
-            {
-                JObject joRtn = invoker.invokeInsuService(JsonHelper.setIrisInpar(code, joParam).ToString(), desc);
-                if (JsonHelper.parseIrisRtnValue(joRtn, out outParam) != 0)
-                {
-                    outParam = desc + "：" + outParam;
-                    return -1;
-                }
-                outParam = whole ? joRtn.ToString() : JsonHelper.getDestValue(joRtn, "result");
-                return 0;
-            }
-            catch (Exception ex)
-            {
-                outParam = desc + "：" + ex.Message;
-                return -1;
-            }
+            return invoker.invokeIrisService(Global.insuConfig, code, joParam, desc, whole, out outParam);
         }
 
         //按路径取对象，没有时为空对象

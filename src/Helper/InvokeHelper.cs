@@ -58,6 +58,21 @@ namespace DordaVik.Helper
             return invokeIrisService(Global.hisConfig, json, desc);
         }
 
+        /// <summary>
+        /// 调用HIS或医保平台服务 {"code":code,"params":[joParam]}：成功返回0，outParam 为整个返回报文（whole）或其 result；失败返回-1，outParam 为错误信息
+        /// </summary>
+        public int invokeIrisService(IrisConfigue config, string code, JObject joParam, string desc, bool whole, out string outParam)
+        {
+            JObject joRtn = invokeIrisService(config, JsonHelper.setIrisInpar(code, joParam).ToString(), desc);
+            if (JsonHelper.parseIrisRtnValue(joRtn, out outParam) != 0)
+            {
+                outParam = desc + "：" + outParam;
+                return -1;
+            }
+            outParam = whole ? joRtn.ToString() : JsonHelper.getDestValue(joRtn, "result");
+            return 0;
+        }
+
         private JObject invokeIrisService(IrisConfigue config, string json, string desc)
         {
             try

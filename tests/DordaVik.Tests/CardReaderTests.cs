@@ -18,7 +18,7 @@ namespace DordaVik.Tests
             Environment.SetEnvironmentVariable("DORDAVIK_CARD", file);
         }
 
-        public const string Card = "area=440300\ncertno=440301199001011234\ncardno=A01234567\nsn=SN0001\nname=张三\nidtype=01\nectoken=EC0001\ninsuorg=440300\n";
+        public const string Card = "area=440300\ncertno=440301199001011234\ncardno=A01234567\nsn=440300D156000005A01234567\nname=张三\nidtype=01\nectoken=EC0001\ninsuorg=440300\n";
 
         [Fact]
         public void ReadsSocialSecurityCardAndIdCard()

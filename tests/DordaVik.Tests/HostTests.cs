@@ -22,7 +22,6 @@ namespace DordaVik.Tests
     {
         private static readonly string Requests = Path.Combine(HostServerFixture.Bin, "..", "example", "requests");
         // the social-security card serials are the ones the center has on file
-        private const string Zhangsan = "area=440300\ncertno=440301199001011234\ncardno=A01234567\nsn=440300D156000005A01234567\nname=张三\nidtype=01\nectoken=EC0001\ninsuorg=440300\n";
         private const string Lisi = "area=440300\ncertno=440301198505052345\ncardno=B12345678\nsn=440300D156000005B12345678\nname=李四\nidtype=01\nectoken=EC0002\ninsuorg=440300\n";
         private readonly HostServerFixture fx;
         private readonly InsuBusiness insu;
@@ -119,7 +118,7 @@ namespace DordaVik.Tests
             Assert.Equal("李四", (string)m1["output"]["baseinfo"]["psn_name"]);
             Assert.Equal("390", (string)m1["selectedInsuInfo"]["insutype"]);
 
-            CardReaderTests.PutCard(Zhangsan);
+            CardReaderTests.PutCard(CardReaderTests.Card);
             Screens.When<ChooseCard>(f => { f.cardType = "03"; f.DialogResult = DialogResult.OK; });
             Screens.Close<PatientInsuInfo>(DialogResult.OK);
             JObject z1 = JObject.Parse(insu.GetPatientInfo(Req("Z1")));
@@ -247,13 +246,13 @@ namespace DordaVik.Tests
         [Fact]
         public void SelfServiceGetPatientInfoOPRegOPSettl()
         {
-            CardReaderTests.PutCard(Zhangsan);
+            CardReaderTests.PutCard(CardReaderTests.Card);
             Assert.Equal("张三", (string)JObject.Parse(insu.SelfServiceMachine(Req("SS_GetPatientInfo")))["output"]["baseinfo"]["psn_name"]);
             CardReaderTests.PutCard(Lisi);
             Assert.Equal("S", (string)Reply(insu.SelfServiceMachine(Req("SS_OPReg")))["result"]["hisInsuInfo"]["status"]);
 
             Analysis(true);
-            CardReaderTests.PutCard(Zhangsan);
+            CardReaderTests.PutCard(CardReaderTests.Card);
             int warnings = 0;
             Screens.When<PreAndInProcessAnalysisForm>(f =>
             {
@@ -294,7 +293,7 @@ namespace DordaVik.Tests
         {
             CardReaderTests.PutCard(Lisi);
             Assert.Contains("校验HIS与医保姓名是否一致", insu.SelfServiceMachine(Req("SS_IPInReg")));
-            CardReaderTests.PutCard(Zhangsan);
+            CardReaderTests.PutCard(CardReaderTests.Card);
             Assert.Equal("登记成功", Message(insu.SelfServiceMachine(Req("SS_IPInReg"))));
             Assert.Contains("取消医保登记成功", Message(insu.SelfServiceMachine(Req("SS_IPInRegCancel", new { mdtrt_id = Global.pat.mdtrtID }))));
 

@@ -14,7 +14,6 @@ namespace DordaVik.Tests
     public class KioskTests
     {
         // what is on the card: the social-security card serial is the one the center has on file
-        private const string Zhangsan = "area=440300\ncertno=440301199001011234\ncardno=A01234567\nsn=440300D156000005A01234567\nname=张三\nidtype=01\nectoken=EC0001\ninsuorg=440300\n";
         private readonly HostServerFixture fx;
 
         public KioskTests(HostServerFixture fx)
@@ -73,7 +72,7 @@ namespace DordaVik.Tests
         {
             foreach (string[] c in new[] { new[] { "03", "H44030305189" }, new[] { "04", "" }, new[] { "02", "" } })
             {
-                CardReaderTests.PutCard(Zhangsan);
+                CardReaderTests.PutCard(CardReaderTests.Card);
                 Start("GetPatientInfo", c[0], 0, hospitalNO: c[1]);
                 JObject jo = JObject.Parse(new Business.Core.SelfServiceMachine.PatientService().GetPatientInfo());
                 Assert.Equal("张三", (string)jo["output"]["baseinfo"]["psn_name"]);
