@@ -102,40 +102,39 @@ namespace DordaVik.Business
             return invoke("05010007", joParam, "取消HIS医保登记", true, out outParam);
         }
 
+        /// <summary>
+        /// 预结算、结算信息回写HIS：入参与中心结算信息
+        /// </summary>
+        private int writeBack(string code, string desc, JObject joInParam, JObject joSetlinfo, out string outParam)
+        {
+            JObject joParam = newParam(Global.pat);
+            joParam.Add("inParam", joInParam);
+            joParam.Add("setlinfo", joSetlinfo);
+            return invoke(code, joParam, desc, true, out outParam);
+        }
+
         //门诊预结算信息回写
         public int preSettlement(JObject joSettlement, JObject joSetlinfo, out string outParam)
         {
-            JObject joParam = newParam(Global.pat);
-            joParam.Add("inParam", joSettlement);
-            joParam.Add("setlinfo", joSetlinfo);
-            return invoke("05010009", joParam, "回写HIS门诊预结算信息", true, out outParam);
+            return writeBack("05010009", "回写HIS门诊预结算信息", joSettlement, joSetlinfo, out outParam);
         }
 
         //住院预结算信息回写
         public int preSettlementInfo(JObject joHosp, JObject joSetlinfo, out string outParam)
         {
-            JObject joParam = newParam(Global.pat);
-            joParam.Add("inParam", joHosp);
-            joParam.Add("setlinfo", joSetlinfo);
-            return invoke("05010010", joParam, "回写HIS住院预结算信息", true, out outParam);
+            return writeBack("05010010", "回写HIS住院预结算信息", joHosp, joSetlinfo, out outParam);
         }
 
         //住院结算信息回写：result 为HIS结算信息
         public int returnInpatSettlementInfo(JObject joInput, JObject joSetlinfo, out string outParam)
         {
-            JObject joParam = newParam(Global.pat);
-            joParam.Add("inParam", joInput);
-            joParam.Add("setlinfo", joSetlinfo);
-            return invoke("05010011", joParam, "回写HIS住院结算信息", true, out outParam);
+            return writeBack("05010011", "回写HIS住院结算信息", joInput, joSetlinfo, out outParam);
         }
 
         //门诊结算信息回写：result 为HIS结算信息
         public int returnOutpatSettlementInfo(JObject joInput, JObject joSetlinfo, out string outParam)
         {
-            JObject joParam = newParam(Global.pat);
-            joParam.Add("inParam", joInput);
-            joParam.Add("setlinfo", joSetlinfo);
-            return invoke("05010012", joParam, "回写HIS门诊结算信息", true, out outParam);
+            return writeBack("05010012", "回写HIS门诊结算信息", joInput, joSetlinfo, out outParam);
         }
 
         //取消HIS结算信息（joInput 可为空）
