@@ -654,11 +654,10 @@ namespace DordaVik
                         break;
                     case "HistoryPrescriptionQuery":
                         string funNO = JsonHelper.getDestValue(joInParam, "funNO");
-                        // The trade is chosen by the request's funNO. The query's own reply is not
-                        // returned to the caller.
+                        // The trade is chosen by the request's funNO; the query's reply goes back to the caller.
                         TradeEnum te = TradeEnum.DEFAULT.GetByCode(funNO);
                         OtherQueryProcess oqp = new OtherQueryProcess(te);
-                        oqp.Process(JObject.Parse(InParam));
+                        outParam = oqp.Process(JObject.Parse(InParam)).Data;
                         break;
                     case "DualChannelRecord":
                         DualChannelRecordForm dcr = new DualChannelRecordForm();

@@ -2126,8 +2126,7 @@ namespace DordaVik.Business
                     warn_type = "2";
                 JObject warns = new JObject();
                 warns.Add("warn_rslt_id", jrId);
-                // The disposal way and reason come from global settings, which are set elsewhere
-                // before feedback.
+                // The disposal way and reason are set by the analysis screen when the operator continues.
                 warns.Add("dspo_way", Global.Set.dspoWay);
                 warns.Add("dspo_way_rea", Global.Set.dspoWayRea);
                 JArray joArayWarns = new JArray();

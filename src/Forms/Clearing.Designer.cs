@@ -541,6 +541,7 @@ namespace DordaVik.Forms
             dgvSettlSummary.TabIndex = 0;
             dgvSettlSummary.ZoomScaleRect = new System.Drawing.Rectangle(0, 0, 0, 0);
             dgvSettlSummary.RowStateChanged += dgvSettlSummary_RowStateChanged;
+            dgvSettlSummary.CellDoubleClick += dgvSettlSummary_CellDoubleClick;
             // 
             // cmsCheck
             // 

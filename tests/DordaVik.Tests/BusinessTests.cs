@@ -103,11 +103,13 @@ namespace DordaVik.Tests
                 DataTable dt = (DataTable)f.dgvResult.DataSource;
                 finding = dt.Rows.Count + " " + dt.Rows[0]["rule_id"];
                 jrID = f.JrID;
-                f.DialogResult = DialogResult.OK;
+                f.txtReason.Text = "临床需要";
+                ((Button)f.AcceptButton).PerformClick();
             });
             Assert.Equal(0, hBus.PreAnalysis("4", "", out string msg));
             Assert.Equal("1 R0003", finding);
-            Assert.NotEqual("", jrID);
+            JObject warn = (JObject)mIS.DynamicQuery("SELECT dspo_way, dspo_way_rea FROM center_warn WHERE jr_id=" + jrID, "")["result"]["data"][0];
+            Assert.Equal("1 临床需要", warn["dspo_way"] + " " + warn["dspo_way_rea"]);
 
             Assert.Equal(0, hBus.InProcessAnalysis(out msg));
 

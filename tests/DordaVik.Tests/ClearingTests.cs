@@ -95,6 +95,8 @@ namespace DordaVik.Tests
             Assert.Equal(new[] { "对总账成功" }, Click("tsmCheck_Single_Click"));
             Assert.Equal(new[] { "批量对账全部成功！" }, Click("tsmCheck_Batch_Click"));
             Select("dgvSettlSummary", 0);
+            typeof(DataGridView).GetMethod("OnCellDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Get<UIDataGridView>("dgvSettlSummary"), new object[] { new DataGridViewCellEventArgs(0, 0) });
+            Assert.True(Rows("dgvHisSettlRec").Rows.Count > 0);
             Assert.Empty(Click("tsmCheckDetail_Single_Click"));
             Assert.True(Rows("dgvCenterSettlRec").Rows.Count > 0);
             Assert.Equal(Rows("dgvHisSettlRec").Rows.Count, Rows("dgvCenterSettlRec").Rows.Count);

@@ -233,7 +233,7 @@ namespace DordaVik.Tests
             Screens.When<PreAndInProcessAnalysisForm>(f => { finding = ((System.Data.DataTable)f.dgvResult.DataSource).Rows[0]["rule_id"].ToString(); f.DialogResult = DialogResult.OK; });
             Reply(insu.AgentFun(Req("PreAndInProcessAnalysis")));
             Assert.Equal("R0003", finding);
-            Assert.Equal("", insu.AgentFun(Req("HistoryPrescriptionQuery")));
+            Assert.NotEmpty(Reply(insu.AgentFun(Req("HistoryPrescriptionQuery")))["result"]["output"]["feedetail"]);
         }
 
         [Fact]
