@@ -30,9 +30,6 @@ namespace DordaVik.Forms
     /// <summary>备案选择（AgentFun "HospitalRegister"）</summary>
     public class ToRecordChoose : OkCancelDialog { public ToRecordChoose() : base("备案选择") { } }
 
-    /// <summary>双通道备案（AgentFun "DualChannelRecord"）</summary>
-    public class DualChannelRecordForm : OkCancelDialog { public DualChannelRecordForm() : base("双通道备案") { } }
-
     /// <summary>医保查询（AgentFun "MedInsuQuery"）</summary>
     public class MedInsuQuery : OkCancelDialog { public MedInsuQuery() : base("医保查询") { } }
 

@@ -210,8 +210,6 @@ namespace DordaVik.Tests
             Assert.Equal("", insu.AgentFun(Req("MedInsuQuery")));
             Screens.Close<ToRecordChoose>(DialogResult.OK);
             Assert.Equal("", insu.AgentFun(Req("HospitalRegister")));
-            Screens.Close<DualChannelRecordForm>(DialogResult.OK);
-            Assert.Equal("", insu.AgentFun(Req("DualChannelRecord")));
             foreach (string job in new[] { "Log", "RecordUpload" })
             {
                 Screens.Close<Form>(DialogResult.OK);
@@ -223,6 +221,29 @@ namespace DordaVik.Tests
             Assert.Equal("", insu.AgentFun(Req("ToPutOnRecord")));
             OnItsThread<CenterQuery>();
             Assert.Equal("", insu.AgentFun(Req("CenterQuery")));
+        }
+
+        [Fact]
+        public void AgentFunDualChannelRecordAddsListsAndCancels()
+        {
+            string listed = "", left = "";
+            Screens.When<DualChannelRecordForm>(f =>
+            {
+                try
+                {
+                    f.tbPsnNo.Text = "44030000000001";
+                    f.tbDclaDetlSn.Text = "SCD0001";
+                    f.tbInsutype.Text = "310";
+                    f.btnSave.PerformClick();
+                    listed = string.Join(",", f.dgvRecord.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["trt_dcla_detl_sn"].Value));
+                    f.dgvRecord.CurrentCell = f.dgvRecord.Rows[0].Cells[0];
+                    f.btnCancelRecord.PerformClick();
+                    left = f.dgvRecord.Rows.Count.ToString();
+                }
+                finally { f.DialogResult = DialogResult.OK; }
+            });
+            Assert.Equal("", insu.AgentFun(Req("DualChannelRecord")));
+            Assert.Equal("SCD0001 0", listed + " " + left);
         }
 
         [Fact]
