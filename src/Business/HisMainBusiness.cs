@@ -393,6 +393,10 @@ namespace DordaVik.Business
                 outParam = "异常：" + e.Message;
                 return -1;
             }
+            finally
+            {
+                chooseCardForm.Dispose();
+            }
         }
         #endregion
         #region 获取患者信息 - 住院登记 & 门诊登记

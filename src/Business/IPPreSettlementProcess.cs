@@ -120,8 +120,10 @@ namespace DordaVik.Business
             JObject insurSetlInfo = JObject.Parse(outParam);
             if (hBus.showSettlementForm(insurSetlInfo, out outParam) != 0)
             {
-                // 收款员放弃预结算：撤销已办理的出院登记
-                new InpatientExitCancelProcess().Process(input);
+                // 收款员放弃预结算：撤销已办理的出院登记，撤销失败时一并提示
+                CallResult exitCancel = new InpatientExitCancelProcess().Process(input);
+                if (!exitCancel.Success)
+                    outParam = outParam + "；取消出院登记失败：" + exitCancel.ErrMsg;
                 return Exception(-1, "结算信息展示", outParam);
             }
 

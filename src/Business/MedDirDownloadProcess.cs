@@ -37,9 +37,9 @@ namespace DordaVik.Business
                     {
                         VerChangeEvent(this, version);
                     }
-                    // This parsed status is overwritten on the next line, so only the download
-                    // result drives the loop; its error message is also replaced.
+                    // A failed version query ends the download with its status and message.
                     result = JsonHelper.parseIrisRtnValue(joResult, out errorMessage);
+                    if (result != 0) return result;
                     result = SingleDownload(version, directoryType, uiProcessBar, out errorMessage);
                     if (result != 0 && downloaded)
                     {

@@ -25,6 +25,8 @@ namespace DordaVik.Business
 
         // 添加一个全局信号量，初始为1（表示资源可用），最大为1（只能有一个线程访问）
         private static readonly Semaphore semaphore = new Semaphore(1, 1);
+        // 初始化成功后保留的互斥体句柄
+        private static Mutex initializedMutex;
 
         // 读卡
         public override CallResult Process(JObject input)
@@ -116,11 +118,8 @@ namespace DordaVik.Business
 
                             JObject input2 = new JObject();
                             input2.Add("orgId", Global.inf.hospitalNO);
-                            // The check request sends only the first nine digits as text. For
-                            // example, 1234567890 becomes "123456789". A random value with fewer
-                            // than nine digits makes Substring throw, and the outer catch turns
-                            // that into an error result.
-                            input2.Add("outBizNo", outBizNo.ToString().Substring(0,9));
+                            // The check request sends the same outBizNo as the auth request.
+                            input2.Add("outBizNo", outBizNo);
                             input2.Add("authNo", authNo);
                             input2.Add("businessType", chooseCardForm.businessType);
                             input2.Add("operatorId", Global.user.ID);
@@ -182,7 +181,7 @@ namespace DordaVik.Business
                             Global.pat.certType = "01";
                             // The reader returns fields joined by '^', and field 1 is used as the
                             // certificate number.
-                            Global.pat.mdtrtcertNO = tools.getDestPosStrBySpliterCardInfo(outParam, 1, "^");
+                            Global.pat.certNO = Global.pat.mdtrtcertNO = tools.getDestPosStrBySpliterCardInfo(outParam, 1, "^");
                             Global.pat.insuplc_admdvs = Global.pat.card.SearchAdmCode;
                             iReadStatus = 0;
                         }
@@ -226,8 +225,9 @@ namespace DordaVik.Business
                                 if (cardReader.Init() != 0)
                                 {
                                     outParam = "读社保卡，初始化失败！";
-                                    // Returning here happens while the mutex is still owned and
-                                    // before ReleaseMutex.
+                                    // The mutex is released and closed, so the next read initializes again.
+                                    mutex.ReleaseMutex();
+                                    mutex.Dispose();
                                     return Error("读社保卡");
                                 }
 
@@ -239,6 +239,8 @@ namespace DordaVik.Business
                                 Global.writeLog_debug("初始化过程中发生异常: " + ex.Message);
                                 // 处理初始化失败的情况
                                 outParam = "初始化过程中发生错误！";
+                                mutex.ReleaseMutex();
+                                mutex.Dispose();
                                 return Error("初始化失败");
                             }
                         }
@@ -246,14 +248,15 @@ namespace DordaVik.Business
                         {
                             // 程序未退出时，已经执行初始化的逻辑
                             Global.writeLog_debug("Mutex 检测到已初始化！");
+                            mutex.Dispose();
                         }
                         // 释放互斥体
                         if (createdNew)
                         {
-                            // Release applies only to the creator, which owns the mutex; the
-                            // object is not disposed, so the name stays registered while the
-                            // handle is alive.
+                            // Release applies only to the creator, which owns the mutex; its
+                            // handle is kept, so the name stays registered while the program runs.
                             mutex.ReleaseMutex();
+                            initializedMutex = mutex;
                         }
 
                         if (cardReader.ReadCardBas(out cardInfo, out psnInfo) != 0)
@@ -312,6 +315,10 @@ namespace DordaVik.Business
             catch (Exception exp)
             {
                 return Error("异常：" + exp.Message);
+            }
+            finally
+            {
+                chooseCardForm.Dispose();
             }
         }
 

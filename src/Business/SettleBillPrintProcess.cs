@@ -38,6 +38,7 @@ namespace DordaVik.Business
                     settlementBillPrint.btnPrint_Click(null,null);
                 }   
             }
+            settlementBillPrint.Dispose();
             // The caller expects no data back from printing.
             return IrisReturn("", null);//不用返回
 

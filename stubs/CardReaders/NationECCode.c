@@ -56,7 +56,7 @@ void *NationEcTrans(const char *url, const char *in, char *out)
     if (!strcmp(type, "cn.nhsa.auth.check")) {
         if (!jget(in, "outBizNo", biz, sizeof biz) || !jget(in, "authNo", auth, sizeof auth) || !*biz)
             return fail(out, "入参缺少outBizNo或authNo");
-        if (auth[0] != 'A' || strncmp(auth + 1, biz, strlen(biz)))
+        if (auth[0] != 'A' || strcmp(auth + 1, biz))
             return fail(out, "authNo与outBizNo不匹配");
     } else if (strcmp(type, "ec.query")) {
         snprintf(err, sizeof err, "不支持的transType:%s", type);

@@ -124,6 +124,16 @@ namespace DordaVik.Tests
             JObject z1 = JObject.Parse(insu.GetPatientInfo(Req("Z1")));
             Assert.Equal("44030000000001", (string)z1["output"]["baseinfo"]["psn_no"]);
             Assert.Equal("03", (string)z1["selectedInsuInfo"]["mdtrt_cert_type"]);
+
+            // face authentication: the check carries the auth's outBizNo, a random number (several reads)
+            CardReaderTests.PutCard(Lisi);
+            for (int i = 0; i < 8; i++)
+            {
+                Screens.When<ChooseCard>(f => { f.cardType = "05"; f.DialogResult = DialogResult.OK; });
+                Screens.Close<PatientInsuInfo>(DialogResult.OK);
+                string face = insu.GetPatientInfo(Req("M1"));
+                Assert.True(face.Contains("李四"), face);
+            }
         }
 
         [Fact]
