@@ -169,6 +169,7 @@ namespace DordaVik
                 tbCode.Text = dr["Code"].ToString();
                 tbName.Text = dr["Name"].ToString();
                 tbLocateCode.Text = dr["LocateCode"].ToString();
+                tbLocateName.Text = dr["LocateName"].ToString();
                 tbSafetyCode.Text = dr["DrugSafetyStandardCode"].ToString();
                 tbDosageName.Text = dr["DosageFormName"].ToString();
                 tbDosageCode.Text = dr["DosageFormCode"].ToString();
@@ -198,11 +199,11 @@ namespace DordaVik
                 tbNationalName.Text = dr["NationalName"].ToString();
                 tbManufacturers.Text = dr["Manufacturers"].ToString();
                 tbMinPackagingQuantity.Text= dr["MinPackagingQuantity"].ToString();
-                // cbxListType is matched by its Code value through SelectedValue.
-                // cbxChargeItemType is matched below by its display name, so the record has to
-                // hold the name for that field.
+                tbCompany.Text = dr["Company"].ToString();
+                // Both combos are matched by their Code value through SelectedValue, as
+                // AssignToJoParam stores the codes.
                 cbxListType.SelectedValue= dr["ListType"].ToString();
-                SetSelectValue(cbxChargeItemType, dr["ChargeItemType"].ToString());
+                cbxChargeItemType.SelectedValue= dr["ChargeItemType"].ToString();
                 if (dr["ChargeItemLevel"].ToString()!="")
                 {
                     // ChargeItemLevel is stored 1-based while the combo index is 0-based, so "2"
@@ -250,15 +251,15 @@ namespace DordaVik
             joPamam.Add("Name", tbName.Text);
             // The combo index is 0-based but HisType is sent 1-based, so index 0 becomes HisType
             // 1.
-            joPamam.Add("HisType", direcType + 1);
+            joPamam.Add("HisType", cbxDirecType.SelectedIndex + 1);
             joPamam.Add("HisTypeName", strType);
             joPamam.Add("LocateCode", tbLocateCode.Text);
             joPamam.Add("LocateName", tbLocateName.Text);
             joPamam.Add("DrugSafetyStandardCode", tbSafetyCode.Text);
             joPamam.Add("DosageFormCode", tbDosageCode.Text);
             joPamam.Add("DosageFormName", tbDosageName.Text);
-            joPamam.Add("CategoryCode", tbCategory.Text);
-            joPamam.Add("CategoryName", "");
+            joPamam.Add("CategoryCode", "");
+            joPamam.Add("CategoryName", tbCategory.Text);
             joPamam.Add("Specification", tbSpecification.Text);
             joPamam.Add("SpecificationCode", "");
             joPamam.Add("UnitOfPackag", tbUnitOfPackag.Text);
@@ -803,7 +804,7 @@ namespace DordaVik
             this.lbNationalName.Name = "lbNationalName";
             this.lbNationalName.Size = new System.Drawing.Size(97, 15);
             this.lbNationalName.TabIndex = 44;
-            this.lbNationalName.Text = "国家项目编码";
+            this.lbNationalName.Text = "国家项目名称";
             // 
             // tbNationalName
             // 
@@ -821,7 +822,7 @@ namespace DordaVik
             this.lbNationalCode.Name = "lbNationalCode";
             this.lbNationalCode.Size = new System.Drawing.Size(97, 15);
             this.lbNationalCode.TabIndex = 46;
-            this.lbNationalCode.Text = "国家项目名称";
+            this.lbNationalCode.Text = "国家项目编码";
             // 
             // tbNationalCode
             // 

@@ -1,5 +1,8 @@
+using System.Linq;
 using System.Management;
 using System.Net;
+using System.Net.NetworkInformation;
+using System.Net.Sockets;
 
 namespace DordaVik.Common
 {
@@ -47,14 +50,17 @@ namespace DordaVik.Common
         /// 同一台主机可以配置多个IP地址，通过GetHostAddresses根据主机名（本机）一次性读出来
         /// Vmwarm网卡是虚拟化出来的网卡，TCP/IP协议下的地址与本机网卡的地址一样
         /// </summary>
-        /// <returns>IP地址，取地址列表中索引为1的项（只有一项时取第一项）</returns>
+        /// <returns>IP地址，取有默认网关的网卡上的IPv4地址（都没有网关时取地址列表中的第一个IPv4地址）</returns>
         public string GetIP()
         {
             //创建会话端点实例
             //会话端点代表用于 TCP 连接的主机的网络标识， 可以使用 IP 地址或主机名标识主机。
             IPHostEntry localhost = Dns.GetHostEntry(Dns.GetHostName());//读取对应域名的会话端点
-            //取IPAddress数组中索引为1的地址作为本地Ip地址（只有一个地址时取该地址）
-            string localIp = localhost.AddressList[localhost.AddressList.Length > 1 ? 1 : 0].ToString();
+            //取有默认网关的网卡（默认出口）上的IPv4地址作为本地Ip地址，都没有网关时取地址列表中的第一个IPv4地址（没有IPv4地址时取第一项）
+            IPAddress ip = NetworkInterface.GetAllNetworkInterfaces().Where(n => n.OperationalStatus == OperationalStatus.Up && n.GetIPProperties().GatewayAddresses.Count > 0)
+                .SelectMany(n => n.GetIPProperties().UnicastAddresses.Select(u => u.Address)).Concat(localhost.AddressList)
+                .FirstOrDefault(a => a.AddressFamily == AddressFamily.InterNetwork);
+            string localIp = (ip ?? localhost.AddressList[0]).ToString();
             return localIp;
         }
     }

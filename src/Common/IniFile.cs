@@ -57,8 +57,8 @@ namespace DordaVik.Common
         }
         public void DeleteAllSection()
         {
-            // A null section name is passed to the API as it stands.
-            WritePrivateProfileString(null, null, null, this.FullPath);
+            // Each section is removed in turn; a null section name would only flush the cache.
+            foreach (string section in getAllSectionName()) DeleteSection(section);
         }
     }
 }

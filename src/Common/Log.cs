@@ -111,15 +111,17 @@ namespace DordaVik.Common
                 //初始化文件路径
                 string filePath = DirectoryPath + "\\" + LogName;
                 //创建文件流，用于创建、打开、删除、保存、关闭文件
-                FileStream fileStream = new FileStream(filePath, FileMode.Append, FileAccess.Write);
+                using (FileStream fileStream = new FileStream(filePath, FileMode.Append, FileAccess.Write))
                 //创建写入流
-                StreamWriter writer = new StreamWriter(fileStream);
-                //写入信息
-                writer.WriteLine(content);
-                //关闭写入流
-                writer.Close();
-                //关闭文件流
-                fileStream.Close();
+                using (StreamWriter writer = new StreamWriter(fileStream))
+                {
+                    //写入信息
+                    writer.WriteLine(content);
+                    //关闭写入流
+                    writer.Close();
+                    //关闭文件流
+                    fileStream.Close();
+                }
             }
             catch (Exception)
             {

@@ -126,8 +126,8 @@ namespace DordaVik.Entity
         #region 自动调整列表宽度
         private static void DataGridView_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
-            // Runs only when both indexes are -1.
-            if (e.RowIndex == -1 && e.ColumnIndex == -1)
+            // Runs when a data cell (row and column index not -1) changes.
+            if (e.RowIndex != -1 && e.ColumnIndex != -1)
             {
                 // 值发生更改时自动调整列宽
                 AdjustColumnWidths((DataGridView)sender);
@@ -146,7 +146,7 @@ namespace DordaVik.Entity
                 foreach (DataGridViewRow row in dataGridView.Rows)
                 {
                     // Skips the new-row placeholder and empty cells, so a column with no values
-                    // keeps the header's byte count as its width.
+                    // keeps the header's width.
                     if (!row.IsNewRow && !string.IsNullOrEmpty(row.Cells[i].Value?.ToString()))
                     {
                         float cellWidth = CalculateVarCharLength(row.Cells[i].Value.ToString());
@@ -155,7 +155,7 @@ namespace DordaVik.Entity
                 }
 
                 // 设置列宽为计算得到的最大宽度
-                column.Width = (int)Math.Ceiling(maxWidth2) + 5;
+                column.Width = (int)Math.Ceiling(maxWidth2 * 6.5f) + 5;
             }
         }
         #endregion

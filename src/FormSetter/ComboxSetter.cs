@@ -36,7 +36,7 @@ namespace DordaVik.FormSetter
             }
 
             
-            // The fallback table is built but never bound, so cbx keeps whatever source it had.
+            // With no rows the empty fallback table is bound, so cbx keeps no stale items.
             if (array.Count == 0)
             {
                 DataTableSetter setter = new DataTableSetter();
@@ -47,10 +47,10 @@ namespace DordaVik.FormSetter
                 dt = (DataTable)array.ToObject(typeof(DataTable));
                 // Marks loaded rows unchanged, so they do not count as pending additions.
                 dt.AcceptChanges();
-                cbx.DataSource = dt;
-                cbx.DisplayMember = "InterfaceName";
-                cbx.ValueMember = "ID";
             }
+            cbx.DataSource = dt;
+            cbx.DisplayMember = "InterfaceName";
+            cbx.ValueMember = "ID";
             
         }
 
@@ -66,17 +66,18 @@ namespace DordaVik.FormSetter
             array = JArray.Parse(JsonHelper.getDestValue(root, "result.data"));
             if (array.Count == 0)
             {
-                DataTableSetter setter = new DataTableSetter();
-                dt = setter.setDgvInterfaceDataTable();
+                // No rows: an empty table of name and code is bound, so cbx keeps no stale items.
+                dt.Columns.Add("name");
+                dt.Columns.Add("code");
             }
             else
             {
                 dt = (DataTable)array.ToObject(typeof(DataTable));
                 dt.AcceptChanges();
-                cbx.DataSource = dt;
-                cbx.DisplayMember = "name";
-                cbx.ValueMember = "code";
             }
+            cbx.DataSource = dt;
+            cbx.DisplayMember = "name";
+            cbx.ValueMember = "code";
         }
 
         public string getCbxSelectedValue (UIComboBox cbx,string selectedName)

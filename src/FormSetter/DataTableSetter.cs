@@ -10,6 +10,7 @@ namespace DordaVik.FormSetter
         public DataTable setDgvInterfaceDataTable ()
         {
             DataTable table = new DataTable();
+            table.Columns.Add(new DataColumn("ID", typeof(string)));
             table.Columns.Add(new DataColumn("HospitalDr", typeof(string)));
             table.Columns.Add(new DataColumn("InterfaceID", typeof(string)));
             table.Columns.Add(new DataColumn("InterfaceName", typeof(string)));

@@ -7,6 +7,7 @@ using DordaVik.Forms;
 using DordaVik.Helper;
 using DordaVik.Variables;
 using Newtonsoft.Json.Linq;
+using Sunny.UI;
 using Xunit;
 
 namespace DordaVik.Tests
@@ -84,6 +85,13 @@ namespace DordaVik.Tests
             Assert.Single(Catalogue(3), r => (string)r["Code"] == "C01020100101000000001");
         }
 
+        /// <summary>The box a label of the dialog names: the next control in tab order, which the label's mnemonic reaches.</summary>
+        private static TextBox ByLabel(Form a, string label)
+        {
+            Control pnl = Find<Panel>(a, "pnlClient");
+            return (TextBox)pnl.GetNextControl(pnl.Controls.OfType<Label>().First(l => l.Text == label), true);
+        }
+
         [Fact]
         public void BasicDataAddsAndEditsAnEntry()
         {
@@ -91,7 +99,18 @@ namespace DordaVik.Tests
             Screens.When<BasicData>(f =>
             {
                 Find<ComboBox>(f, "cbxDirecType").SelectedIndex = 1;
-                Screens.When<AddSingleDirectory>(a => { Find<TextBox>(a, "tbCode").Text = code; Find<TextBox>(a, "tbName").Text = "新增项目"; Find<Button>(a, "btnYes").PerformClick(); });
+                Screens.When<AddSingleDirectory>(a =>
+                {
+                    Find<TextBox>(a, "tbCode").Text = code;
+                    Find<TextBox>(a, "tbName").Text = "新增项目";
+                    Find<TextBox>(a, "tbLocateName").Text = "省码名称";
+                    Find<TextBox>(a, "tbCategory").Text = "检查类";
+                    Find<TextBox>(a, "tbCompany").Text = "销售公司甲";
+                    Find<ComboBox>(a, "cbxChargeItemType").SelectedValue = "03";
+                    ByLabel(a, "国家项目编码").Text = "N0001";
+                    ByLabel(a, "国家项目名称").Text = "国家项目甲";
+                    Find<Button>(a, "btnYes").PerformClick();
+                });
                 Find<Button>(f, "btnAdd").PerformClick();
                 DataGridView dgv = Find<DataGridView>(f, "dgvDirectory");
                 dgv.CurrentCell = dgv.Rows.Cast<DataGridViewRow>().Last(r => r.Cells["Code"].Value.ToString() == code).Cells["Name"];
@@ -102,7 +121,37 @@ namespace DordaVik.Tests
             Assert.Equal(DialogResult.OK, new BasicData().ShowDialog());
             JArray rows = Catalogue(2);
             Assert.Single(rows, r => (string)r["Code"] == code);
-            Assert.Equal("修改项目", (string)rows.First(r => (string)r["Code"] == code)["Name"]);
+            JToken row = rows.First(r => (string)r["Code"] == code);
+            Assert.Equal("修改项目", (string)row["Name"]);
+            // the edit only renamed it: what was typed and picked on adding is kept, each under its own key
+            Assert.Equal(new[] { "省码名称", "检查类", "销售公司甲", "03", "N0001", "国家项目甲" },
+                new[] { "LocateName", "CategoryName", "Company", "ChargeItemType", "NationalCode", "NationalName" }.Select(k => (string)row[k]));
+        }
+
+        [Fact]
+        public void ClearingEmptiesTheDictionariesOfAnInterfaceWithoutThem()
+        {
+            // a second insurance interface on the platform, with no dictionaries of its own
+            InvokeHelper inv = new InvokeHelper();
+            Func<string, JObject> sql = s => inv.invokeInsuService(JsonHelper.setIrisInpar("09010019", new JObject { { "sqlStr", s } }).ToString(), "");
+            sql("INSERT INTO BS_MedInsuInterface (InterfaceName, InterfaceID, HospitalDr, HospitalNO, HospitalName, AreaCode, InsuCurrencyCataLogue, ValidFlag)"
+                + " VALUES ('第二医保接口', '440301', 1, 'H44030300001', '示例医院', '440300', 0, 1)");
+            Global.inf.interfaceDr = 1;
+            Clearing form = new Clearing();
+            try
+            {
+                form.Show();
+                UIComboBox insuType = Find<UIComboBox>(form, "cbxInsuType");
+                Assert.Equal(2, insuType.Items.Count);
+                Find<UIComboBox>(form, "cbxInterface").SelectedIndex = 1;
+                Assert.Equal(0, insuType.Items.Count);
+            }
+            finally
+            {
+                form.Dispose();
+                Global.inf.interfaceDr = 1;
+                sql("DELETE FROM BS_MedInsuInterface WHERE InterfaceName='第二医保接口'");
+            }
         }
     }
 }
