@@ -762,6 +762,8 @@ namespace DordaVik
             }
             finally
             {
+                // P1 chooses the platform's interface mapping for this request only.
+                Global.businessType = "";
                 Global.writeLog("PlatformDirectConnect 出参：" + outParam.Compress());
             }
         }

@@ -469,9 +469,10 @@ namespace DordaVik.Business
             // with the converted data and no error is reported.
             if (tools.ShowAppDiaglog(f) == DialogResult.OK)
             {
-                // The chosen record is written back to the top level under both selectedInsuInfo
-                // and selectedIdInfo. Later steps read their identity fields from there.
+                // The chosen insurance and identity records are written back to the top level under
+                // selectedInsuInfo and selectedIdInfo. Later steps read their identity fields from there.
                 JObject joIp = (JObject)jaInsuInfo[f.insuInfoIndex];
+                JObject joId = jaidetInfo.Count > 0 ? (JObject)jaidetInfo[f.idInfoIndex] : new JObject();
                 if (joIp != null)
                 {
                     joIp.Add("mdtrt_cert_type", Global.pat.mdtrtcertType);
@@ -489,11 +490,11 @@ namespace DordaVik.Business
                     }
                     if (joInput["selectedIdInfo"] != null)
                     {
-                        joInput["selectedIdInfo"] = joIp;//需要把选择好的信息用作之后所有的接口中所需的身份信息
+                        joInput["selectedIdInfo"] = joId;//需要把选择好的信息用作之后所有的接口中所需的身份信息
                     }
                     else
                     {
-                        joInput.Property("output").AddBeforeSelf(new JProperty("selectedIdInfo", joIp));
+                        joInput.Property("output").AddBeforeSelf(new JProperty("selectedIdInfo", joId));
                     }
 
                 }

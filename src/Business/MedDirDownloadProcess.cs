@@ -28,6 +28,9 @@ namespace DordaVik.Business
                 while (result == 0)
                 {
                     JObject joResult = mIS.getDirectoryMaxVersionNO(directoryType);
+                    // A failed version query ends the download with its status and message.
+                    result = JsonHelper.parseIrisRtnValue(joResult, out errorMessage);
+                    if (result != 0) return result;
                     string version = joResult["result"]["MaxVersionNO"].ToString();
                     if (version == lastVersion) break;
                     lastVersion = version;
@@ -37,9 +40,6 @@ namespace DordaVik.Business
                     {
                         VerChangeEvent(this, version);
                     }
-                    // A failed version query ends the download with its status and message.
-                    result = JsonHelper.parseIrisRtnValue(joResult, out errorMessage);
-                    if (result != 0) return result;
                     result = SingleDownload(version, directoryType, uiProcessBar, out errorMessage);
                     if (result != 0 && downloaded)
                     {

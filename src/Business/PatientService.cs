@@ -19,7 +19,7 @@ namespace DordaVik.Business
             try
             {
                 // 新患者：只保留HIS本次传入的就诊信息
-                Global.pat = new Patients { admID = Global.pat.admID, adm_Dr = Global.pat.adm_Dr, presetIDNO = Global.pat.presetIDNO };
+                Global.pat = new Patients { admID = Global.pat.admID, adm_Dr = Global.pat.adm_Dr, presetIDNO = Global.pat.presetIDNO, recordID = Global.pat.recordID, billID = Global.pat.billID };
                 CallResult rslt = new ReadCardProcess().Process(null);
                 if (!rslt.Success)
                 {

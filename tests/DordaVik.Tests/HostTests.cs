@@ -117,6 +117,7 @@ namespace DordaVik.Tests
             JObject m1 = JObject.Parse(insu.GetPatientInfo(Req("M1")));
             Assert.Equal("李四", (string)m1["output"]["baseinfo"]["psn_name"]);
             Assert.Equal("390", (string)m1["selectedInsuInfo"]["insutype"]);
+            Assert.Equal("2201", (string)m1["selectedIdInfo"]["psn_idet_type"]);
 
             CardReaderTests.PutCard(CardReaderTests.Card);
             Screens.When<ChooseCard>(f => { f.cardType = "03"; f.DialogResult = DialogResult.OK; });
@@ -180,8 +181,9 @@ namespace DordaVik.Tests
             Card("440301199001011234", "310");
             Screens.When<OutpatientRegistration>(f => { f.diseCodg = "J02.900"; f.diseName = "急性咽炎"; f.DialogResult = DialogResult.OK; });
             Screens.Close<SettlementForm>(DialogResult.OK);
-            JObject setl = (JObject)Reply(insu.Settlement(Req("M5")))["result"]["output"]["setlinfo"];
+            JObject m5 = (JObject)Reply(insu.Settlement(Req("M5")))["result"], setl = (JObject)m5["output"]["setlinfo"];
             Assert.Equal(28.5m, (decimal)setl["medfee_sumamt"]);
+            Assert.Equal("B2701", (string)m5["hisInsuInfo"]["billID"]);
             Assert.Equal("取消结算成功", Message(insu.Settlement(Req("M5C", new { mdtrt_id = (string)setl["mdtrt_id"], setl_id = (string)setl["setl_id"] }))));
             Assert.Contains("结算信息[99999]不存在", Message(insu.Settlement(Req("M5C", new { mdtrt_id = (string)setl["mdtrt_id"], setl_id = "99999" })), -1));
         }
@@ -272,6 +274,8 @@ namespace DordaVik.Tests
         {
             Assert.Equal("张三", (string)Reply(insu.PlatformDirectConnect(Req("PlatformDirectConnect")))["result"]["output"]["baseinfo"]["psn_name"]);
             Assert.Equal("李四", (string)Reply(insu.PlatformDirectConnect(Req("P1")))["result"]["output"]["baseinfo"]["psn_name"]);
+            // the platform's own interface form holds for the P1 request only
+            Reply(insu.Init(Req("Init")));
         }
 
         [Fact]
