@@ -21,8 +21,8 @@ namespace DordaVik.Forms
         {
             error = "";
             DataTable dt = (DataTable)dgvClearingSum.DataSource;
-            // Needs a selected row; with none, CurrentRow is null and this throws before anything
-            // is sent.
+            // Needs a selected row; with none, nothing is sent.
+            if (dgvClearingSum.CurrentRow == null) { error = "请先查询并选择一条汇总记录！"; return -1; }
             int i = dgvClearingSum.CurrentRow.Index;
             //开始封装第二步参数
             dynamic jobj = new JObject();
@@ -65,7 +65,7 @@ namespace DordaVik.Forms
                 insertJson.Add("ClrType", dt.Rows[i]["clr_type"].ToString());
                 insertJson.Add("ClearYearMonth", dpST_2.Value.ToString("yyyyMM"));
                 insertJson.Add("PersonTime", dt.Rows[i]["psntime"].ToString());
-                insertJson.Add("Sumamt", dt.Rows[i]["med_sumfee"].ToString());
+                insertJson.Add("Sumamt", dt.Rows[i]["medfee_sumamt"].ToString());
                 insertJson.Add("MedAcceptSumamt", dt.Rows[i]["med_sumfee"].ToString());
                 insertJson.Add("FundPay", dt.Rows[i]["fund_appy_sum"].ToString());
                 insertJson.Add("CashPay", dt.Rows[i]["cash_payamt"].ToString());

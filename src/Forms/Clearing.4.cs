@@ -27,11 +27,13 @@ namespace DordaVik.Forms
             error = "";
             //1-----------------中心接口------------------
             DataTable dt = (DataTable)dgvClearingSum.DataSource;
+            if (dgvClearingSum.CurrentRow == null) { error = "请先查询并选择一条汇总记录！"; return -1; }
             int ckIndex = dgvClearingSum.CurrentRow.Index;
             dynamic param = new JObject();
             param.clr_type = dt.Rows[ckIndex]["clr_type"].ToString();
             param.mon_setl_cnt = dt.Rows[ckIndex]["psntime"].ToString();
-            param.optins_pay_sumamt = Convert.ToDecimal(dt.Rows[ckIndex]["fund_appy_sum"].ToString()) + Convert.ToDecimal(dt.Rows[ckIndex]["acct_pay"].ToString());
+            // fund_appy_sum already sums the fund and the account payments (btnQueryClrSum).
+            param.optins_pay_sumamt = Convert.ToDecimal(dt.Rows[ckIndex]["fund_appy_sum"].ToString());
             param.medfee_sumamt = dt.Rows[ckIndex]["medfee_sumamt"].ToString();
             param.begndate = dpST_2.Value.ToString("yyyy-MM-dd");
             param.enddate = dpED_2.Value.ToString("yyyy-MM-dd");
@@ -59,7 +61,7 @@ namespace DordaVik.Forms
             clearingSumData.Add("ClrType", dt.Rows[ckIndex]["clr_type"].ToString());
             clearingSumData.Add("ClearYearMonth", JsonHelper.getDestValue(checkRtnJson, "output.result.data_ym"));
             clearingSumData.Add("PersonTime", dt.Rows[ckIndex]["psntime"].ToString());
-            clearingSumData.Add("Sumamt", dt.Rows[ckIndex]["med_sumfee"].ToString());
+            clearingSumData.Add("Sumamt", dt.Rows[ckIndex]["medfee_sumamt"].ToString());
             clearingSumData.Add("MedAcceptSumamt", dt.Rows[ckIndex]["med_sumfee"].ToString());
             clearingSumData.Add("FundPay", dt.Rows[ckIndex]["fund_appy_sum"].ToString());
             clearingSumData.Add("CashPay", dt.Rows[ckIndex]["cash_payamt"].ToString());

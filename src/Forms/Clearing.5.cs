@@ -60,8 +60,8 @@ namespace DordaVik.Forms
                 fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader binaryReader = new BinaryReader(fs);
                 binaryReader.BaseStream.Seek(0, SeekOrigin.Begin);
-                // On any failure the empty array is returned instead of an exception, so callers
-                // would go on with zero bytes.
+                // On any failure the empty array is returned instead of an exception; the menu's
+                // upload step refuses zero bytes.
                 fileByte = binaryReader.ReadBytes((int)binaryReader.BaseStream.Length);
                 return fileByte;
             }
@@ -186,6 +186,7 @@ namespace DordaVik.Forms
 
             //上传文件的流的格式     
             byte[] fileBytes = ReadFileToByte(finalAchPath);
+            if (fileBytes.Length == 0) { MessageBox.Show("【9101】文件上传失败：请先导出TXT并压缩为ZIP！"); return; }
 
             //拼接json，arr为文件压缩包发送到中心端的数组
             string arr = "[" + byteArrayToDecString(fileBytes) + "]";
@@ -221,6 +222,7 @@ namespace DordaVik.Forms
             string jsonObject = "";
             DataTable tb = (DataTable)dgvSettlSummary.DataSource;
             // Every field below comes from the summary row currently selected in the grid.
+            if (dgvSettlSummary.CurrentRow == null) { MessageBox.Show("请先查询并选择一条汇总记录！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning); return; }
             int rowIndex = dgvSettlSummary.CurrentRow.Index;
 
             dynamic data = new JObject();
@@ -311,7 +313,7 @@ namespace DordaVik.Forms
             string filePath = fileDir + "\\result.txt";
 
             string[] fileStr = File.ReadAllLines(filePath);
-            Global.writeLog(fileStr.ToString());
+            Global.writeLog(string.Join("\r\n", fileStr));
             DataTable tb = new DataTable();
             tb.Columns.Add("sn", typeof(int));
             tb.Columns.Add("psn_no", typeof(string));

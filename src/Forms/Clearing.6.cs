@@ -120,8 +120,8 @@ namespace DordaVik.Forms
                 // directory.
                 string unzipFileNamePrefix = fileName.Substring(0, fileName.Length - 4);
                 // This folder is reused across runs. ExtractToDirectory throws IOException when a
-                // file it would write already exists, so importing the same file name twice fails
-                // and returns -1.
+                // file it would write already exists, so what an earlier import of the same file
+                // name extracted there is deleted first.
                 string unzipFullDirectory = Environment.CurrentDirectory + "\\Download\\" + unzipFileNamePrefix;
                 //先删除同名zip包
                 string zipFileName = zipFilePath.Substring(0, zipFilePath.Length - 4);
@@ -130,6 +130,10 @@ namespace DordaVik.Forms
                 if (File.Exists(zipFileName))
                 {
                     File.Delete(zipFileName);
+                }
+                if (Directory.Exists(unzipFullDirectory))
+                {
+                    Directory.Delete(unzipFullDirectory, true);
                 }
                 //定义解压的文件夹的目录
                 if (!Directory.Exists(unzipFullDirectory)) //用来判断该文件是否存在，如果不存在就创建文件夹
@@ -564,17 +568,17 @@ namespace DordaVik.Forms
         private void btnAddMonth_Click(object sender, EventArgs e)
         {
             dpST_2.Value = dpST_2.Value.AddMonths(1);
-            // The end becomes the last minute of the start's month and keeps the start's time of
-            // day. A start on the 15th at 10:00 moves to day 1 at 10:00, then to day 1 of the next
-            // month, then back one minute to the last day of the month at 09:59. AddMonths clamps,
-            // so a start on the 31st lands on the last day of a shorter month.
-            dpED_2.Value = dpST_2.Value.AddDays(1 - dpST_2.Value.Day).AddMonths(1).AddMinutes(-1);
+            // The end becomes the last second of the start's month, whatever the start's time of
+            // day. A start on the 15th at 10:00 moves to day 1 at 00:00, then to day 1 of the next
+            // month, then back one second to the last day of the month at 23:59:59. AddMonths
+            // clamps, so a start on the 31st lands on the last day of a shorter month.
+            dpED_2.Value = dpST_2.Value.Date.AddDays(1 - dpST_2.Value.Day).AddMonths(1).AddSeconds(-1);
         }
 
         private void btnReduceMonth_Click(object sender, EventArgs e)
         {          
             dpST_2.Value = dpST_2.Value.AddMonths(-1);
-            dpED_2.Value = dpST_2.Value.AddDays(1 - dpST_2.Value.Day).AddMonths(1).AddMinutes(-1);
+            dpED_2.Value = dpST_2.Value.Date.AddDays(1 - dpST_2.Value.Day).AddMonths(1).AddSeconds(-1);
         }
     }
 }

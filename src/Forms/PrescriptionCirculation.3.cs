@@ -185,7 +185,6 @@ namespace DordaVik.Forms
             sqlStr = sqlStr + " and Interface_Dr= " + Global.inf.interfaceDr;
             sqlStr = sqlStr + " and OccurTime>'" + dt_ST_Process.Text.Replace("'", "''") + "'";
             sqlStr = sqlStr + " and OccurTime<'" + dt_ET_Process.Text.Replace("'", "''") + "'";
-            sqlStr += " and Upload= 'Y'";
             if (tb_CertnoQuery.Text != "")
             {
                 sqlStr = sqlStr + " and Certno='" + tb_CertnoQuery.Text.Replace("'", "''") + "'";
@@ -207,6 +206,7 @@ namespace DordaVik.Forms
             joRef.Add("params", params1);
             joRef.Add("code", "09010100");
             JObject joRtn1 = invoker.invokeInsuService(joRef.ToString(), "查询电子处方上传信息");
+            if (JsonHelper.parseIrisRtnValue(joRtn1, out string strMsg) != 0) { MessageBox.Show("查询电子处方上传信息失败：" + strMsg); return; }
             DataTable dt = (DataTable)joRtn1["result"]["data"].ToObject(typeof(DataTable));
             if (dt.Rows.Count > 0) { dgv_PresUploadInfo.DataSource = dt; }
         }
@@ -216,13 +216,13 @@ namespace DordaVik.Forms
         /// </summary>
         private void uiButton5_Click(object sender, EventArgs e)
         {
-            if (dgv_PresUploadInfo.DataSource == null)
+            if (dgv_PresUploadInfo.DataSource == null || dgv_PresUploadInfo.CurrentRow == null)
             {
                 MessageBox.Show("请先查询电子处方信息！");
                 return;//进入方法先判断有无患者上传列表信息,如果无数据返回
             }
             tbc_3.SelectedIndex = 0;
-            int index = dgv_PresUploadInfo.CurrentRow.Index;
+            int index = ((DataTable)dgv_PresUploadInfo.DataSource).Rows.IndexOf(((DataRowView)dgv_PresUploadInfo.CurrentRow.DataBoundItem).Row);
             DataTable dt = (DataTable)dgv_PresUploadInfo.DataSource;
             string hiRxno = dt.Rows[index]["HiRxno"].ToString();
             string fixmedinsCode = dt.Rows[index]["FixmedinsCode"].ToString();

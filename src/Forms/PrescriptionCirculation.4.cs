@@ -26,11 +26,10 @@ namespace DordaVik.Forms
             dgv_DetlList_tb.DataSource = null;
             dgv_Otpinfo_tb.DataSource = null;
             dgv_DiseList_tb.DataSource = null;
-            // A pre-check row must be selected. Its index is read from CurrentRow and used
-            // directly against the bound DataTable, which assumes the grid is not sorted or
-            // filtered.
+            // A pre-check row must be selected. Its index in the bound DataTable is that of the
+            // record behind CurrentRow, so a sorted grid still queries the row it shows.
             if (dgv_PresPreChekInfo.DataSource == null || dgv_PresPreChekInfo.CurrentRow == null) { MessageBox.Show("请先查询电子处方预核验信息！"); return; }
-            int chooseInde = dgv_PresPreChekInfo.CurrentRow.Index;
+            int chooseInde = ((DataTable)dgv_PresPreChekInfo.DataSource).Rows.IndexOf(((DataRowView)dgv_PresPreChekInfo.CurrentRow.DataBoundItem).Row);
             DataTable dt_MedInsuPresCiruUploadPreCheck = (DataTable)dgv_PresPreChekInfo.DataSource;
             // The insured place number of the chosen row is stored in the global patient before
             // the centre call. It stays changed even if the query below fails.
@@ -294,9 +293,8 @@ namespace DordaVik.Forms
                 System.Data.DataTable dt_fixmedinsInfo = null;
                 System.Data.DataTable dt_medinsChgInventory = null;
 
-                // One pharmacy row is added per store object in "data.data". The inventory array
-                // also gets exactly one row per store, built from the fields left after the inner
-                // loop. If the inner list is empty, every field in that row stays an empty string.
+                // One pharmacy row is added per store object in "data.data", and one inventory row
+                // per entry of that store's inventory change list.
                 foreach (JObject medStore in jrsJA1)
                 {
 
@@ -415,36 +413,35 @@ namespace DordaVik.Forms
                         optinsNo = ((JValue)medInvStore["optinsNo"]).ToString();
                         poolareaNo = ((JValue)medInvStore["poolareaNo"]).ToString();
 
-
+                        JObject JarMedChgRAW = new JObject();
+                        JarMedChgRAW.Add("medinsProdInvChgNo", medinsProdInvChgNo);
+                        JarMedChgRAW.Add("medListCodg", medListCodg);
+                        JarMedChgRAW.Add("invChgType", invChgType);
+                        JarMedChgRAW.Add("medinsListCodg", medinsListCodg);
+                        JarMedChgRAW.Add("medinsListName", medinsListName);
+                        JarMedChgRAW.Add("fixmedinsBchno", fixmedinsBchno);
+                        JarMedChgRAW.Add("pric", pric);
+                        JarMedChgRAW.Add("cnt", cnt);
+                        JarMedChgRAW.Add("rxFlag", rxFlag);
+                        JarMedChgRAW.Add("listSpItemFlag", listSpItemFlag);
+                        JarMedChgRAW.Add("trdnFlag", trdnFlag);
+                        JarMedChgRAW.Add("invChgTime", invChgTime);
+                        JarMedChgRAW.Add("invChgOpterName", invChgOpterName);
+                        JarMedChgRAW.Add("memo", memo);
+                        JarMedChgRAW.Add("valiFlag", valiFlag);
+                        JarMedChgRAW.Add("rid", rid);
+                        JarMedChgRAW.Add("updtTime", updtTime);
+                        JarMedChgRAW.Add("crterId", crterId);
+                        JarMedChgRAW.Add("crterName", crterName);
+                        JarMedChgRAW.Add("crteTime", crteTime);
+                        JarMedChgRAW.Add("crteOptinsNo", crteOptinsNo);
+                        JarMedChgRAW.Add("opterId", opterId);
+                        JarMedChgRAW.Add("opterName", opterName);
+                        JarMedChgRAW.Add("optTime", optTime);
+                        JarMedChgRAW.Add("optinsNo", optinsNo);
+                        JarMedChgRAW.Add("poolareaNo", poolareaNo);
+                        JaMedinsChgInventoryArr.Add(JarMedChgRAW);
                     }
-                    JObject JarMedChgRAW = new JObject();
-                    JarMedChgRAW.Add("medinsProdInvChgNo", medinsProdInvChgNo);
-                    JarMedChgRAW.Add("medListCodg", medListCodg);
-                    JarMedChgRAW.Add("invChgType", invChgType);
-                    JarMedChgRAW.Add("medinsListCodg", medinsListCodg);
-                    JarMedChgRAW.Add("medinsListName", medinsListName);
-                    JarMedChgRAW.Add("fixmedinsBchno", fixmedinsBchno);
-                    JarMedChgRAW.Add("pric", pric);
-                    JarMedChgRAW.Add("cnt", cnt);
-                    JarMedChgRAW.Add("rxFlag", rxFlag);
-                    JarMedChgRAW.Add("listSpItemFlag", listSpItemFlag);
-                    JarMedChgRAW.Add("trdnFlag", trdnFlag);
-                    JarMedChgRAW.Add("invChgTime", invChgTime);
-                    JarMedChgRAW.Add("invChgOpterName", invChgOpterName);
-                    JarMedChgRAW.Add("memo", memo);
-                    JarMedChgRAW.Add("valiFlag", valiFlag);
-                    JarMedChgRAW.Add("rid", rid);
-                    JarMedChgRAW.Add("updtTime", updtTime);
-                    JarMedChgRAW.Add("crterId", crterId);
-                    JarMedChgRAW.Add("crterName", crterName);
-                    JarMedChgRAW.Add("crteTime", crteTime);
-                    JarMedChgRAW.Add("crteOptinsNo", crteOptinsNo);
-                    JarMedChgRAW.Add("opterId", opterId);
-                    JarMedChgRAW.Add("opterName", opterName);
-                    JarMedChgRAW.Add("optTime", optTime);
-                    JarMedChgRAW.Add("optinsNo", optinsNo);
-                    JarMedChgRAW.Add("poolareaNo", poolareaNo);
-                    JaMedinsChgInventoryArr.Add(JarMedChgRAW);
                     // The tables are rebuilt from the whole arrays on every pass, so only the
                     // conversion after the last store counts. If "data.data" is an empty array,
                     // both tables stay null and the two grids are cleared.

@@ -19,16 +19,16 @@ namespace DordaVik.Forms
         private void btnTakeDrug_Click(object sender, EventArgs e)
         {
             string errMsg;
-            if (dgv_PresUploadInfo.DataSource == null)
+            if (dgv_PresUploadInfo.DataSource == null || dgv_PresUploadInfo.CurrentRow == null)
             {
                 MessageBox.Show("请先查询电子处方信息！");
                 return;
             }
             // The tab switches before the lookup, so it shows even when the query fails.
             tbc_3.SelectedIndex = 1;
-            // The grid's current row index is used directly as a row index into the bound
-            // DataTable, so the grid rows must stay in table order.
-            int rowindex = dgv_PresUploadInfo.CurrentRow.Index;
+            // The row index into the bound DataTable is that of the record behind the grid's
+            // current row, so a sorted grid still reads the row it shows.
+            int rowindex = ((DataTable)dgv_PresUploadInfo.DataSource).Rows.IndexOf(((DataRowView)dgv_PresUploadInfo.CurrentRow.DataBoundItem).Row);
             DataTable presInfo = (DataTable)dgv_PresUploadInfo.DataSource;
             string hiRxno = presInfo.Rows[rowindex]["HiRxno"].ToString();
             string fixmedinsCode = presInfo.Rows[rowindex]["FixmedinsCode"].ToString();

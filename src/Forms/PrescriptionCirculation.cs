@@ -544,6 +544,7 @@ namespace DordaVik.Forms
             jo.Add("params", ja);
             jo.Add("code", "09010100");
             JObject joRtnValue = invoker.invokeInsuService(jo.ToString(), "查询电子处方上传信息");
+            if (JsonHelper.parseIrisRtnValue(joRtnValue, out string strMsg) != 0) { MessageBox.Show("查询电子处方上传信息失败：" + strMsg); return; }
             DataTable data = (DataTable)joRtnValue["result"]["data"].ToObject(typeof(DataTable));
             dgv_Master.DataSource = data;
             // An empty result unbinds the grid, which makes btnCancel ask for a query first.
@@ -595,9 +596,9 @@ namespace DordaVik.Forms
                 MessageBox.Show("请选择撤销医师！");
                 return;
             }
-            // Revokes the record in the grid's current row. The cast holds because btnQuery binds
-            // a DataTable.
-            int row = dgv_Master.CurrentRow.Index;
+            // Revokes the record behind the grid's current row, also when the grid is sorted. The
+            // casts hold because btnQuery binds a DataTable.
+            int row = ((DataTable)dgv_Master.DataSource).Rows.IndexOf(((DataRowView)dgv_Master.CurrentRow.DataBoundItem).Row);
             DataTable dt = (DataTable)dgv_Master.DataSource;
             string strHiRxno = dt.Rows[row]["HiRxno"].ToString();
             string strFixmedinsCode = dt.Rows[row]["FixmedinsCode"].ToString();

@@ -88,6 +88,8 @@ namespace DordaVik.Tests
         {
             Tab("tabPage1");
             Assert.Equal(new[] { "对总账失败：请先查询并选择一条汇总记录！" }, Click("tsmCheck_Single_Click"));
+            Assert.Equal(new[] { "请先查询并选择一条汇总记录！" }, Click("tsm3202_Click"));
+            Assert.Equal(new[] { "【9101】文件上传失败：请先导出TXT并压缩为ZIP！" }, Click("tsmUploadZIP_Click"));
             Dates("2024-11-01", "2024-11-30", "dpST", "dpED");
             Assert.Empty(Click("Btn_Query_Click"));
             Assert.True(Rows("dgvSettlSummary").Rows.Count > 0);
@@ -127,6 +129,10 @@ namespace DordaVik.Tests
             Tab("tabPage3");
             Assert.Equal(new[] { "撤销清算失败：请先查询并选择一条清算记录！" }, Click("btnCancleClearing_Click"));
             Tab("tabPage2");
+            Assert.Equal(new[] { "清算失败：请先查询并选择一条汇总记录！" }, Click("tmsClearing_2_Click"));
+            Get<UIDatetimePicker>("dpST_2").Value = new DateTime(2024, 12, 1, 9, 30, 0);
+            Assert.Empty(Click("btnReduceMonth_Click"));
+            Assert.Equal(new DateTime(2024, 11, 30, 23, 59, 59), Get<UIDatetimePicker>("dpED_2").Value);
             Dates("2024-11-01", "2024-11-30 23:59:59", "dpST_2", "dpED_2");
             Assert.Empty(Click("btnQueryClrSum_Click"));
             Assert.True(Rows("dgvClearingSum").Rows.Count > 0);
@@ -143,6 +149,12 @@ namespace DordaVik.Tests
             Assert.Equal("-1", Rows("dgvClearingData").Rows.Cast<DataRow>().Last()["ValidFlag"].ToString());
             Select("dgvClearingData", Rows("dgvClearingData").Rows.Count - 1);
             Assert.StartsWith("撤销清算失败：", Assert.Single(Click("btnCancleClearing_Click")));
+
+            // 王五's settlement of another province, with an account payment, cleared as out-of-area
+            Tab("tabPage2");
+            Get<UIComboBox>("cbOtherPlaceFlag").SelectedIndex = 1;
+            Select("dgvClearingSum", Rows("dgvClearingSum").Rows.IndexOf(Rows("dgvClearingSum").Select("clr_optins='110100'")[0]));
+            Assert.Equal(new[] { "异地清算成功" }, Click("tmsClearing_2_Click"));
         }
 
         [Fact]

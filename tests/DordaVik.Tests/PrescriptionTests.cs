@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Data;
 using System.Linq;
 using System.Reflection;
@@ -113,6 +114,16 @@ namespace DordaVik.Tests
             return shared;
         }
 
+        private static bool both;
+
+        /// <summary>RX2102001 of 王五 uploaded once as well, after RX2101001, so that his lists hold two rows.</summary>
+        private string Both()
+        {
+            string hiRxno = Shared();
+            if (!both) { Upload(WangWu, "310", "RX2102001").Dispose(); both = true; }
+            return hiRxno;
+        }
+
         [Fact]
         public void LooksUpPreChecksSignsAndUploads()
         {
@@ -138,13 +149,15 @@ namespace DordaVik.Tests
         [Fact]
         public void UndoesAnUploadWithReasonAndDoctor()
         {
-            Upload(WangWu, "310", "RX2102001").Dispose();
+            Both();
             using (PrescriptionCirculation f = Open())
             {
                 Get<Sunny.UI.UITextBox>(f, "tb_CertnoQuery").Text = WangWu;
                 Get<Sunny.UI.UIRadioButtonGroup>(f, "rg_type").SelectedIndex = 1;
                 Assert.Null(Click(f, "btnQuery_Click"));
-                Select(Get<DataGridView>(f, "dgv_Master"), "HospRxno", "RX2102001");
+                DataGridView master = Get<DataGridView>(f, "dgv_Master");
+                master.Sort(master.Columns["HospRxno"], ListSortDirection.Descending);
+                Select(master, "HospRxno", "RX2102001");
                 Assert.Equal("请输入撤销原因！", Click(f, "btnCancel_Click"));
 
                 Get<Sunny.UI.UIRichTextBox>(f, "rtb_CancelReason").Text = "患者要求撤销";
@@ -158,6 +171,8 @@ namespace DordaVik.Tests
                 DataGridViewRow row = Get<DataGridView>(f, "dgv_Master").Rows.Cast<DataGridViewRow>().Single(r => r.Cells["HospRxno"].Value.ToString() == "RX2102001");
                 Assert.Equal("患者要求撤销", row.Cells["UndoRea"].Value);
                 Assert.Equal("林医生", row.Cells["UndoDrName"].Value);
+                Assert.Null(Click(f, "btn_QueryUploadInfo_Click"));
+                Assert.Equal("RX2102001", Get<DataGridView>(f, "dgv_PresUploadInfo").Rows.Cast<DataGridViewRow>().Single().Cells["HospRxno"].Value);
                 JObject visit = new HisIrisServices().GetHISRegInfo(new JObject { { "patInfo", WangWu } });
                 Assert.Equal("C", visit["result"]["rows"].Single(r => r["prescNo"].ToString() == "RX2102001")["prescStatus"].ToString());
             }
@@ -212,6 +227,40 @@ namespace DordaVik.Tests
                 Assert.Null(Click(f, "btnQueryDrugStoreInfo_Click"));
                 Assert.Equal("P44030500002", Get<DataGridView>(f, "dgvStore").Rows.Cast<DataGridViewRow>().Single().Cells["fixmedinsCode"].Value);
                 Assert.Equal("阿莫西林胶囊", Get<DataGridView>(f, "dgvInventory").Rows[0].Cells["medinsListName"].Value);
+
+                // a prescription of two drugs, as 7105 lists it: the store that has both shows both
+                DataTable two = new DataTable();
+                two.Columns.Add("medListCodg");
+                two.Columns.Add("drugTotlcnt");
+                two.Rows.Add("XJ01CAA040A001010100001", "2");
+                two.Rows.Add("XA01ABD075A002010100445", "1");
+                Get<DataGridView>(f, "dgvRxDetail").DataSource = two;
+                Assert.Null(Click(f, "btnQueryDrugStoreInfo_Click"));
+                Assert.Equal(new object[] { "阿莫西林胶囊", "地喀铵片" }, Get<DataGridView>(f, "dgvInventory").Rows.Cast<DataGridViewRow>().Select(r => r.Cells["medinsListName"].Value));
+            }
+        }
+
+        [Fact]
+        public void QueriesTheRowSelectedInASortedList()
+        {
+            string hiRxno = Both();
+            using (PrescriptionCirculation f = Open())
+            {
+                Get<Sunny.UI.UITextBox>(f, "tb_PresCertNo").Text = WangWu;
+                Assert.Null(Click(f, "tb_QueryPresPreCheck_Click"));
+                DataGridView pre = Get<DataGridView>(f, "dgv_PresPreChekInfo");
+                pre.Sort(pre.Columns["HospRxno"], ListSortDirection.Descending);
+                Select(pre, "HiRxno", hiRxno);
+                Assert.Null(Click(f, "btn_InsuQuery_Click"));
+                Assert.Equal(hiRxno, Get<DataGridView>(f, "dgv_Main_tb").Rows[0].Cells["hiRxno"].Value);
+
+                Get<Sunny.UI.UITextBox>(f, "tb_CertnoQuery").Text = WangWu;
+                Assert.Null(Click(f, "btn_QueryUploadInfo_Click"));
+                DataGridView uploads = Get<DataGridView>(f, "dgv_PresUploadInfo");
+                uploads.Sort(uploads.Columns["HospRxno"], ListSortDirection.Descending);
+                Select(uploads, "HiRxno", hiRxno);
+                Assert.Null(Click(f, "btnTakeDrug_Click"));
+                Assert.Equal(hiRxno, Get<Sunny.UI.UITextBox>(f, "tbHiRxNO_3").Text);
             }
         }
     }
