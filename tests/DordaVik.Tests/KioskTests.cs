@@ -1,14 +1,25 @@
 using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using DordaVik.Business;
 using DordaVik.Business.Core;
+using DordaVik.Business.Core.Forms;
+using DordaVik.Business.Core.Forms.DischargeAudit;
+using DordaVik.Business.Core.SelfServiceMachine.Process.OutPat;
+using DordaVik.Business.Core.SelfServiceMachine.Process.ReadCard;
+using DordaVik.Business.Core.SelfServiceMachine.ProcessScheduler;
+using DordaVik.Forms;
 using DordaVik.Variables;
 using Newtonsoft.Json.Linq;
+using PTControl;
 using Xunit;
 
 namespace DordaVik.Tests
 {
     /// <summary>
-    /// ProcessManager's rules and the kiosk card readers that the jobs through InsuBusiness (HostTests) do not reach.
+    /// ProcessManager's rules and the kiosk card readers, steps and screens that the jobs through InsuBusiness (HostTests) do not
+    /// reach.
     /// </summary>
     [Collection("HostServer")]
     public class KioskTests
@@ -81,6 +92,80 @@ namespace DordaVik.Tests
             CardReaderTests.PutCard(null);
             Start("GetPatientInfo", "03", 0);
             Assert.Contains("读社保卡", new Business.Core.SelfServiceMachine.PatientService().GetPatientInfo());
+        }
+
+        /// <summary>
+        /// An ID card read after another patient's card asks the center for the ID card's person alone; a center
+        /// record without an identity list gives an empty identity selection.
+        /// </summary>
+        [Fact]
+        public void CardStepsKeepToThePatientRead()
+        {
+            CardReaderTests.PutCard("certno=440301198505052345\n");
+            Start("GetPatientInfo", "02", 0);
+            Global.pat.name = "张三";
+            Global.pat.certNO = "440301199001011234";
+            Global.pat.card.NO = "A01234567";
+            Screens.When<ChooseCard>(f => { f.cardType = "02"; f.DialogResult = DialogResult.OK; });
+            JObject jo = JObject.Parse(new ProcessManager().Add(new Business.Core.Process.ReadCardProcess()).Run(null));
+            Assert.Equal("李四", (string)jo["output"]?["baseinfo"]["psn_name"]);
+            Assert.Equal("440301198505052345", Global.pat.mdtrtcertNO);
+
+            JObject output = new JObject { { "baseinfo", jo["output"]["baseinfo"] }, { "insuinfo", jo["output"]["insuinfo"] } };
+            Screens.Close<PatientInsuInfo>(DialogResult.OK);
+            jo = JObject.Parse(new ProcessManager().Add(new ShowPatInfo()).Run(new JObject { { "output", output } }));
+            Assert.Equal((string)output["insuinfo"][0]["insutype"], (string)jo["selectedInsuInfo"]?["insutype"]);
+            Assert.Empty(jo["selectedIdInfo"]);
+        }
+
+        [Fact]
+        public void OutpatientSettlementTakesTheDefaultMedicalType()
+        {
+            Start("OPReg", "03", 2001);
+            Global.pat.medType = "";
+            JObject jo = JObject.Parse(new ProcessManager().Add(new OrganizePatientRegistrationInfo()).Run(new JObject()));
+            Assert.Equal("11", (string)jo["mdtrtinfo"]["med_type"]);
+            Assert.Equal("11", (string)jo["settlement"]["med_type"]);
+        }
+
+        /// <summary>The audit screen: disease and operation typed, chosen and saved on the discharge tab show again when it opens next.</summary>
+        [Fact]
+        public void DischargeAuditShowsTheSavedDiseaseAndOperation()
+        {
+            CardReaderTests.PutCard(CardReaderTests.Card);
+            Assert.Contains("登记成功", new IPAdmRegService().Register("Kiosk", Start("IPInReg", "03", 1701)));
+            string[] shown = null;
+            foreach (bool first in new[] { true, false })
+            {
+                Screens.When<AuditForm>(f =>
+                {
+                    DischargeRegistration d = (DischargeRegistration)f.tpDischargeRegistration.Controls[0];
+                    if (first)
+                    {
+                        f.tcAudit.SelectedTab = f.tpDischargeRegistration;
+                        foreach (Tuple<DBLookupCombox, string> c in new[] { Tuple.Create(d.dblkcbxDisease, "J18"), Tuple.Create(d.dblkcbxOperation, "33") })
+                        {
+                            c.Item1.TextBox.Text = c.Item2;
+                            typeof(DBLookupCombox).GetMethod("Choose", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c.Item1, new object[] { c.Item1.DataGridView.Rows[0] });
+                        }
+                        Timer timer = new Timer { Interval = 200 };
+                        timer.Tick += (s, e) =>
+                        {
+                            Form box = Application.OpenForms.Cast<Form>().LastOrDefault(b => b.Modal && b.Visible && !(b is AuditForm));
+                            if (box == null) return;
+                            timer.Dispose();
+                            box.DialogResult = DialogResult.OK;
+                        };
+                        timer.Start();
+                        d.btnSave.PerformClick();
+                    }
+                    else
+                        shown = new[] { d.diseCodg, d.diseName, d.dblkcbxDisease.Text, d.oprn_oprt_code, d.oprn_oprt_name };
+                    f.DialogResult = DialogResult.Cancel;
+                });
+                new DischargeAuditService().Audit(Start("DischargeAudit", "", 1701));
+            }
+            Assert.Equal(new[] { "J18.9", "肺炎（按病种）", "肺炎（按病种）", "33.2401", "支气管镜检查" }, shown);
         }
     }
 }

@@ -63,6 +63,9 @@ namespace DordaVik.Business.Core.Process
                     if (chooseCard.cardType == "02")
                     {
                         Global.pat.mdtrtcertType = "02";
+                        // The ID card carries no name and no social-security card: those of an
+                        // earlier patient are cleared.
+                        Global.pat.name = Global.pat.card.NO = Global.pat.card.SN = "";
                         int nRetFlag = -1;
                         // A typed ID number takes priority over the physical reader; either path
                         // uses the card's SearchAdmCode as the insured area.
@@ -83,7 +86,7 @@ namespace DordaVik.Business.Core.Process
                                 return Error(outParam);
                             }
                             Global.pat.certType = "01";
-                            Global.pat.mdtrtcertNO = JsonHelper.getDestValue(Newtonsoft.Json.Linq.JObject.Parse(strOutPut), "IDCardNo");
+                            Global.pat.mdtrtcertNO = Global.pat.certNO = JsonHelper.getDestValue(Newtonsoft.Json.Linq.JObject.Parse(strOutPut), "IDCardNo");
                             Global.pat.insuplc_admdvs = Global.pat.card.SearchAdmCode;
                             nRetFlag = 0;
                         }

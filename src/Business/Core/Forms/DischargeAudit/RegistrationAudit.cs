@@ -42,10 +42,10 @@ namespace DordaVik.Business.Core.Forms.DischargeAudit
         public string insuType { get; set; } = "";
         public string med_type { get; set; } = "";
         public string psn_setlway { get; set; } = "";
-        public string diseCodg { get; private set; } = "";
-        public string diseName { get; private set; } = "";
-        public string oprn_oprt_code { get; private set; } = "";
-        public string oprn_oprt_name { get; private set; } = "";
+        public string diseCodg { get; set; } = "";
+        public string diseName { get; set; } = "";
+        public string oprn_oprt_code { get; set; } = "";
+        public string oprn_oprt_name { get; set; } = "";
         public string dise_type_code { get; private set; } = "";
         public string dise_type_name { get; private set; } = "";
 
@@ -78,6 +78,9 @@ namespace DordaVik.Business.Core.Forms.DischargeAudit
         public void InitComboxDatasource()
         {
             GridViewSetter setter = new GridViewSetter();
+            // 下拉按 Code、SearchCode 查找：表里没有 SearchCode 时以 Code 充当
+            foreach (DataTable dt in new[] { DtInsuranceType, DtMedicalType, DtSettlementWay, DtDisease, DtOperation, DtDiseaseType })
+                if (dt != null && !dt.Columns.Contains("SearchCode")) dt.Columns.Add("SearchCode", typeof(string), "Code");
             setter.SetDBLKCombox(ref dblkcbxInsuranceType, DtInsuranceType);
             setter.SetDBLKCombox(ref dblkcbxMedicalType, DtMedicalType);
             setter.SetDBLKCombox(ref dblkcbxSettelmentWay, DtSettlementWay);

@@ -24,9 +24,8 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.InPat
                 return Exception(outParam);
             }
             JObject fysc = JObject.Parse(errMsg);
-            // An empty or exactly "0" total means no fees were uploaded; a value such as "0.00" is
-            // not caught by this text comparison.
-            if (JsonHelper.getDestValue(fysc, "data.Sumamt") == "" || JsonHelper.getDestValue(fysc, "data.Sumamt") == "0")
+            // An empty or zero total (such as "0" or "0.00") means no fees were uploaded.
+            if (JsonHelper.getDestValue(fysc, "data.Sumamt") == "" || decimal.Parse(JsonHelper.getDestValue(fysc, "data.Sumamt"), System.Globalization.CultureInfo.InvariantCulture) == 0)
             {
                 outParam = "未检测到上传费用！";
                 return Exception(outParam);

@@ -532,6 +532,8 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.InPat
             MatchCombox(frm, "dblkcbxInsuranceType", "insuType", insuTypeValue);
             MatchCombox(frm, "dblkcbxMedicalType", "med_type", medTypeValue);
             MatchCombox(frm, "dblkcbxSettelmentWay", "psn_setlway", psnSetlWayValue);
+            MatchCombox(frm, "dblkcbxDisease", "diseCodg", diseCodgValue, "diseName");
+            MatchCombox(frm, "dblkcbxOperation", "oprn_oprt_code", oprnValue, "oprn_oprt_name");
 
             frm.personAccountUsedFlag = personAccountUsedFlagValue;
             frm.halfwaySettlementFlag = halfwaySettlementFlagValue;
@@ -546,10 +548,11 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.InPat
 
         /// <summary>
         /// Selects the combo box row whose Code equals Value and writes Value to the form's
-        /// property. If the control is missing, it returns silently. If no row matches, both the
-        /// control text and the property stay unchanged.
+        /// property, and the row's Name to namePropertyName when given. If the control is missing,
+        /// it returns silently. If no row matches, both the control text and the property stay
+        /// unchanged.
         /// </summary>
-        private void MatchCombox(dynamic frm, string comboxName, string propertyName, string Value)
+        private void MatchCombox(dynamic frm, string comboxName, string propertyName, string Value, string namePropertyName = null)
         {
             if (!frm.Controls["panel1"].Controls.ContainsKey(comboxName))
             {
@@ -567,6 +570,8 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.InPat
                     if (pInfo != null && (pInfo != null && pInfo.CanWrite))
                     {
                         pInfo.SetValue(frm, Convert.ChangeType(Value, pInfo.PropertyType), null);
+                        if (namePropertyName != null)
+                            frm.GetType().GetProperty(namePropertyName).SetValue(frm, dt.Rows[i]["Name"].ToString(), null);
                     }
                     else
                     {
@@ -593,7 +598,11 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.InPat
 
             // Reloads from the server so the form shows what was actually stored, not what was
             // typed.
-            GetDischargeAuditInfo(out errText);
+            if (GetDischargeAuditInfo(out errText) != 0)
+            {
+                MessageBox.Show(errText);
+                return;
+            }
             count = regType == 3 ? disRegAuditDetailCount : admRegAuditDetailCount;
             ja = regType == 3 ? jaDisRegAuditDetail : jaAdmRegAuditDetail;
 
@@ -639,7 +648,11 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.InPat
             // actually saved on the server counts.
             if (auditFrm.auditStatus == 1 ) //如果是审核通过，需判断出院登记翻译表是否有记录，没有不允许提交审核
             {
-                GetDischargeAuditInfo(out errMsg);
+                if (GetDischargeAuditInfo(out errMsg) != 0)
+                {
+                    MessageBox.Show(errMsg);
+                    return;
+                }
                 if (jaDisRegAuditDetail.Count == 0)
                 {
                     MessageBox.Show("检测到出院登记信息未正确保存，请点击保存或联系关联员！");
@@ -676,13 +689,17 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.InPat
         private void GetFeeClicked()
         {
             
-            // Fees are fetched again only when the earlier fetch left nothing. Otherwise the
-            // cached fees are given to the form.
+            // Fees are fetched again only when the earlier fetch left nothing; fetched or cached,
+            // the fees are given to the form.
             if(jaFeeDetail == null)
             {
                 if (GetFeeDetail(out errMsg) != 0)
                 {
                     MessageBox.Show(errMsg);
+                }
+                else
+                {
+                    feeDetailForm.jaFeeDetail = jaFeeDetail;
                 }
             }
             else

@@ -152,7 +152,7 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.OutPat
                 settlementObj.Add(constant.psn_no, Global.pat.psn_no);
                 settlementObj.Add(constant.mdtrt_cert_type, Global.pat.mdtrtcertType);
                 settlementObj.Add(constant.mdtrt_cert_no, Global.pat.mdtrtcertNO);
-                settlementObj.Add("med_type", Global.pat.medType);
+                settlementObj.Add("med_type", medType);
                 settlementObj.Add(constant.medfee_sumamt, "");
                 // The psn_setlway key takes insuplc_admdvs, which is fixed at "01".
                 settlementObj.Add(constant.psn_setlway, insuplc_admdvs);

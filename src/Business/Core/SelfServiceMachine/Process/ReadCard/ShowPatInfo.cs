@@ -42,8 +42,8 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.ReadCard
                 if (DialogResult.OK == newForm.ShowDialog())
                 {
                     JArray insuinfoInputJA = JArray.Parse(JsonHelper.getDestValue(output, "insuinfo"));    //原始输入，没有描述信息，参保险种信息列表
-                    // idetinfo may be missing; this expects it to be present as an array.
-                    JArray idetinfoInputJA = JArray.Parse(JsonHelper.getDestValue(output, "idetinfo"));    //原始输入，身份信息列表，可能没有
+                    // idetinfo may be missing; it then counts as an empty list.
+                    JArray idetinfoInputJA = JsonHelper.getDestValue(output, "idetinfo") == "" ? new JArray() : JArray.Parse(JsonHelper.getDestValue(output, "idetinfo"));    //原始输入，身份信息列表，可能没有
                     JObject selectedInsuInfo = (JObject)insuinfoInputJA[newForm.insuInfoIndex];
                     JObject selectedIdInfo;
                     // With no identity entries the selection is empty and idInfoIndex is not used.
@@ -81,6 +81,10 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.ReadCard
             {
                 outParam = JsonHelper.setExceptionJson(-1, "患者参保信息展示", ex.Message).ToString();
                 return Exception(outParam);
+            }
+            finally
+            {
+                newForm.Dispose();
             }
         }
     }
