@@ -307,15 +307,7 @@ namespace DordaVik.Tests
                 f.tcAudit.SelectedTab = f.tpDischargeRegistration;
                 DischargeRegistration discharge = (DischargeRegistration)f.tpDischargeRegistration.Controls[0];
                 discharge.chkPersonAccountUsed.CheckState = CheckState.Unchecked;
-                System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
-                timer.Tick += (s, e) =>
-                {
-                    Form box = Application.OpenForms.Cast<Form>().LastOrDefault(b => b.Modal && b.Visible && !(b is AuditForm));
-                    if (box == null) return;
-                    timer.Dispose();
-                    box.DialogResult = DialogResult.OK;
-                };
-                timer.Start();
+                Screens.OkOnBoxOver<AuditForm>();
                 discharge.btnSave.PerformClick();
                 f.auditStatus = 1;
                 f.memo = memo;

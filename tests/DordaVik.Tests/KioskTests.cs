@@ -148,15 +148,7 @@ namespace DordaVik.Tests
                             c.Item1.TextBox.Text = c.Item2;
                             typeof(DBLookupCombox).GetMethod("Choose", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c.Item1, new object[] { c.Item1.DataGridView.Rows[0] });
                         }
-                        Timer timer = new Timer { Interval = 200 };
-                        timer.Tick += (s, e) =>
-                        {
-                            Form box = Application.OpenForms.Cast<Form>().LastOrDefault(b => b.Modal && b.Visible && !(b is AuditForm));
-                            if (box == null) return;
-                            timer.Dispose();
-                            box.DialogResult = DialogResult.OK;
-                        };
-                        timer.Start();
+                        Screens.OkOnBoxOver<AuditForm>();
                         d.btnSave.PerformClick();
                     }
                     else

@@ -25,6 +25,20 @@ namespace DordaVik.Tests
             timer.Start();
         }
 
+        /// <summary>Answers OK to the next modal box that opens over a form of type T (the message of a save).</summary>
+        public static void OkOnBoxOver<T>() where T : Form
+        {
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                Form box = Application.OpenForms.Cast<Form>().LastOrDefault(b => b.Modal && b.Visible && !(b is T));
+                if (box == null) return;
+                timer.Dispose();
+                box.DialogResult = DialogResult.OK;
+            };
+            timer.Start();
+        }
+
         /// <summary>Closes the next open T with the given result.</summary>
         public static void Close<T>(DialogResult result) where T : Form
         {
