@@ -344,7 +344,6 @@ namespace DordaVik.Business
                         JObject jo = new JObject();
                         jo.Add("data", joInput);//参数集合
 
-                        InvokeHelper invoker = new InvokeHelper();
                         JObject rtn = invoker.invokeCenterService(TradeEnum.PatientInfo, jo);
                         if (JsonHelper.parseCenterRtnValue(rtn, out err) != 0)
                         {
@@ -378,8 +377,7 @@ namespace DordaVik.Business
                 JObject joData = new JObject();
                 joData.Add("data", joParam);
 
-                InvokeHelper invoker2 = new InvokeHelper();
-                JObject rtnData = invoker2.invokeCenterService(TradeEnum.IdentityVerify, joData);
+                JObject rtnData = invoker.invokeCenterService(TradeEnum.IdentityVerify, joData);
                 if (JsonHelper.parseCenterRtnValue(rtnData, out err) != 0)
                 {
                     outParam = "1192身份核验失败：" + err;
@@ -453,7 +451,6 @@ namespace DordaVik.Business
             jsonFyrtn.Add("code", "09010054");
             jsonFyrtn.Add("params", jaInpar);
 
-            InvokeHelper invoker = new InvokeHelper();
             JObject rtnFy = invoker.invokeInsuService(jsonFyrtn.ToString(), "患者信息编码转换");
             // The insurance array is re-read from joOut after sorting, so insuInfoIndex from the
             // form points into the sorted list, not the centre's original order.
@@ -620,8 +617,8 @@ namespace DordaVik.Business
                 JArray jaDiagOPDPRE = new JArray();//上报OPD或者PRE的诊断
                 for (int i = 0; i < jaDiag.Count; i++)
                 {
-                    string ss = JsonHelper.getDestValue((JObject)jaDiag[i], "diag_type");
-                    switch (ss)
+                    string diagType = JsonHelper.getDestValue((JObject)jaDiag[i], "diag_type");
+                    switch (diagType)
                     {
                         case "1":
                             // The placeholder object is immediately replaced by the string, so
@@ -678,12 +675,12 @@ namespace DordaVik.Business
                 for (int i = 0; i < jaDiagSoure.Count; i++)
                 {
                     jaDiagSoure[i]["diag_srt_no"] = i + 1;
-                    string ss = jaDiagSoure[i]["diag_type"].ToString();
-                    string ss1 = jaDiagSoure[i]["maindiag_flag"].ToString();
-                    string ss2 = jaDiagSoure[i]["diaTypeCode"].ToString();
+                    string diagType = jaDiagSoure[i]["diag_type"].ToString();
+                    string mainDiagFlag = jaDiagSoure[i]["maindiag_flag"].ToString();
+                    string diaTypeCode = jaDiagSoure[i]["diaTypeCode"].ToString();
                     // The main diagnosis must be western main type, flagged main, and an OPD
                     // record. If several match, the last one wins.
-                    if (ss == "1" && ss1 == "1" && ss2 == "OPD")
+                    if (diagType == "1" && mainDiagFlag == "1" && diaTypeCode == "OPD")
                     {
                         diag_code = jaDiagSoure[i]["diag_code"].ToString();
                         diag_name = jaDiagSoure[i]["diag_name"].ToString();
@@ -915,14 +912,12 @@ namespace DordaVik.Business
 
                 //处理医保类型
                 DataTable insuCode = (DataTable)f.dblkcbxInsuranceType.DataSource;
-                int j = 0;
                 // Unlike admission, these loops do not break, so if several rows share a code the
                 // last match wins.
                 for (int i = 0; i < insuCode.Rows.Count; i++)
                 {
                     if (insuCode.Rows[i]["Code"].ToString() == Global.pat.insuType)
                     {
-                        j = i;
                         f.dblkcbxInsuranceType.Text = insuCode.Rows[i]["Name"].ToString();
                         f.insuType = insuCode.Rows[i]["Code"].ToString();
                     }
@@ -968,13 +963,13 @@ namespace DordaVik.Business
                     ((Control)f.dblkcbxMedicalType).Enabled = false;
                 //处理诊断
                 JArray jaDiagSoure = new JArray();//所有诊断
-                JArray jaDiag3 = new JArray();//主任、中医诊断
+                JArray jaDiagADD = new JArray();//主任、中医诊断
                 string diag_code = "";
                 string diag_name = "";
                 for (int i = 0; i < jaDiag.Count; i++)
                 {
-                    string ss = JsonHelper.getDestValue((JObject)jaDiag[i], "diag_type");
-                    switch (ss)
+                    string diagType = JsonHelper.getDestValue((JObject)jaDiag[i], "diag_type");
+                    switch (diagType)
                     {
                         case "1":
                             jaDiag[i]["diag_type_name"] = new JObject();
@@ -1003,14 +998,14 @@ namespace DordaVik.Business
                     //住院的补充诊断
                     if (jaDiag[i]["diaTypeCode"].ToString() == "ADD")
                     {
-                        jaDiag3.Add(jaDiag[i]);
+                        jaDiagADD.Add(jaDiag[i]);
                         continue;
                     }
 
                 }
                 if (jaDiagSoure.Count < 1)
                 {
-                    jaDiagSoure = (JArray)jaDiag3.DeepClone();
+                    jaDiagSoure = (JArray)jaDiagADD.DeepClone();
                 }
                 if (jaDiagSoure.Count < 1)
                 {
@@ -1023,13 +1018,13 @@ namespace DordaVik.Business
                 for (int i = 0; i < jaDiagSoure.Count; i++)
                 {
                     jaDiagSoure[i]["diag_srt_no"] = i + 1;
-                    string zt1 = jaDiagSoure[i]["diaTypeCode"].ToString();
-                    string zt2 = jaDiagSoure[i]["maindiag_flag"].ToString();
-                    string zt3 = jaDiagSoure[i]["diag_type"].ToString();
+                    string diaTypeCode = jaDiagSoure[i]["diaTypeCode"].ToString();
+                    string mainDiagFlag = jaDiagSoure[i]["maindiag_flag"].ToString();
+                    string diagType = jaDiagSoure[i]["diag_type"].ToString();
                     // Any DIS row, main-flag row or western-main row sets the discharge main
                     // diagnosis. With several matches the last one wins and is also stored on
                     // Global.pat.
-                    if (zt1 == "DIS" || zt2 == "1" || zt3 == "1")
+                    if (diaTypeCode == "DIS" || mainDiagFlag == "1" || diagType == "1")
                     {
                         diag_code = Global.pat.discDiagCode = jaDiagSoure[i]["diag_code"].ToString();
                         diag_name = Global.pat.discDiagName = jaDiagSoure[i]["diag_name"].ToString();
@@ -1201,8 +1196,8 @@ namespace DordaVik.Business
                 //处理诊断
                 for (int i = 0; i < jaDiag.Count; i++)
                 {
-                    string ss = JsonHelper.getDestValue((JObject)jaDiag[i], "diag_type");
-                    switch (ss)
+                    string diagType = JsonHelper.getDestValue((JObject)jaDiag[i], "diag_type");
+                    switch (diagType)
                     {
                         case "1":
                             jaDiag[i]["diag_type_name"] = new JObject();
@@ -1230,7 +1225,6 @@ namespace DordaVik.Business
                     string diseName = f.diseName;
 
                     JObject joMdtrtinfo = new JObject();
-                    string curTge = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                     joMdtrtinfo.Add("psn_no", Global.pat.psn_no);
                     joMdtrtinfo.Add("insutype", f.insuType);
                     Global.pat.insuType = f.insuType;
@@ -1381,9 +1375,9 @@ namespace DordaVik.Business
                     if (jaFee.Count > 0 && ((i + 1) % singleCount == 0 || i + 1 == jaFeeDetail.Count))
                     {
 
-                        JObject jaInvoker = new JObject();
-                        jaInvoker.Add("feedetail", jaFee);
-                        JObject rtnFee = invoker.invokeCenterService(trade, jaInvoker);
+                        JObject joInput = new JObject();
+                        joInput.Add("feedetail", jaFee);
+                        JObject rtnFee = invoker.invokeCenterService(trade, joInput);
                         if (JsonHelper.parseCenterRtnValue(rtnFee, out err) != 0)
                         {
                             outParam = err;
@@ -1833,7 +1827,6 @@ namespace DordaVik.Business
         public JObject DownloadDirectory(TradeEnum trade, string inParam)
         {
             string err = "";
-            string tmp = "";
             JObject joOut = new JObject();
             try
             {
@@ -1941,13 +1934,13 @@ namespace DordaVik.Business
             {
                 // The HIS result must be a JSON object; its text is re-parsed and the centre's
                 // settlement id is added to it.
-                JObject cache = JObject.Parse(JsonHelper.getDestValue(joHisServieRtn, "result"));
+                JObject joHisResult = JObject.Parse(JsonHelper.getDestValue(joHisServieRtn, "result"));
                 //2023-05-23 手机端设置最终结算返回的HIS的结算ID,暂时只有手机端使用
-                cache.Add("setl_id", JsonHelper.getDestValue(joCenterRtn, "output.setlinfo.setl_id"));
+                joHisResult.Add("setl_id", JsonHelper.getDestValue(joCenterRtn, "output.setlinfo.setl_id"));
                 // The centre response is deep-copied so the added hisInsuInfo does not change the
                 // caller's object.
                 JObject joOut = (JObject)(joCenterRtn.DeepClone());
-                joOut.Add("hisInsuInfo", (JObject)cache);
+                joOut.Add("hisInsuInfo", joHisResult);
                 outParam = joOut.ToString();
                 return 0;
             }
@@ -2017,23 +2010,23 @@ namespace DordaVik.Business
                 JObject joInpar = pa.Get3101Inpar(trig_scen,Global.pat );
 
                 //4、调用1101服务
-                JObject rtnFee = invoker.invokeCenterService(TradeEnum.PreAnalysis, joInpar);
-                if (JsonHelper.parseCenterRtnValue(rtnFee, out outparam) != 0)
+                JObject rtnAnalysis = invoker.invokeCenterService(TradeEnum.PreAnalysis, joInpar);
+                if (JsonHelper.parseCenterRtnValue(rtnAnalysis, out outparam) != 0)
                 {
                     return -1;
                 }
 
                 //5、弹框提示并调用1102服务
-                if (!string.IsNullOrEmpty(JsonHelper.getDestValue(rtnFee, "output.result")))
+                if (!string.IsNullOrEmpty(JsonHelper.getDestValue(rtnAnalysis, "output.result")))
                 {
-                    JArray jaRecord = JArray.Parse(JsonHelper.getDestValue(rtnFee, "output.result"));
+                    JArray jaRecord = JArray.Parse(JsonHelper.getDestValue(rtnAnalysis, "output.result"));
                     if (jaRecord.HasValues)
                     {
-                        PreAndInProcessAnalysisForm paForm = new PreAndInProcessAnalysisForm(rtnFee);
+                        PreAndInProcessAnalysisForm paForm = new PreAndInProcessAnalysisForm(rtnAnalysis);
                         if (paForm.ShowDialog() == DialogResult.OK)
                         {
                             //如果审核通过了，1102服务也有返回txID
-                            DataTable dt = (DataTable)rtnFee["output"]["result"].ToObject(typeof(DataTable));
+                            DataTable dt = (DataTable)rtnAnalysis["output"]["result"].ToObject(typeof(DataTable));
                             // Feedback is sent only when exactly one warning row was returned;
                             // with several rows, confirming the dialog returns success without
                             // feedback.
@@ -2057,7 +2050,7 @@ namespace DordaVik.Business
                     }
                     return 0;
                 }
-                outparam = "事前事中审核不通过："+JsonHelper.getDestValue(rtnFee, "err_msg");
+                outparam = "事前事中审核不通过："+JsonHelper.getDestValue(rtnAnalysis, "err_msg");
                 return -1;
             }
             catch (Exception e)
@@ -2091,8 +2084,8 @@ namespace DordaVik.Business
                 JObject joInpar = InP.Get3101Inpar("5", Global.pat);//校验的时候使用
 
                 //3、调用3101服务
-                JObject rtnFee = invoker.invokeCenterService(TradeEnum.InProcessAnalysis, joInpar);
-                return JsonHelper.parseCenterRtnValue(rtnFee, out outparam);
+                JObject rtnAnalysis = invoker.invokeCenterService(TradeEnum.InProcessAnalysis, joInpar);
+                return JsonHelper.parseCenterRtnValue(rtnAnalysis, out outparam);
             }
             catch (Exception e)
             {
