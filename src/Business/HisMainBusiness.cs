@@ -621,22 +621,16 @@ namespace DordaVik.Business
                     switch (diagType)
                     {
                         case "1":
-                            // The placeholder object is immediately replaced by the string, so
-                            // only the display name remains. Unknown diag_type values get no
-                            // diag_type_name.
-                            jaDiag[i]["diag_type_name"] = new JObject();
+                            // Unknown diag_type values get no diag_type_name.
                             jaDiag[i]["diag_type_name"] = "西医主要诊断";
                             break;
                         case "2":
-                            jaDiag[i]["diag_type_name"] = new JObject();
                             jaDiag[i]["diag_type_name"] = "西医其他诊断";
                             break;
                         case "3":
-                            jaDiag[i]["diag_type_name"] = new JObject();
                             jaDiag[i]["diag_type_name"] = "中医主病诊断";
                             break;
                         case "4":
-                            jaDiag[i]["diag_type_name"] = new JObject();
                             jaDiag[i]["diag_type_name"] = "中医主证诊断";
                             break;
                     }
@@ -972,19 +966,15 @@ namespace DordaVik.Business
                     switch (diagType)
                     {
                         case "1":
-                            jaDiag[i]["diag_type_name"] = new JObject();
                             jaDiag[i]["diag_type_name"] = "西医主要诊断";
                             break;
                         case "2":
-                            jaDiag[i]["diag_type_name"] = new JObject();
                             jaDiag[i]["diag_type_name"] = "西医其他诊断";
                             break;
                         case "3":
-                            jaDiag[i]["diag_type_name"] = new JObject();
                             jaDiag[i]["diag_type_name"] = "中医主病诊断";
                             break;
                         case "4":
-                            jaDiag[i]["diag_type_name"] = new JObject();
                             jaDiag[i]["diag_type_name"] = "中医主证诊断";
                             break;
                     }
@@ -1029,9 +1019,7 @@ namespace DordaVik.Business
                         diag_code = Global.pat.discDiagCode = jaDiagSoure[i]["diag_code"].ToString();
                         diag_name = Global.pat.discDiagName = jaDiagSoure[i]["diag_name"].ToString();
                     }
-                    // Each diagnosis is tagged with the current visit id; the temporary object is
-                    // overwritten by the string.
-                    jaDiagSoure[i]["mdtrt_id"] = new JObject();
+                    // Each diagnosis is tagged with the current visit id.
                     jaDiagSoure[i]["mdtrt_id"] = Global.pat.mdtrtID;
                 }
                 f.DtDiagnose = (DataTable)jaDiagSoure.ToObject(typeof(DataTable));
@@ -1200,19 +1188,15 @@ namespace DordaVik.Business
                     switch (diagType)
                     {
                         case "1":
-                            jaDiag[i]["diag_type_name"] = new JObject();
                             jaDiag[i]["diag_type_name"] = "西医主要诊断";
                             break;
                         case "2":
-                            jaDiag[i]["diag_type_name"] = new JObject();
                             jaDiag[i]["diag_type_name"] = "西医其他诊断";
                             break;
                         case "3":
-                            jaDiag[i]["diag_type_name"] = new JObject();
                             jaDiag[i]["diag_type_name"] = "中医主病诊断";
                             break;
                         case "4":
-                            jaDiag[i]["diag_type_name"] = new JObject();
                             jaDiag[i]["diag_type_name"] = "中医主证诊断";
                             break;
                     }
@@ -1245,7 +1229,6 @@ namespace DordaVik.Business
                     // Every diagnosis is marked valid ("1") before sending.
                     for (int i = 0; i < jaDiag.Count; i++)
                     {
-                        jaDiag[i]["vali_flag"] = new JObject();
                         jaDiag[i]["vali_flag"] = "1";
                     }
                     joParam.Add("mdtrt_id", Global.pat.mdtrtID);
