@@ -480,7 +480,6 @@ namespace DordaVik
                     case "Z4":
                         //在院结算
                         Global.pat.RYorCY = "2";
-                        JObject joOutput = new JObject();
                         IPPreSettlementProcess ipPreSet = new IPPreSettlementProcess();
                         CallResult rslt = ipPreSet.Process(joParam);
                         if (!rslt.Success)

@@ -88,8 +88,8 @@ namespace DordaVik.Business
             //出院登记
             JObject discharge = JObject.Parse(JsonHelper.getDestValue(panel,"DischargeRegister"));
             // Discharge must be registered at the center before pre-settlement is requested.
-            JObject discParam = invoker.invokeCenterService(TradeEnum.InpatientExit, discharge);
-            if (JsonHelper.parseCenterRtnValue(discParam, out info) != 0)
+            JObject rtnExit = invoker.invokeCenterService(TradeEnum.InpatientExit, discharge);
+            if (JsonHelper.parseCenterRtnValue(rtnExit, out info) != 0)
                 return Exception(-1, "出院登记失败", info);
 
 
@@ -98,11 +98,11 @@ namespace DordaVik.Business
             JObject data = new JObject();
             // The settlement block is sent wrapped in a "data" property.
             data.Add("data", setldata);
-            JObject panel1 = invoker.invokeCenterService(TradeEnum.InpatientPreSettlement, data);
-            if (JsonHelper.parseCenterRtnValue(panel1, out outParam) != 0)
+            JObject rtnPreSettlement = invoker.invokeCenterService(TradeEnum.InpatientPreSettlement, data);
+            if (JsonHelper.parseCenterRtnValue(rtnPreSettlement, out outParam) != 0)
                 return Exception(-1, "出院预结算", outParam);
             //写回his
-            JObject setlinfo = JObject.Parse(JsonHelper.getDestValue(panel1,"output.setlinfo"));
+            JObject setlinfo = JObject.Parse(JsonHelper.getDestValue(rtnPreSettlement,"output.setlinfo"));
             JObject hospParam = new JObject();
             hospParam.Add("admID",Global.pat.adm_Dr);
             hospParam.Add("recordID", Global.pat.recordID);
@@ -114,7 +114,7 @@ namespace DordaVik.Business
 
 
             //中心预结算成功，医保平台和HIS也插入预结算信息，填充前端界面
-            if (mIS.convertSettlementWithInsuCode(panel1, out outParam) != 0)
+            if (mIS.convertSettlementWithInsuCode(rtnPreSettlement, out outParam) != 0)
                 return Exception(-1, "结算信息转换", outParam);
 
             JObject insurSetlInfo = JObject.Parse(outParam);

@@ -14,9 +14,9 @@ namespace DordaVik.Business
 
             JObject sqlStrjparam = new JObject();
             sqlStrjparam.Add("sqlStr", sql);
-            JObject inParam = mIS.QuerySettlementInfo(sqlStrjparam);
-            Global.pat.insuplc_admdvs = JsonHelper.getDestValue(inParam, "result.data[0].insuplc_admdvs");
-            Global.pat.SettID_YBJSB = JsonHelper.getDestValue(inParam, "result.data[0].SettlementID");
+            JObject joRtn = mIS.QuerySettlementInfo(sqlStrjparam);
+            Global.pat.insuplc_admdvs = JsonHelper.getDestValue(joRtn, "result.data[0].insuplc_admdvs");
+            Global.pat.SettID_YBJSB = JsonHelper.getDestValue(joRtn, "result.data[0].SettlementID");
             // settlID is kept when no settlement row is found.
             if (!string.IsNullOrEmpty(Global.pat.SettID_YBJSB))
             {

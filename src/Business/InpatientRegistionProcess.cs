@@ -22,17 +22,17 @@ namespace DordaVik.Business
             string patientInfo = JsonHelper.getDestValue(input,"patientInfo");
             if (hBus.showInPatRegisterForm(patientInfo, out panel) == 0)
             {
-                JObject dataParam = invoker.invokeCenterService(TradeEnum.InpatientReg, panel);
-                if (JsonHelper.parseCenterRtnValue(dataParam, out info) == 0)
+                JObject joRtn = invoker.invokeCenterService(TradeEnum.InpatientReg, panel);
+                if (JsonHelper.parseCenterRtnValue(joRtn, out info) == 0)
                 {
                     // Flags added to the center reply before it is saved as the platform
                     // registration record.
-                    dataParam.Extend("validflag", 1);
-                    dataParam.Extend("regstate", 1);
-                    dataParam.Extend("type", 1);
-                    dataParam.Extend("ExpContent", "");
+                    joRtn.Extend("validflag", 1);
+                    joRtn.Extend("regstate", 1);
+                    joRtn.Extend("type", 1);
+                    joRtn.Extend("ExpContent", "");
 
-                    Global.pat.mdtrtID = JsonHelper.getDestValue(dataParam, "output.result.mdtrt_id" );
+                    Global.pat.mdtrtID = JsonHelper.getDestValue(joRtn, "output.result.mdtrt_id" );
                     //将本次登记参保信息插入His数据库
                     if (hBus.insertPatCurInsuInfo(patientInfo,out outParam) != 0)
                     {
@@ -47,7 +47,7 @@ namespace DordaVik.Business
                     // The form data is wrapped as a "2401" center request so the platform keeps
                     // the message as it was sent.
                     JObject message = JObject.Parse(JsonHelper.setCenterInpar("2401", panel));
-                    if (mIS.saveInpatRegisterInfo(message, dataParam, out outParam) != 0)
+                    if (mIS.saveInpatRegisterInfo(message, joRtn, out outParam) != 0)
                         return Exception("云平台保存登记信息",outParam);
 
                     JObject ChargeAuditInfo = new JObject();
@@ -78,7 +78,7 @@ namespace DordaVik.Business
                         return Exception("云平台保存费用核查出院登记信息", outParam);
                     }
 
-                    if (hIS.returnRegisterInfo(message, dataParam, out outParam) != 0)
+                    if (hIS.returnRegisterInfo(message, joRtn, out outParam) != 0)
                         return Exception("HIS平台保存登记信息", outParam);
 
                     return IrisReturn("登记成功",null);

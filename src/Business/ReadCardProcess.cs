@@ -87,7 +87,6 @@ namespace DordaVik.Business
                             // it goes out as a number in the auth request.
                             Random random = new Random();
                             int outBizNo = random.Next();
-                            string nowTime= DateTime.Now.ToString("YYYYMMDDHHNNSS");
                             JObject input1=new JObject();
                             input1.Add("operatorId",Global.user.ID);
                             input1.Add("operatorName", Global.user.name);
@@ -203,9 +202,7 @@ namespace DordaVik.Business
                         string psnInfo;
  
                         Global.writeLog_debug(string.Format("调用单例模式类,程序应用域：{0}--{1}", AppDomain.CurrentDomain.FriendlyName, AppDomain.CurrentDomain.Id));
-                        AppDomain currentDomain = AppDomain.CurrentDomain;
 
-                        string outParam_ret;
                         // Initialize runs on every social security read, but Init below runs only
                         // when this call creates the named mutex.
                         cardReader.Initialize(Global.inf.cardURL, Global.inf.areaCode);
@@ -339,7 +336,6 @@ namespace DordaVik.Business
 
             joInput.Add("data", jsonData);
 
-            InvokeHelper invoker = new InvokeHelper();
 
             JObject joRtn = invoker.invokeCenterService(TradeEnum.PatientInfo, joInput);
             if (JsonHelper.parseCenterRtnValue(joRtn, out strMessage) != 0)
@@ -364,8 +360,7 @@ namespace DordaVik.Business
 
             joInput.Add("begntime", Utils.GetShortDateTimeNow());
 
-            JObject joRtn = new JObject();
-            joRtn = invoker.invokeCenterService(TradeEnum.ReadCardInfo, joInput);
+            JObject joRtn = invoker.invokeCenterService(TradeEnum.ReadCardInfo, joInput);
 
             if (JsonHelper.parseCenterRtnValue(joRtn, out strMessage) != 0)
             {

@@ -17,11 +17,11 @@ namespace DordaVik.Business
             var patientService = new PatientService();
             // A nonzero code ends the process here, before the form opens, with output as the
             // message.
-            int retry = patientService.readPatientInfo(out output);
+            int readResult = patientService.readPatientInfo(out output);
             //读取健康卡异常
-            if (retry != 0)
+            if (readResult != 0)
             {
-                return Exception(retry, "获取基本信息", output); ;
+                return Exception(readResult, "获取基本信息", output);
             }
 
             if ("RegisterOP".Equals(Global.operationType))
