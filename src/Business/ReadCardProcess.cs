@@ -87,25 +87,25 @@ namespace DordaVik.Business
                             // it goes out as a number in the auth request.
                             Random random = new Random();
                             int outBizNo = random.Next();
-                            JObject input1=new JObject();
-                            input1.Add("operatorId",Global.user.ID);
-                            input1.Add("operatorName", Global.user.name);
-                            input1.Add("officeId", "A10");
-                            input1.Add("officeName", "眼科");
-                            input1.Add("orgId", Global.inf.hospitalNO);
-                            input1.Add("businessType", chooseCardForm.businessType);
-                            input1.Add("outBizNo", outBizNo);
-                            input1.Add("extData", "");
+                            JObject joAuthData=new JObject();
+                            joAuthData.Add("operatorId",Global.user.ID);
+                            joAuthData.Add("operatorName", Global.user.name);
+                            joAuthData.Add("officeId", "A10");
+                            joAuthData.Add("officeName", "眼科");
+                            joAuthData.Add("orgId", Global.inf.hospitalNO);
+                            joAuthData.Add("businessType", chooseCardForm.businessType);
+                            joAuthData.Add("outBizNo", outBizNo);
+                            joAuthData.Add("extData", "");
 
-                            JObject jo = new JObject();
-                            jo.Add("orgId", Global.inf.hospitalNO);
-                            jo.Add("transType", "cn.nhsa.ec.auth");
-                            jo.Add("data", input1);
-                            jo.Add("extData", "");
+                            JObject joAuth = new JObject();
+                            joAuth.Add("orgId", Global.inf.hospitalNO);
+                            joAuth.Add("transType", "cn.nhsa.ec.auth");
+                            joAuth.Add("data", joAuthData);
+                            joAuth.Add("extData", "");
                             string jsonResult;
                             // The result code is not checked here; failure is detected only
                             // through the code field of the returned JSON.
-                            cardReader.ReadECToken(Global.inf.ecURL, jo.ToString(), out jsonResult);
+                            cardReader.ReadECToken(Global.inf.ecURL, joAuth.ToString(), out jsonResult);
                             if (JsonHelper.getDestValue(JObject.Parse(jsonResult), "code") != "0")
                             {
                                 outParam = "调用刷脸认证接口cn.nhsa.ec.auth失败：" + jsonResult;
@@ -115,24 +115,24 @@ namespace DordaVik.Business
                             // completed.
                             string authNo = JsonHelper.getDestValue(JObject.Parse(jsonResult), "data.authNo");
 
-                            JObject input2 = new JObject();
-                            input2.Add("orgId", Global.inf.hospitalNO);
+                            JObject joCheckData = new JObject();
+                            joCheckData.Add("orgId", Global.inf.hospitalNO);
                             // The check request sends the same outBizNo as the auth request.
-                            input2.Add("outBizNo", outBizNo);
-                            input2.Add("authNo", authNo);
-                            input2.Add("businessType", chooseCardForm.businessType);
-                            input2.Add("operatorId", Global.user.ID);
-                            input2.Add("operatorName", Global.user.name);
-                            input2.Add("officeId", Global.user.officeID);
-                            input2.Add("officeName", Global.user.officeName);
-                            input2.Add("extData", "");
+                            joCheckData.Add("outBizNo", outBizNo);
+                            joCheckData.Add("authNo", authNo);
+                            joCheckData.Add("businessType", chooseCardForm.businessType);
+                            joCheckData.Add("operatorId", Global.user.ID);
+                            joCheckData.Add("operatorName", Global.user.name);
+                            joCheckData.Add("officeId", Global.user.officeID);
+                            joCheckData.Add("officeName", Global.user.officeName);
+                            joCheckData.Add("extData", "");
 
-                            JObject jo2 = new JObject();
-                            jo2.Add("orgId", Global.inf.hospitalNO);
-                            jo2.Add("transType", "cn.nhsa.auth.check");
-                            jo2.Add("data", input2);
-                            jo2.Add("extra", "");
-                            cardReader.ReadECToken(Global.inf.ecURL, jo2.ToString(), out jsonResult);
+                            JObject joCheck = new JObject();
+                            joCheck.Add("orgId", Global.inf.hospitalNO);
+                            joCheck.Add("transType", "cn.nhsa.auth.check");
+                            joCheck.Add("data", joCheckData);
+                            joCheck.Add("extra", "");
+                            cardReader.ReadECToken(Global.inf.ecURL, joCheck.ToString(), out jsonResult);
                             if (JsonHelper.getDestValue(JObject.Parse(jsonResult), "code") != "0")
                             {
                                 outParam = "调用刷脸授权获取医保身份接口cn.nhsa.auth.check失败：" + jsonResult;
