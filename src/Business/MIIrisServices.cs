@@ -243,7 +243,7 @@ namespace DordaVik.Business
         }
 
         //更新电子处方上传信息（撤消）
-        public int cancelPresCirUpload(JObject JoRtn, string ID, string HiRxno, string FixmedinsCode, string CancelReason, string DrInsuCode, string DrName, string DrCertNo, out string OutMsg)
+        public int cancelPresCirUpload(JObject joCenterRtn, string ID, string HiRxno, string FixmedinsCode, string CancelReason, string DrInsuCode, string DrName, string DrCertNo, out string OutMsg)
         {
             string strOutParam = "";
             try
@@ -261,8 +261,8 @@ namespace DordaVik.Business
                 joList.Add("UndoRea", CancelReason);
                 joList.Add("UndoTime", System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
 
-                joList.Add("RxStasCodg", JsonHelper.getDestValue(JoRtn, "output.rx_stas_codg"));
-                joList.Add("RxStasName", JsonHelper.getDestValue(JoRtn, "output.rx_stas_name"));
+                joList.Add("RxStasCodg", JsonHelper.getDestValue(joCenterRtn, "output.rx_stas_codg"));
+                joList.Add("RxStasName", JsonHelper.getDestValue(joCenterRtn, "output.rx_stas_name"));
                 joList.Add("Upload", "N");
                 joList.Add("updateUserID", Global.user.ID);
                 joList.Add("Type", "Cancel");
@@ -289,20 +289,20 @@ namespace DordaVik.Business
         }
 
         //更新电子处方上传信息（更新）
-        public int UpdatePresCirUpload(JObject JoRtn, string ID, out string OutMsg)
+        public int UpdatePresCirUpload(JObject joChkInfo, string ID, out string OutMsg)
         {
             string strOutParam = "";
             try
             {
                 JObject joList = new JObject();
                 joList.Add("ID", ID);
-                joList.Add("HiRxno", JsonHelper.getDestValue(JoRtn, "hiRxno"));
-                joList.Add("RxChkStasCodg", JsonHelper.getDestValue(JoRtn, "rxChkStasCodg"));
-                joList.Add("RxChkStasName", JsonHelper.getDestValue(JoRtn, "rxChkStasName"));
-                joList.Add("RxChkOpnn", JsonHelper.getDestValue(JoRtn, "rxChkOpnn"));
-                joList.Add("RxChkTime", JsonHelper.getDestValue(JoRtn, "rxChkTime"));
-                joList.Add("RxStasCodg", JsonHelper.getDestValue(JoRtn, "rxStasCodg"));
-                joList.Add("RxStasName", JsonHelper.getDestValue(JoRtn, "rxStasName"));
+                joList.Add("HiRxno", JsonHelper.getDestValue(joChkInfo, "hiRxno"));
+                joList.Add("RxChkStasCodg", JsonHelper.getDestValue(joChkInfo, "rxChkStasCodg"));
+                joList.Add("RxChkStasName", JsonHelper.getDestValue(joChkInfo, "rxChkStasName"));
+                joList.Add("RxChkOpnn", JsonHelper.getDestValue(joChkInfo, "rxChkOpnn"));
+                joList.Add("RxChkTime", JsonHelper.getDestValue(joChkInfo, "rxChkTime"));
+                joList.Add("RxStasCodg", JsonHelper.getDestValue(joChkInfo, "rxStasCodg"));
+                joList.Add("RxStasName", JsonHelper.getDestValue(joChkInfo, "rxStasName"));
                 joList.Add("UpdateUserID", Global.user.ID);
                 joList.Add("Type", "Update");
 
