@@ -80,7 +80,6 @@ namespace DordaVik.Forms
             try
             {
                 dynamic fsDownloadIn = new JObject();
-                fsDownloadIn = new JObject();
                 // This collapses backslashes the same way as in checkDetail.
                 fsDownloadIn.file_qury_no = file_qury_no.Replace("\\\\", @"\");
                 fsDownloadIn.filename = fileName;

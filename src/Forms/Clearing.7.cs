@@ -52,8 +52,8 @@ namespace DordaVik.Forms
             inputJo.Add("params", ja);
             inputJo.Add("code", "09010059");
             InvokeHelper invoker = new InvokeHelper();
-            JObject oldToINSMLResult = invoker.invokeInsuService(inputJo.ToString(), "查询结算信息");
-            DataTable dt_0 = (DataTable)JsonConvert.DeserializeObject(oldToINSMLResult["result"]["data"].ToString(), typeof(DataTable));
+            JObject result = invoker.invokeInsuService(inputJo.ToString(), "查询结算信息");
+            DataTable dt_0 = (DataTable)JsonConvert.DeserializeObject(result["result"]["data"].ToString(), typeof(DataTable));
             dgvOthCheck.DataSource = dt_0;
         }
         /// <summary>
@@ -254,12 +254,12 @@ namespace DordaVik.Forms
             inputJo.Add("sqlStr", sqlSelect);
             JArray ja = new JArray();
             ja.Add(inputJo);
-            JObject distoInsmMLInput = new JObject();
-            distoInsmMLInput.Add("params", ja);
-            distoInsmMLInput.Add("code", "09010061");
+            JObject sqlInput = new JObject();
+            sqlInput.Add("params", ja);
+            sqlInput.Add("code", "09010061");
             InvokeHelper invoker = new InvokeHelper();
-            JObject oldToINSMLResult = invoker.invokeInsuService(distoInsmMLInput.ToString(), "查询汇总结算信息");
-            DataTable dt_0 = (DataTable)oldToINSMLResult["result"]["data"].ToObject(typeof(DataTable));
+            JObject result = invoker.invokeInsuService(sqlInput.ToString(), "查询汇总结算信息");
+            DataTable dt_0 = (DataTable)result["result"]["data"].ToObject(typeof(DataTable));
             dgvSettlSummary.DataSource = dt_0;
             dgvHisSettlRec.DataSource = null;
         }

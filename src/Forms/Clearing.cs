@@ -252,10 +252,10 @@ namespace DordaVik.Forms
             // Last day of the current month: step back to day 1, add a month, subtract a day. On
             // 15 March, 1 - 15 = -14 days gives 1 March, then 1 April, then 31 March. The current
             // time of day is carried along.
-            this.dpED.Value = DateTime.Now.AddDays((double)(1 - (double)DateTime.Now.Day)).AddMonths(1).AddDays(-1);
+            this.dpED.Value = DateTime.Now.AddDays(1 - DateTime.Now.Day).AddMonths(1).AddDays(-1);
             this.dpST_2.Text = DateTime.Now.ToString("yyyy-MM-01");
             // Same month-end calculation as dpED, for the clearing tab.
-            this.dpED_2.Value = DateTime.Now.AddDays((double)(1 - (double)DateTime.Now.Day)).AddMonths(1).AddDays(-1);
+            this.dpED_2.Value = DateTime.Now.AddDays(1 - DateTime.Now.Day).AddMonths(1).AddDays(-1);
             this.dpED_3.Value = DateTime.Now;
 
             WindowState = FormWindowState.Maximized;
