@@ -80,21 +80,21 @@ namespace DordaVik.Forms
             reqjson.Add("stDate", dtST);
             reqjson.Add("endDate", dtED);
             reqjson.Add("patInfo", PatInfo);
-            JObject DyInvokeoutPut = hIS.GetHISRegInfo(reqjson);
+            JObject joRtnValue = hIS.GetHISRegInfo(reqjson);
             
-            if (JsonHelper.parseIrisRtnValue((JObject)DyInvokeoutPut, out errMsg) != 0)
+            if (JsonHelper.parseIrisRtnValue(joRtnValue, out errMsg) != 0)
             {
                 errMsg = "获取HIS患者就诊信息失败，请联系管理员！" + errMsg;
                 return -1;
             }
             // Emptiness is tested on the serialized text, so only an exact "[]" counts as no rows.
             // Both failure and empty return -1 and leave DT unassigned.
-            if (((JObject)DyInvokeoutPut)["result"]["rows"].ToString() == "[]")
+            if (joRtnValue["result"]["rows"].ToString() == "[]")
             {
                 errMsg = "查询HIS就诊信息结果为空！";
                 return -1;
             }
-            DT = (DataTable)((JObject)DyInvokeoutPut)["result"]["rows"].ToObject(typeof(DataTable));
+            DT = (DataTable)joRtnValue["result"]["rows"].ToObject(typeof(DataTable));
             return 0;
         }
 
@@ -108,19 +108,19 @@ namespace DordaVik.Forms
         {
             dynamic reqjson = new JObject();
             reqjson.Add("prescNo", PrescNo);
-            JObject DyInvokeoutPut = hIS.GetHISPrescFeeInfo(reqjson);
+            JObject joRtnValue = hIS.GetHISPrescFeeInfo(reqjson);
 
-            if (JsonHelper.parseIrisRtnValue((JObject)DyInvokeoutPut, out errMsg) != 0)
+            if (JsonHelper.parseIrisRtnValue(joRtnValue, out errMsg) != 0)
             {
                 errMsg = "获取HIS患者处方信息失败，请联系管理员！" + errMsg;
                 return -1;
             }
-            if (((JObject)DyInvokeoutPut)["result"]["rows"].ToString() == "[]")
+            if (joRtnValue["result"]["rows"].ToString() == "[]")
             {
                 errMsg = "查询HIS处方信息结果为空！";
                 return -1;
             }
-            DT = (DataTable)((JObject)DyInvokeoutPut)["result"]["rows"].ToObject(typeof(DataTable));
+            DT = (DataTable)joRtnValue["result"]["rows"].ToObject(typeof(DataTable));
             return 0;
         }
 
@@ -135,20 +135,20 @@ namespace DordaVik.Forms
             dynamic reqjson = new JObject();
             reqjson.Add("prescNo", prescNo);
             reqjson.Add("admID", AdmID);
-            JObject DyInvokeoutPut = hIS.GetPreVerificationData(reqjson);
+            JObject joRtnValue = hIS.GetPreVerificationData(reqjson);
 
-            if (JsonHelper.parseIrisRtnValue((JObject)DyInvokeoutPut, out outParam) != 0)
+            if (JsonHelper.parseIrisRtnValue(joRtnValue, out outParam) != 0)
             {
                 outParam = "获取处方流传预核验数据失败，请联系管理员！" + outParam;
                 return -1;
             }
             // Same "[]" text test as above; a missing params node throws instead.
-            if (((JObject)DyInvokeoutPut)["dllinput"]["params"].ToString() == "[]")
+            if (joRtnValue["dllinput"]["params"].ToString() == "[]")
             {
                 outParam = "获取处方流传预核验数据结果为空！";
                 return -1;
             }
-            JObject jsonPar = JObject.Parse(((JObject)DyInvokeoutPut)["dllinput"].ToString());
+            JObject jsonPar = JObject.Parse(joRtnValue["dllinput"].ToString());
             JArray presInfo = (JArray)jsonPar["params"];
             // Each pass overwrites outParam, so it ends holding only the last element of params.
             // When params has one element, that element is the whole pre-check request.
@@ -193,8 +193,7 @@ namespace DordaVik.Forms
 
                 //医保登记接口
                 JObject inputParam_register = JObject.Parse(JsonHelper.getDestProperty(rtnMsg, "data"));
-                JObject
-                jsonPar = JObject.Parse(JsonHelper.getDestProperty(rtnMsg, "data"));
+                JObject jsonPar = JObject.Parse(JsonHelper.getDestProperty(rtnMsg, "data"));
                 jsonPar = JObject.Parse(JsonHelper.setCenterInpar_plain("2201", jsonPar));
 
                 JObject jsonPar_visit = new JObject();
