@@ -66,7 +66,7 @@ namespace DordaVik.Forms
             uiLabel2 = Lbl(uiPanel1, "uiLabel2", "结束时间", 270);
             dtED = Date(uiPanel1, "dtED", 340);
             tb_CertNo = Put(new UITextBox(), uiPanel1, "tb_CertNo", "", 530, 10, 200, 29);
-            btnGetInfo = Btn(uiPanel1, "btnGetInfo", "查询", 740, btnReadCard_Click);
+            btnGetInfo = Btn(uiPanel1, "btnGetInfo", "查询", 740, btnGetInfo_Click);
             btnUpload_Pre = Btn(uiPanel1, "btnUpload_Pre", "上传预核验", 860, btnUpload_Pre_Click);
             btnElcSign = Btn(uiPanel1, "btnElcSign", "电子签名", 980, btnElcSign_Click);
             btnPresUpload = Btn(uiPanel1, "btnPresUpload", "处方上传", 1100, btnPresUpload_Click);

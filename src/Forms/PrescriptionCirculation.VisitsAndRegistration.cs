@@ -18,7 +18,7 @@ namespace DordaVik.Forms
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void btnReadCard_Click(object sender, EventArgs e)
+        private void btnGetInfo_Click(object sender, EventArgs e)
         {
             if (tb_CertNo.Text == "")
             {

@@ -84,7 +84,7 @@ namespace DordaVik.Tests
         {
             PrescriptionCirculation f = Open();
             Get<Sunny.UI.UITextBox>(f, "tb_CertNo").Text = certNo;
-            Assert.Null(Click(f, "btnReadCard_Click"));
+            Assert.Null(Click(f, "btnGetInfo_Click"));
             if (f.presNo != presNo)
             {
                 Select(Get<DataGridView>(f, "dgv_HISRegInfo"), "prescNo", presNo);
