@@ -131,11 +131,10 @@ namespace DordaVik.Forms
             asc.controllInitializeSize(this);
             asc.controlAutoSize(this);
 
-            GridViewSetter grdSet = new GridViewSetter();
-            grdSet.SetHeaderTextOfHISRegister(dgv_HISRegInfo);
-            grdSet.SetHeaderTextOfHISPrescFee(dgv_PrescriptionInfo);
-            grdSet.DatagridviewColumnWidthAdaptation(dgv_HISRegInfo);
-            grdSet.DatagridviewColumnWidthAdaptation(dgv_PrescriptionInfo);
+            grdSetter.SetHeaderTextOfHISRegister(dgv_HISRegInfo);
+            grdSetter.SetHeaderTextOfHISPrescFee(dgv_PrescriptionInfo);
+            grdSetter.DatagridviewColumnWidthAdaptation(dgv_HISRegInfo);
+            grdSetter.DatagridviewColumnWidthAdaptation(dgv_PrescriptionInfo);
             // The default range runs from the first day of the current month at 00:00:00 to the
             // end of today. On the 17th, for example, it covers the 1st 00:00:00 through the 17th
             // 23:59:59.
@@ -473,16 +472,16 @@ namespace DordaVik.Forms
                 MessageBox.Show("查询电子处方上传预核验信息失败：" + strMsg);
                 return;
             }
-            string str1;
-            if (mIS.GetPresCirElectronicSignatureInfo(presNo, out str1) != 0)
+            string strSignInfo;
+            if (mIS.GetPresCirElectronicSignatureInfo(presNo, out strSignInfo) != 0)
             {
-                MessageBox.Show("查询电子处方电子签名信息失败,请重新执行一次电子签名操作：" + str1);
+                MessageBox.Show("查询电子处方电子签名信息失败,请重新执行一次电子签名操作：" + strSignInfo);
                 return;
             }
 
             //利用 电子处方上传预核验业务 与 电子签名医保业务 的业务明细获取 电子处方上传的入参
             JObject joPresCiruUploadPreCheckResult = JObject.Parse(strMsg);
-            JObject joSign = JObject.Parse(str1);
+            JObject joSign = JObject.Parse(strSignInfo);
             JObject joIn = MontagePresCiruUploadParam(joPresCiruUploadPreCheckResult, joSign);
 
             //电子处方上传
