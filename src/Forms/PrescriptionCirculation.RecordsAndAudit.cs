@@ -110,13 +110,13 @@ namespace DordaVik.Forms
                 inpar.Add("PharDeptCode", JsonHelper.getDestValue(JoInput, "mdtrtinfo.pharDeptCode"));
                 inpar.Add("PharDeptName", JsonHelper.getDestValue(JoInput, "mdtrtinfo.pharDeptName"));
 
-                JObject joRtn4 = invoker.invokeInsuService(JsonHelper.setIrisInpar("09010096", inpar).ToString(), "插入电子处方上传预核验信息");
-                if (JsonHelper.parseIrisRtnValue(joRtn4, out IrisMsg) != 0)
+                JObject joRtnValue = invoker.invokeInsuService(JsonHelper.setIrisInpar("09010096", inpar).ToString(), "插入电子处方上传预核验信息");
+                if (JsonHelper.parseIrisRtnValue(joRtnValue, out IrisMsg) != 0)
                 {
                     OutMsg = IrisMsg;
                     return -1;
                 }
-                OutMsg = joRtn4.ToString();
+                OutMsg = joRtnValue.ToString();
                 return 0;
             }
             catch (Exception ex)
@@ -153,13 +153,13 @@ namespace DordaVik.Forms
                 inpar.Add("SignCertDn", JsonHelper.getDestValue(JoRtn, "output.sign_cert_dn"));
                 inpar.Add("UpdateUserID", Global.user.ID);
 
-                JObject joRtn4 = invoker.invokeInsuService(JsonHelper.setIrisInpar("09010097", inpar).ToString(), "插入电子处方医保电子签名信息");
-                if (JsonHelper.parseIrisRtnValue(joRtn4, out IrisMsg) != 0)
+                JObject joRtnValue = invoker.invokeInsuService(JsonHelper.setIrisInpar("09010097", inpar).ToString(), "插入电子处方医保电子签名信息");
+                if (JsonHelper.parseIrisRtnValue(joRtnValue, out IrisMsg) != 0)
                 {
                     OutMsg = IrisMsg;
                     return -1;
                 }
-                OutMsg = joRtn4.ToString();
+                OutMsg = joRtnValue.ToString();
                 return 0;
             }
             catch (Exception ex)
@@ -205,9 +205,9 @@ namespace DordaVik.Forms
             JObject joRef = new JObject();
             joRef.Add("params", params1);
             joRef.Add("code", "09010100");
-            JObject joRtn1 = invoker.invokeInsuService(joRef.ToString(), "查询电子处方上传信息");
-            if (JsonHelper.parseIrisRtnValue(joRtn1, out string strMsg) != 0) { MessageBox.Show("查询电子处方上传信息失败：" + strMsg); return; }
-            DataTable dt = (DataTable)joRtn1["result"]["data"].ToObject(typeof(DataTable));
+            JObject joRtnValue = invoker.invokeInsuService(joRef.ToString(), "查询电子处方上传信息");
+            if (JsonHelper.parseIrisRtnValue(joRtnValue, out string strMsg) != 0) { MessageBox.Show("查询电子处方上传信息失败：" + strMsg); return; }
+            DataTable dt = (DataTable)joRtnValue["result"]["data"].ToObject(typeof(DataTable));
             if (dt.Rows.Count > 0) { dgv_PresUploadInfo.DataSource = dt; }
         }
 
@@ -247,8 +247,8 @@ namespace DordaVik.Forms
             JObject joRef = new JObject();
             joRef.Add("params", params1);
             joRef.Add("code", "09010101");
-            JObject joRtn1 = invoker.invokeInsuService(joRef.ToString(), "查询电子处方上传预核验信息");
-            Global.pat.insuplc_admdvs = JsonHelper.getDestValue(joRtn1, "result.dataSingle.InsuPlcNo");
+            JObject joRtnValue = invoker.invokeInsuService(joRef.ToString(), "查询电子处方上传预核验信息");
+            Global.pat.insuplc_admdvs = JsonHelper.getDestValue(joRtnValue, "result.dataSingle.InsuPlcNo");
             if (psnCertType == "") psnCertType = "01";
             JObject values = new JObject();
             values.Add("hiRxno", hiRxno);
@@ -257,10 +257,10 @@ namespace DordaVik.Forms
             values.Add("psnName", patnName);
             values.Add("psnCertType", psnCertType);
             values.Add("certno", certno);
-            JObject JoIn4 = new JObject();
-            JoIn4.Add("rx_chk_info", tools.ToSnakeCase(values));
+            JObject JoInput = new JObject();
+            JoInput.Add("rx_chk_info", tools.ToSnakeCase(values));
 
-            JObject JoRtn = invoker.invokeCenterService(TradeEnum.RxChkInfoQuery, JoIn4);
+            JObject JoRtn = invoker.invokeCenterService(TradeEnum.RxChkInfoQuery, JoInput);
             string OutMsg;
             if (JsonHelper.parseCenterRtnValue(JoRtn, out OutMsg) != 0)
             {
@@ -306,8 +306,8 @@ namespace DordaVik.Forms
             JObject joRef = new JObject();
             joRef.Add("params", params1);
             joRef.Add("code", "09010101");
-            JObject joRtn1 = invoker.invokeInsuService(joRef.ToString(), "查询电子处方上传预核验信息");
-            DataTable dt = (DataTable)joRtn1["result"]["data"].ToObject(typeof(DataTable));
+            JObject joRtnValue = invoker.invokeInsuService(joRef.ToString(), "查询电子处方上传预核验信息");
+            DataTable dt = (DataTable)joRtnValue["result"]["data"].ToObject(typeof(DataTable));
             if (dt.Rows.Count > 0) { dgv_PresPreChekInfo.DataSource = dt; }
         }
         #endregion
