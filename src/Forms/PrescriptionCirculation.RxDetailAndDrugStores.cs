@@ -62,40 +62,40 @@ namespace DordaVik.Forms
             // below ("rxOtpinfo", "rxDetlList", "rxDiseList") match. The grids then show camelCase
             // column names.
             JObject outputJo = tools.ToCamelCase(JObject.FromObject(JoRtn["output"]));
-            JArray testlist = new JArray();
+            JArray otpinfoList = new JArray();
             // rxOtpinfo is a single object. It is wrapped in a one-element array because the
             // DataTable conversion needs an array of row objects. The result is a one-row table.
-            testlist.Add(JObject.Parse(JsonHelper.getDestValue(outputJo, @"rxOtpinfo")));
+            otpinfoList.Add(JObject.Parse(JsonHelper.getDestValue(outputJo, @"rxOtpinfo")));
 
-            JObject jsontest = new JObject();
-            jsontest.Add("rxOtpinfoList", testlist);
+            JObject otpinfoJo = new JObject();
+            otpinfoJo.Add("rxOtpinfoList", otpinfoList);
             // The prescription header fields sit flat on the output object. They are copied into
             // one object and added as a one-element "rxDataList" array, so the header also becomes
             // a one-row table.
-            JObject ja = new JObject();
-            ja.Add("fixmedinsCode", JsonHelper.getDestValue(outputJo, @"fixmedinsCode")); ;
-            ja.Add("fixmedinsName", JsonHelper.getDestValue(outputJo, @"fixmedinsName"));
-            ja.Add("hiRxno", JsonHelper.getDestValue(outputJo, @"hiRxno"));
-            ja.Add("longRxFlag", JsonHelper.getDestValue(outputJo, @"longRxFlag"));
-            ja.Add("prscTime", JsonHelper.getDestValue(outputJo, @"prscTime"));
-            ja.Add("rxStasCodg", JsonHelper.getDestValue(outputJo, @"rxStasCodg"));
-            ja.Add("rxStasName", JsonHelper.getDestValue(outputJo, @"rxStasName"));
-            ja.Add("rxTypeCode", JsonHelper.getDestValue(outputJo, @"rxTypeCode"));
-            ja.Add("rxTypeName", JsonHelper.getDestValue(outputJo, @"rxTypeName"));
-            ja.Add("rxUsedStasCodg", JsonHelper.getDestValue(outputJo, @"rxUsedStasCodg"));
-            ja.Add("rxUsedStasName", JsonHelper.getDestValue(outputJo, @"rxUsedStasName"));
-            ja.Add("valiDays", JsonHelper.getDestValue(outputJo, @"valiDays"));
-            ja.Add("valiEndTime", JsonHelper.getDestValue(outputJo, @"valiEndTime"));
+            JObject rxDataJo = new JObject();
+            rxDataJo.Add("fixmedinsCode", JsonHelper.getDestValue(outputJo, @"fixmedinsCode"));
+            rxDataJo.Add("fixmedinsName", JsonHelper.getDestValue(outputJo, @"fixmedinsName"));
+            rxDataJo.Add("hiRxno", JsonHelper.getDestValue(outputJo, @"hiRxno"));
+            rxDataJo.Add("longRxFlag", JsonHelper.getDestValue(outputJo, @"longRxFlag"));
+            rxDataJo.Add("prscTime", JsonHelper.getDestValue(outputJo, @"prscTime"));
+            rxDataJo.Add("rxStasCodg", JsonHelper.getDestValue(outputJo, @"rxStasCodg"));
+            rxDataJo.Add("rxStasName", JsonHelper.getDestValue(outputJo, @"rxStasName"));
+            rxDataJo.Add("rxTypeCode", JsonHelper.getDestValue(outputJo, @"rxTypeCode"));
+            rxDataJo.Add("rxTypeName", JsonHelper.getDestValue(outputJo, @"rxTypeName"));
+            rxDataJo.Add("rxUsedStasCodg", JsonHelper.getDestValue(outputJo, @"rxUsedStasCodg"));
+            rxDataJo.Add("rxUsedStasName", JsonHelper.getDestValue(outputJo, @"rxUsedStasName"));
+            rxDataJo.Add("valiDays", JsonHelper.getDestValue(outputJo, @"valiDays"));
+            rxDataJo.Add("valiEndTime", JsonHelper.getDestValue(outputJo, @"valiEndTime"));
 
-            JArray Jr = new JArray();
-            Jr.Add(ja);
+            JArray rxDataList = new JArray();
+            rxDataList.Add(rxDataJo);
             // This adds to outputJo, so it would throw if the reply already carried an
             // "rxDataList" key.
-            outputJo.Add("rxDataList", Jr);
+            outputJo.Add("rxDataList", rxDataList);
 
             DataTable dt_rxDataList = (DataTable)outputJo["rxDataList"].ToObject(typeof(DataTable));
             DataTable dt_rxDetlList = (DataTable)outputJo["rxDetlList"].ToObject(typeof(DataTable));
-            DataTable dt_rxOtpinfoList = (DataTable)jsontest["rxOtpinfoList"].ToObject(typeof(DataTable));
+            DataTable dt_rxOtpinfoList = (DataTable)otpinfoJo["rxOtpinfoList"].ToObject(typeof(DataTable));
             DataTable dt_rxDiseList = (DataTable)outputJo["rxDiseList"].ToObject(typeof(DataTable));
             dgv_Main_tb.DataSource = dt_rxDataList;
             dgv_DetlList_tb.DataSource = dt_rxDetlList;
@@ -157,8 +157,7 @@ namespace DordaVik.Forms
                 // This pairs the hospital's own prescription number (presNo, a form field) with
                 // the insurance number above.
                 JoInpar.Add("HospRxno", presNo);
-                JObject
-     JoInput1 = JsonHelper.setIrisInpar("09010098", JoInpar);
+                JObject JoInput1 = JsonHelper.setIrisInpar("09010098", JoInpar);
                 JObject ret = invoker.invokeInsuService(JoInput1.ToString(), "插入电子处方上传信息");
                 int iRet = JsonHelper.parseIrisRtnValue(ret, out rtnMsg);
                 if (iRet != 0)
@@ -285,7 +284,7 @@ namespace DordaVik.Forms
             else
             {
                 // The store list sits two levels deep, under data.data.
-                JArray jrsJA1 = JArray.Parse(JsonHelper.getDestValue(retJo, "data.data").ToString());
+                JArray JaMedStoreArr = JArray.Parse(JsonHelper.getDestValue(retJo, "data.data"));
 
                 JArray JaFixMedinsInfoArr = new JArray();//定点药店信息
                 JArray JaMedinsChgInventoryArr = new JArray();//药品购销存变更信息
@@ -295,7 +294,7 @@ namespace DordaVik.Forms
 
                 // One pharmacy row is added per store object in "data.data", and one inventory row
                 // per entry of that store's inventory change list.
-                foreach (JObject medStore in jrsJA1)
+                foreach (JObject medStore in JaMedStoreArr)
                 {
 
                     string pageNum = "";
@@ -379,11 +378,11 @@ namespace DordaVik.Forms
                     JoFixMedinsInfo.Add("expyEnd", expyEnd);
                     JaFixMedinsInfoArr.Add(JoFixMedinsInfo);
 
-                    // The list is re-parsed from its JSON text, so jrsJA2 is a copy detached from
+                    // The list is re-parsed from its JSON text, so JaMedInvChgArr is a copy detached from
                     // medStore. The loop variable must be a JObject: a non-object element throws
                     // an invalid cast.
-                    JArray jrsJA2 = JArray.Parse(medStore["medinsProdInvChgDDTOList"].ToString());
-                    foreach (JObject medInvStore in jrsJA2)
+                    JArray JaMedInvChgArr = JArray.Parse(medStore["medinsProdInvChgDDTOList"].ToString());
+                    foreach (JObject medInvStore in JaMedInvChgArr)
                     {
 
                         medinsProdInvChgNo = ((JValue)medInvStore["medinsProdInvChgNo"]).ToString();
