@@ -50,17 +50,17 @@ namespace DordaVik.Forms
             if (tb_PresCertNo.Text != "") sqlstr += " and CertNo='" + tb_PresCertNo.Text.Replace("'", "''") + "'";
 
             //查询电子处方上传预核验信息
-            JObject sqlobject2 = new JObject();
-            sqlobject2.Add("sqlStr", sqlstr);
-            JArray parameters2 = new JArray();
-            parameters2.Add(sqlobject2);
-            JObject joy1 = new JObject();
-            joy1.Add("params", parameters2);
-            joy1.Add("code", "09010101");
-            JObject outPutObj2 = invoker.invokeInsuService(joy1.ToString(), "查询电子处方上传预核验信息");
+            JObject joParam = new JObject();
+            joParam.Add("sqlStr", sqlstr);
+            JArray jaParams = new JArray();
+            jaParams.Add(joParam);
+            JObject joRequest = new JObject();
+            joRequest.Add("params", jaParams);
+            joRequest.Add("code", "09010101");
+            JObject joRtnValue = invoker.invokeInsuService(joRequest.ToString(), "查询电子处方上传预核验信息");
             // Only the insured-area number is kept from this pre-check lookup. It overwrites the
             // shared patient state before the center query, whatever that query returns.
-            Global.pat.insuplc_admdvs = JsonHelper.getDestValue(outPutObj2, "result.dataSingle.InsuPlcNo");
+            Global.pat.insuplc_admdvs = JsonHelper.getDestValue(joRtnValue, "result.dataSingle.InsuPlcNo");
 
             //01：身份证；02：职业资格证；03：执业资格证
             if (PsnCertType == "") PsnCertType = "01";
@@ -83,8 +83,7 @@ namespace DordaVik.Forms
             JObject outRoot = invoker.invokeCenterService(TradeEnum.RxSetlInfoQuery, OutClientParams);
 
             // A non-zero result means the center call failed, and errMsg then carries the reason.
-            int isSuccess = JsonHelper.parseCenterRtnValue(outRoot, out errMsg);
-            if (isSuccess != 0)
+            if (JsonHelper.parseCenterRtnValue(outRoot, out errMsg) != 0)
             {
                 MessageBox.Show("电子处方取药结果查询失败！" + errMsg);
                 return;
@@ -200,8 +199,7 @@ namespace DordaVik.Forms
             JObject outRoot = invoker.invokeCenterService(TradeEnum.OutpatientRegistionCancel, OutClientParams);
 
             //解析取消门诊挂号交易
-            int isSuccess = JsonHelper.parseCenterRtnValue(outRoot, out OutMsg);
-            if (isSuccess != 0)
+            if (JsonHelper.parseCenterRtnValue(outRoot, out OutMsg) != 0)
             {
                 OutMsg = "取消医保挂号失败：" + OutMsg;
                 return -1;
@@ -228,30 +226,29 @@ namespace DordaVik.Forms
             //0 --记录撤销数据，用于区分特殊情况下，未缴费但医院取消登记的情况
 
             string sqlstr = " SELECT Top 1 * FROM  BS_MedInsuRegisterInfo  WHERE Type=6 And RegState=1 and OccurTime> '" + dtST.Text.Replace("'", "''") + "' And OccurTime<'" + dtED.Text.Replace("'", "''") + "' AND CertificateType='01'  and Hospital_Dr='" + Global.inf.hospitalDr.ToString() + "' and Adm_Dr='" + AdmID?.Replace("'", "''") + "' and ValidFlag= 1  Order By OccurTime DESC ";
-            JObject sqlobject2 = new JObject();
-            sqlobject2.Add("sqlStr", sqlstr);
+            JObject joParam = new JObject();
+            joParam.Add("sqlStr", sqlstr);
 
-            JArray parameters2 = new JArray();
-            parameters2.Add(sqlobject2);
+            JArray jaParams = new JArray();
+            jaParams.Add(joParam);
 
 
-            JObject joy1 = new JObject();
-            joy1.Add("params", parameters2);
+            JObject joRequest = new JObject();
+            joRequest.Add("params", jaParams);
 
-            joy1.Add("code", "09010081");
+            joRequest.Add("code", "09010081");
 
-            InvokeHelper invoker1 = new InvokeHelper();
-            JObject outPutObj3 = invoker1.invokeInsuService(joy1.ToString(), "查询门诊挂号");
+            JObject joRtnValue = invoker.invokeInsuService(joRequest.ToString(), "查询门诊挂号");
 
             try
             {
                 // On an empty result Global.pat is left untouched.
-                if (outPutObj3["result"]["data"].ToString() == "[]")
+                if (joRtnValue["result"]["data"].ToString() == "[]")
                 {
                     return -1;
                 }
                 // Top 1 with OccurTime DESC makes row 0 the latest registration in the window.
-                DataTable dt = (DataTable)outPutObj3["result"]["data"].ToObject(typeof(DataTable));
+                DataTable dt = (DataTable)joRtnValue["result"]["data"].ToObject(typeof(DataTable));
                 Global.pat.mdtrtID = dt.Rows[0]["InsuRegID"].ToString();
 
                 Global.pat.insuplc_admdvs = dt.Rows[0]["InsuranceAreaCode"].ToString();
