@@ -198,14 +198,14 @@ namespace DordaVik.Forms
                     sqlStr += " and Upload='N'";
                     break;
             }
-            JObject joA = new JObject();
-            joA.Add("sqlStr", sqlStr);
-            JArray params1 = new JArray();
-            params1.Add(joA);
-            JObject joRef = new JObject();
-            joRef.Add("params", params1);
-            joRef.Add("code", "09010100");
-            JObject joRtnValue = invoker.invokeInsuService(joRef.ToString(), "查询电子处方上传信息");
+            JObject joParam = new JObject();
+            joParam.Add("sqlStr", sqlStr);
+            JArray jaParams = new JArray();
+            jaParams.Add(joParam);
+            JObject joRequest = new JObject();
+            joRequest.Add("params", jaParams);
+            joRequest.Add("code", "09010100");
+            JObject joRtnValue = invoker.invokeInsuService(joRequest.ToString(), "查询电子处方上传信息");
             if (JsonHelper.parseIrisRtnValue(joRtnValue, out string strMsg) != 0) { MessageBox.Show("查询电子处方上传信息失败：" + strMsg); return; }
             DataTable dt = (DataTable)joRtnValue["result"]["data"].ToObject(typeof(DataTable));
             if (dt.Rows.Count > 0) { dgv_PresUploadInfo.DataSource = dt; }
@@ -240,14 +240,14 @@ namespace DordaVik.Forms
             sqlStr = sqlStr + " and RxTraceCode='" + rxTraceCode.Replace("'", "''") + "'";
             if (tb_PresCertNo.Text != "")
                 sqlStr = sqlStr + " and CertNo='" + tb_PresCertNo.Text.Replace("'", "''") + "'";
-            JObject joA = new JObject();
-            joA.Add("sqlStr", sqlStr);
-            JArray params1 = new JArray();
-            params1.Add(joA);
-            JObject joRef = new JObject();
-            joRef.Add("params", params1);
-            joRef.Add("code", "09010101");
-            JObject joRtnValue = invoker.invokeInsuService(joRef.ToString(), "查询电子处方上传预核验信息");
+            JObject joParam = new JObject();
+            joParam.Add("sqlStr", sqlStr);
+            JArray jaParams = new JArray();
+            jaParams.Add(joParam);
+            JObject joRequest = new JObject();
+            joRequest.Add("params", jaParams);
+            joRequest.Add("code", "09010101");
+            JObject joRtnValue = invoker.invokeInsuService(joRequest.ToString(), "查询电子处方上传预核验信息");
             Global.pat.insuplc_admdvs = JsonHelper.getDestValue(joRtnValue, "result.dataSingle.InsuPlcNo");
             if (psnCertType == "") psnCertType = "01";
             JObject values = new JObject();
@@ -299,14 +299,14 @@ namespace DordaVik.Forms
             sqlStr = sqlStr + " and OccurTime<'" + dt_ET_PPC.Text.Replace("'", "''") + "'";
             if (tb_PresCertNo.Text != "")
                 sqlStr = sqlStr + " and CertNo='" + tb_PresCertNo.Text.Replace("'", "''") + "'";
-            JObject joA = new JObject();
-            joA.Add("sqlStr", sqlStr);
-            JArray params1 = new JArray();
-            params1.Add(joA);
-            JObject joRef = new JObject();
-            joRef.Add("params", params1);
-            joRef.Add("code", "09010101");
-            JObject joRtnValue = invoker.invokeInsuService(joRef.ToString(), "查询电子处方上传预核验信息");
+            JObject joParam = new JObject();
+            joParam.Add("sqlStr", sqlStr);
+            JArray jaParams = new JArray();
+            jaParams.Add(joParam);
+            JObject joRequest = new JObject();
+            joRequest.Add("params", jaParams);
+            joRequest.Add("code", "09010101");
+            JObject joRtnValue = invoker.invokeInsuService(joRequest.ToString(), "查询电子处方上传预核验信息");
             DataTable dt = (DataTable)joRtnValue["result"]["data"].ToObject(typeof(DataTable));
             if (dt.Rows.Count > 0) { dgv_PresPreChekInfo.DataSource = dt; }
         }
