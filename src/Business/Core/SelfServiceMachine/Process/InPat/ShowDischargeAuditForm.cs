@@ -197,7 +197,6 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.InPat
                 return -1;
 
             JObject jsonResult = JObject.Parse(err);
-            JObject destJo = new JObject();
 
             JArray jaDiagnoses = JArray.Parse(JsonHelper.getDestValue(jsonResult, "diseinfo"));
             JArray jaDest = new JArray();
@@ -480,51 +479,50 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.InPat
             frm.IsHintVisible = count == 0;
             foreach (JObject jo in ja)
             {
-                var detailCode = (JObject)jo;
-                if (((JObject)detailCode)["DetailCode"].ToString() == "insutype")
+                if (jo["DetailCode"].ToString() == "insutype")
                 {
-                    insuTypeValue = ((JObject)detailCode)["Value"].ToString();
+                    insuTypeValue = jo["Value"].ToString();
                     continue;
                 }
 
-                if (((JObject)detailCode)["DetailCode"].ToString() == "med_type")
+                if (jo["DetailCode"].ToString() == "med_type")
                 {
-                    medTypeValue = ((JObject)detailCode)["Value"].ToString();
+                    medTypeValue = jo["Value"].ToString();
                     continue;
                 }
 
-                if (((JObject)detailCode)["DetailCode"].ToString() == "dise_codg")
+                if (jo["DetailCode"].ToString() == "dise_codg")
                 {
-                    diseCodgValue = ((JObject)detailCode)["Value"].ToString();
+                    diseCodgValue = jo["Value"].ToString();
                     continue;
                 }
 
-                if (((JObject)detailCode)["DetailCode"].ToString() == "oprn_oprt_code")
+                if (jo["DetailCode"].ToString() == "oprn_oprt_code")
                 {
-                    oprnValue = ((JObject)detailCode)["Value"].ToString();
+                    oprnValue = jo["Value"].ToString();
                     continue;
                 }
 
-                if (((JObject)detailCode)["DetailCode"].ToString() == "dise_type_code")
+                if (jo["DetailCode"].ToString() == "dise_type_code")
                 {
-                    exp_contentValue = ((JObject)detailCode)["Value"].ToString();
+                    exp_contentValue = jo["Value"].ToString();
                     continue;
                 }
 
-                if (((JObject)detailCode)["DetailCode"].ToString() == "mid_setl_flag")
+                if (jo["DetailCode"].ToString() == "mid_setl_flag")
                 {
-                    halfwaySettlementFlagValue = ((JObject)detailCode)["Value"].ToString();
+                    halfwaySettlementFlagValue = jo["Value"].ToString();
                     continue;
                 }
-                if (((JObject)detailCode)["DetailCode"].ToString() == "acct_used_flag")
+                if (jo["DetailCode"].ToString() == "acct_used_flag")
                 {
-                    personAccountUsedFlagValue = ((JObject)detailCode)["Value"].ToString();
+                    personAccountUsedFlagValue = jo["Value"].ToString();
                     continue;
                 }
 
-                if (((JObject)detailCode)["DetailCode"].ToString() == "psn_setlway")
+                if (jo["DetailCode"].ToString() == "psn_setlway")
                 {
-                    psnSetlWayValue = ((JObject)detailCode)["Value"].ToString();
+                    psnSetlWayValue = jo["Value"].ToString();
                     continue;
                 }
             }
@@ -567,7 +565,7 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.InPat
                     frm.Controls["panel1"].Controls[comboxName].Text = dt.Rows[i]["Name"].ToString();
 
                     var pInfo = frm.GetType().GetProperty(propertyName);
-                    if (pInfo != null && (pInfo != null && pInfo.CanWrite))
+                    if (pInfo != null && pInfo.CanWrite)
                     {
                         pInfo.SetValue(frm, Convert.ChangeType(Value, pInfo.PropertyType), null);
                         if (namePropertyName != null)
@@ -630,7 +628,7 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.InPat
             saveParam.Add("Auditor", Global.user.name);
             saveParam.Add("RegType", regType);
 
-            JArray ja = (JArray)GetAuditDetail(frm, regType);
+            JArray ja = GetAuditDetail(frm, regType);
             saveParam.Add("AuditDetail", ja);
 
             return mIS.saveDischargeAudit(saveParam, out err);
