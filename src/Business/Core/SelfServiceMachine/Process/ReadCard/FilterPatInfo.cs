@@ -31,11 +31,11 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.ReadCard
                 output["idetinfo"] = new JArray();
             }
 
-            // Despite its name this list is the insuinfo array; only entries with psn_insu_stas
+            // A separate copy of the insuinfo array; only entries with psn_insu_stas
             // "1" and insutype 310 or 390 qualify, and the last such entry wins.
-            JArray idetinfo = JArray.Parse(JsonHelper.getDestValue(output, "insuinfo"));
+            JArray insuinfoList = JArray.Parse(JsonHelper.getDestValue(output, "insuinfo"));
             JObject insuinfoSelected = new JObject();
-            foreach (JObject insuinfo_item in idetinfo)
+            foreach (JObject insuinfo_item in insuinfoList)
             {
                 if (insuinfo_item["psn_insu_stas"].ToString() != "1")
                 {

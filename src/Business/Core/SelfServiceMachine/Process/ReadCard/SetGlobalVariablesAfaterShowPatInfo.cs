@@ -14,28 +14,26 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.ReadCard
         {
             try
             {
-                JObject newInput = input;
-
                 // Values from the centre replace those taken from the card, including certNO,
                 // certType and name.
-                Global.pat.certNO = JsonHelper.getDestValue(newInput, "output.baseinfo.certno");
-                Global.pat.psn_no = JsonHelper.getDestValue(newInput, "output.baseinfo.psn_no");
-                Global.pat.gend = JsonHelper.getDestValue(newInput, "output.baseinfo.gend");
-                Global.pat.brdy = JsonHelper.getDestValue(newInput, "output.baseinfo.brdy");
-                Global.pat.naty = JsonHelper.getDestValue(newInput, "output.baseinfo.naty");
-                Global.pat.age = JsonHelper.getDestValue(newInput, "output.baseinfo.age");
-                Global.pat.certType = JsonHelper.getDestValue(newInput, "output.baseinfo.psn_cert_type");
-                Global.pat.name = JsonHelper.getDestValue(newInput, "output.baseinfo.psn_name");
+                Global.pat.certNO = JsonHelper.getDestValue(input, "output.baseinfo.certno");
+                Global.pat.psn_no = JsonHelper.getDestValue(input, "output.baseinfo.psn_no");
+                Global.pat.gend = JsonHelper.getDestValue(input, "output.baseinfo.gend");
+                Global.pat.brdy = JsonHelper.getDestValue(input, "output.baseinfo.brdy");
+                Global.pat.naty = JsonHelper.getDestValue(input, "output.baseinfo.naty");
+                Global.pat.age = JsonHelper.getDestValue(input, "output.baseinfo.age");
+                Global.pat.certType = JsonHelper.getDestValue(input, "output.baseinfo.psn_cert_type");
+                Global.pat.name = JsonHelper.getDestValue(input, "output.baseinfo.psn_name");
                 // Coverage fields come from the selected entry, not from the first insuinfo item.
-                Global.pat.insuplc_admdvs = JsonHelper.getDestValue(newInput, "selectedInsuInfo.insuplc_admdvs");
-                Global.pat.psn_insu_date = JsonHelper.getDestValue(newInput, "selectedInsuInfo.psn_insu_date");
-                Global.pat.cvlserv_flag = JsonHelper.getDestValue(newInput, "selectedInsuInfo.cvlserv_flag");
-                Global.pat.balc = JsonHelper.getDestValue(newInput, "selectedInsuInfo.balc");
-                Global.pat.emp_name = JsonHelper.getDestValue(newInput, "selectedInsuInfo.emp_name");
-                Global.pat.psn_type = JsonHelper.getDestValue(newInput, "selectedInsuInfo.psn_type");
-                Global.pat.psn_insu_stas = JsonHelper.getDestValue(newInput, "selectedInsuInfo.psn_insu_stas");
-                Global.pat.insuType = JsonHelper.getDestValue(newInput, "selectedInsuInfo.insutype");
-                Global.pat.paus_insu_date = JsonHelper.getDestValue(newInput, "selectedInsuInfo.paus_insu_date");
+                Global.pat.insuplc_admdvs = JsonHelper.getDestValue(input, "selectedInsuInfo.insuplc_admdvs");
+                Global.pat.psn_insu_date = JsonHelper.getDestValue(input, "selectedInsuInfo.psn_insu_date");
+                Global.pat.cvlserv_flag = JsonHelper.getDestValue(input, "selectedInsuInfo.cvlserv_flag");
+                Global.pat.balc = JsonHelper.getDestValue(input, "selectedInsuInfo.balc");
+                Global.pat.emp_name = JsonHelper.getDestValue(input, "selectedInsuInfo.emp_name");
+                Global.pat.psn_type = JsonHelper.getDestValue(input, "selectedInsuInfo.psn_type");
+                Global.pat.psn_insu_stas = JsonHelper.getDestValue(input, "selectedInsuInfo.psn_insu_stas");
+                Global.pat.insuType = JsonHelper.getDestValue(input, "selectedInsuInfo.insutype");
+                Global.pat.paus_insu_date = JsonHelper.getDestValue(input, "selectedInsuInfo.paus_insu_date");
 
                 // Input passes through unchanged so the next step sees the same document.
                 outParam = input.ToString();
