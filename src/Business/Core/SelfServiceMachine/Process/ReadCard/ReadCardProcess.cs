@@ -20,10 +20,6 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.ReadCard
         public override CallResult Process(JObject input)
         {
             outParam = "";
-            string retStr;
-            JObject newinput = new JObject();
-            JObject retJObj = new JObject();
-            InvokeHelper newInvoker = new InvokeHelper();
 
             try
             {
@@ -55,10 +51,10 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.ReadCard
                         }
 
                         Global.pat.mdtrtcertNO = JsonHelper.getDestValue(output, "data.ecToken");
-                        Global.pat.insuplc_admdvs = JsonHelper.getDestValue(output, "data.insuOrg"); ;
-                        Global.pat.certType = JsonHelper.getDestValue(output, "data.idType"); ;
-                        Global.pat.certNO = JsonHelper.getDestValue(output, "data.idNo"); ;
-                        Global.pat.name = JsonHelper.getDestValue(output, "data.userName"); ;
+                        Global.pat.insuplc_admdvs = JsonHelper.getDestValue(output, "data.insuOrg");
+                        Global.pat.certType = JsonHelper.getDestValue(output, "data.idType");
+                        Global.pat.certNO = JsonHelper.getDestValue(output, "data.idNo");
+                        Global.pat.name = JsonHelper.getDestValue(output, "data.userName");
 
                     }
                     // A configured search key makes the insurance area come from the card
@@ -87,12 +83,10 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.ReadCard
                             CardReader ICCReader = CardReader.Instance;
                             Global.pat.mdtrtcertType = "03";
 
-                            int iRet = 0;
                             string SocialSecurityCardInfo = "";
                             string strMsg = "";
                             Global.writeLog_debug(string.Format("调用单例模式类,程序应用域：{0}--{1}", AppDomain.CurrentDomain.FriendlyName, AppDomain.CurrentDomain.Id));
 
-                            AppDomain domain = AppDomain.CurrentDomain;
                             ICCReader.Initialize(Global.inf.cardURL, Global.inf.areaCode);//初始化，设置读卡URL和地区编码
                             // 创建一个新的 Mutex 实例
                             string mutexName = @"Global\MyApp_InitializedMutex";
@@ -154,9 +148,7 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.ReadCard
                         else
                         {
                             Global.pat.mdtrtcertType = "03";
-                            int iRet = 0;
                             string SocialSecurityCardInfo = "";
-                            string strMsg = "";
                             CardReaderByHdEmb ICCReader = new CardReaderByHdEmb();
                             // A failed open is ignored; the following read reports the failure.
                             if (ICCReader.ICC_Reader_Open("USB1", out errMsg) != 0)
