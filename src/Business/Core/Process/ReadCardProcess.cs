@@ -17,10 +17,7 @@ namespace DordaVik.Business.Core.Process
     {
         public override CallResult Process(Newtonsoft.Json.Linq.JObject input)
         {
-            Newtonsoft.Json.Linq.JObject joRead = new Newtonsoft.Json.Linq.JObject();
             ChooseCard chooseCard = new ChooseCard();
-            Newtonsoft.Json.Linq.JObject joInput = new Newtonsoft.Json.Linq.JObject();
-            Newtonsoft.Json.Linq.JObject joParam = new Newtonsoft.Json.Linq.JObject();
             try
             {
                 string strOutPut;
@@ -42,19 +39,19 @@ namespace DordaVik.Business.Core.Process
                             outParam = "读电子凭证失败！" + strOutPut;
                             return Error(outParam);
                         }
-                        Newtonsoft.Json.Linq.JObject joPath = Newtonsoft.Json.Linq.JObject.Parse(strOutPut);
+                        Newtonsoft.Json.Linq.JObject joECResult = Newtonsoft.Json.Linq.JObject.Parse(strOutPut);
                         // The reader can return nonzero code inside the JSON even when the call
                         // itself returned 0, so both are checked.
-                        if (joPath["code"].ToString() != "0")
+                        if (joECResult["code"].ToString() != "0")
                         {
-                            outParam = "读电子凭证失败！" + joPath["message"].ToString();
+                            outParam = "读电子凭证失败！" + joECResult["message"].ToString();
                             return Error(outParam);
                         }
-                        Global.pat.mdtrtcertNO = JsonHelper.getDestValue(joPath, "data.ecToken");
-                        Global.pat.insuplc_admdvs = JsonHelper.getDestValue(joPath, "data.insuOrg");
-                        Global.pat.certType = JsonHelper.getDestValue(joPath, "data.idType");
-                        Global.pat.certNO = JsonHelper.getDestValue(joPath, "data.idNo");
-                        Global.pat.name = JsonHelper.getDestValue(joPath, "data.userName");
+                        Global.pat.mdtrtcertNO = JsonHelper.getDestValue(joECResult, "data.ecToken");
+                        Global.pat.insuplc_admdvs = JsonHelper.getDestValue(joECResult, "data.insuOrg");
+                        Global.pat.certType = JsonHelper.getDestValue(joECResult, "data.idType");
+                        Global.pat.certNO = JsonHelper.getDestValue(joECResult, "data.idNo");
+                        Global.pat.name = JsonHelper.getDestValue(joECResult, "data.userName");
                         trade1101(out outParam);
                         return Parse(outParam);
                     }
@@ -103,10 +100,8 @@ namespace DordaVik.Business.Core.Process
                     if (chooseCard.cardType == "03")
                     {
                         Global.pat.mdtrtcertType = "03";
-                        int nRetFlag = 0;
                         string strCardInfo = "";
                         string strHardInfo = "";
-                        string strWorkerInfo  = "";
                         CardReader crd = CardReader.Instance;
                         crd.Initialize(Global.inf.cardURL, Global.inf.areaCode);
                         if (crd.ReadCardBas(out strCardInfo, out strHardInfo) != 0)
@@ -203,28 +198,28 @@ namespace DordaVik.Business.Core.Process
         public void parsePatient(Newtonsoft.Json.Linq.JObject joRtn)
         {
 
-          PersonCardInfo  	baseinfo = JsonHelper.getOutput<PersonCardInfo>(joRtn);
-            if (baseinfo.cardInfo!= null)
+            PersonCardInfo personCardInfo = JsonHelper.getOutput<PersonCardInfo>(joRtn);
+            if (personCardInfo.cardInfo!= null)
             {
-                Global.pat.card.NO = baseinfo.cardInfo.cardno;
-                Global.pat.card.SN = baseinfo.cardInfo.card_sn;
-                Global.pat.card.Cardtoken = baseinfo.cardInfo.ecToken;
-                Global.pat.ecToken = baseinfo.cardInfo.ecToken;
+                Global.pat.card.NO = personCardInfo.cardInfo.cardno;
+                Global.pat.card.SN = personCardInfo.cardInfo.card_sn;
+                Global.pat.card.Cardtoken = personCardInfo.cardInfo.ecToken;
+                Global.pat.ecToken = personCardInfo.cardInfo.ecToken;
 
             }
 
-            if (baseinfo.insuInfo != null && baseinfo.insuInfo.Length > 0)
+            if (personCardInfo.insuInfo != null && personCardInfo.insuInfo.Length > 0)
             {
                 // Only the first insurance record is used; a missing med_type becomes "C".
-                Global.pat.insuplc_admdvs = baseinfo.insuInfo[0].insuplc_admdvs;
-                Global.pat.insuplc_name = baseinfo.insuInfo[0].insuplc_name;
-                Global.pat.medType = baseinfo.insuInfo[0].med_type != null ? baseinfo.insuInfo[0].med_type : "C";
+                Global.pat.insuplc_admdvs = personCardInfo.insuInfo[0].insuplc_admdvs;
+                Global.pat.insuplc_name = personCardInfo.insuInfo[0].insuplc_name;
+                Global.pat.medType = personCardInfo.insuInfo[0].med_type != null ? personCardInfo.insuInfo[0].med_type : "C";
             }
 
             // Certificate fields are overwritten with the centre's values, and become null when
             // baseInfo is absent.
-            Global.pat.certNO = baseinfo.baseInfo?.certno;
-            Global.pat.certType = baseinfo.baseInfo?.psn_cert_type;
+            Global.pat.certNO = personCardInfo.baseInfo?.certno;
+            Global.pat.certType = personCardInfo.baseInfo?.psn_cert_type;
 
             if (string.IsNullOrEmpty(Global.pat.mdtrtcertType))
             {
@@ -243,7 +238,7 @@ namespace DordaVik.Business.Core.Process
                 
               Global.pat.mdtrtcertNO = Global.pat.certNO;
             }
-            Global.pat.payOrdId = baseinfo.platformOrderNo;
+            Global.pat.payOrdId = personCardInfo.platformOrderNo;
         }
     }
 }
