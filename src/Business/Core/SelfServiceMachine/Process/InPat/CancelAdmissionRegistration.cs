@@ -17,8 +17,7 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.InPat
     {
         public override CallResult Process(JObject input)
         {
-            CenterBusiness ICenterBusiness = new CenterBusiness();
-            if (ICenterBusiness.cancleRegister(TradeEnum.InpaitentRegCancel, out outParam) != 0)
+            if (cBus.cancleRegister(TradeEnum.InpaitentRegCancel, out outParam) != 0)
             {
 
                 return Exception(outParam);

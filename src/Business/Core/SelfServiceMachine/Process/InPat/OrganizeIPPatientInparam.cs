@@ -66,9 +66,7 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.InPat
                 outParam = JsonHelper.setExceptionJson(-1, "getPatDiagnoses", diag).ToString();
                 return Exception(outParam);
             }
-            JObject diagInfo_1 = JObject.Parse(diag);
-            // The deep copy leaves diagInfo_1 untouched; only the copy is read from here on.
-            JObject diagInfo = (JObject)diagInfo_1.DeepClone();
+            JObject diagInfo = JObject.Parse(diag);
             JArray diagArry = JArray.Parse(JsonHelper.getDestValue(diagInfo, "diseinfo"));
             JArray diags = new JArray();
             string zyDiag_Code = "";

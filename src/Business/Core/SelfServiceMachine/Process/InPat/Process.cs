@@ -105,8 +105,8 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.InPat
 
             // outParam now holds the text HIS returned, so it must parse as JSON before it is
             // passed to the front end.
-            JObject oparaninput = JObject.Parse(outParam);
-            hBus.returnToFrontEndAfterSettlement(jret, oparaninput, out outParam);
+            JObject hisRtn = JObject.Parse(outParam);
+            hBus.returnToFrontEndAfterSettlement(jret, hisRtn, out outParam);
             // The front-end result replaces outParam again and is wrapped with code 0.
             outParam = Helper.JsonHelper.setIrisReturnValue(0, "结算成功", JObject.Parse(outParam)).ToString();
             return Success();
