@@ -25,8 +25,7 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.OutPat
                     return Exception(outParam);
                 }
 
-                JObject input_obj = new JObject();
-                input_obj = JObject.Parse(outParam);
+                JObject input_obj = JObject.Parse(outParam);
 
                 JObject result_obj = invoker.invokeCenterService(TradeEnum.InProcessAnalysis, input_obj);
 

@@ -85,10 +85,6 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.OutPat
                 //医保报取--公共no字段（不存在，默认JSON值）
                 JObject dataobj = new JObject();
 
-                // begntime is computed here, but the begin time sent is read from the diagnosis
-                // result instead.
-                string begntime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
-
                 dataobj.Add("psn_no", Global.pat.psn_no);
                 dataobj.Add("insutype", Global.pat.insuType);
                 dataobj.Add("begntime", JsonHelper.getDestValue(diagnoseObj, "mdtrtinfo.begntime"));

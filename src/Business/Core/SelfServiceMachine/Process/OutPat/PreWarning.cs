@@ -28,8 +28,7 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.OutPat
                     return Exception(outParam);
                 }
 
-                JObject inputForPreAnalysis = new JObject();
-                inputForPreAnalysis = JObject.Parse(outParam);
+                JObject inputForPreAnalysis = JObject.Parse(outParam);
 
                 JObject resultForPreAnalysis = invoker.invokeCenterService(TradeEnum.PreAnalysis, inputForPreAnalysis);
                 if (JsonHelper.parseCenterRtnValue(resultForPreAnalysis, out errMsg) != 0)
@@ -41,9 +40,9 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.OutPat
                 // An empty result array means no findings, and the flow goes on without a dialog.
                 if (result.HasValues)
                 {
-                    PreAndInProcessAnalysisForm iris = new PreAndInProcessAnalysisForm(resultForPreAnalysis);
+                    PreAndInProcessAnalysisForm preForm = new PreAndInProcessAnalysisForm(resultForPreAnalysis);
                     // Any close other than OK cancels the flow.
-                    if (iris.ShowDialog() != DialogResult.OK)
+                    if (preForm.ShowDialog() != DialogResult.OK)
                     {
                         errMsg = "事前事中审核不通过，操作员取消!";
                         outParam = JsonHelper.setExceptionJson(-1, "【3101】医保明细审核事前分析服务调用失败：", errMsg).ToString();

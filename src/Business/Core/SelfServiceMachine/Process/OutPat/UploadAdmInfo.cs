@@ -21,21 +21,7 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.OutPat
 
             String data;
 
-            // inputClone is trimmed but never sent; the request is built from input directly.
-            JObject inputClone = (JObject)input.DeepClone();
-
-            inputClone.Remove(constant.data);
-
-            inputClone.Remove(constant.settlement);
-
-            inputClone.Remove(constant.patInfo);
-
-
             JObject inputObj = new JObject();
-
-
-            JObject rstObj = new JObject();
-
 
 
             inputObj.Add(constant.mdtrtinfo, JObject.Parse(JsonHelper.getDestValue(input, constant.mdtrtinfo)));
