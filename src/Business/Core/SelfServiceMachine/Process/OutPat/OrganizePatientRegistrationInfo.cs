@@ -32,7 +32,7 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.OutPat
 
             JObject diagnoseObj = JObject.Parse(diaginfo);
 
-            JObject diseaseinfo = new JObject();
+            JObject registrationInfo = new JObject();
 
             try
             {
@@ -45,7 +45,7 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.OutPat
                 //添加诊断类型名称
                 String medType = string.IsNullOrEmpty(Global.pat.medType) ? "11" : Global.pat.medType;
 
-                String insuplc_admdvs = "01";//参保地编码
+                String psn_setlway = "01";//个人结算方式
 
                 //设置诊断类型名称
                 for (int i = 0; i < diseaseInfoArray.Count; i++)
@@ -150,8 +150,8 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.OutPat
                 settlementObj.Add(constant.mdtrt_cert_no, Global.pat.mdtrtcertNO);
                 settlementObj.Add("med_type", medType);
                 settlementObj.Add(constant.medfee_sumamt, "");
-                // The psn_setlway key takes insuplc_admdvs, which is fixed at "01".
-                settlementObj.Add(constant.psn_setlway, insuplc_admdvs);
+                // The personal settlement way is fixed at "01".
+                settlementObj.Add(constant.psn_setlway, psn_setlway);
                 settlementObj.Add("mdtrt_id", Global.pat.mdtrtID);
                 settlementObj.Add("chrg_bchno", Global.pat.adm_Dr.ToString());
                 settlementObj.Add("acct_used_flag", "1");
@@ -161,16 +161,16 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.OutPat
                 settlementObj.Add("mdtrt_mode", "0");
 
 
-                diseaseinfo.Add(constant.data, dataobj);
-                diseaseinfo.Add(constant.mdtrtinfo, mdtrtinfoObj);
-                diseaseinfo.Add(constant.diseinfo, diseaseInfoArray);
-                diseaseinfo.Add(constant.settlement, settlementObj);
+                registrationInfo.Add(constant.data, dataobj);
+                registrationInfo.Add(constant.mdtrtinfo, mdtrtinfoObj);
+                registrationInfo.Add(constant.diseinfo, diseaseInfoArray);
+                registrationInfo.Add(constant.settlement, settlementObj);
                 // The untouched input is kept under patInfo so Register can store it after the
                 // centre registration.
-                diseaseinfo.Add(constant.patInfo, input);
+                registrationInfo.Add(constant.patInfo, input);
 
 
-                outParam = diseaseinfo.ToString();
+                outParam = registrationInfo.ToString();
 
             }
             catch (Exception e)
