@@ -34,11 +34,10 @@ namespace DordaVik.Common
             IntPtr pReturnedString = Marshal.AllocCoTaskMem((int)MAX_BUFFER * sizeof(char));
             // Returns a count of characters, not bytes, with names separated by null characters
             // and empty entries removed below.
-            uint bytesReturned = GetPrivateProfileSectionNames(pReturnedString, MAX_BUFFER, FullPath);
-            if (bytesReturned != 0)
+            uint charsReturned = GetPrivateProfileSectionNames(pReturnedString, MAX_BUFFER, FullPath);
+            if (charsReturned != 0)
             {
-                string local = Marshal.PtrToStringAuto(pReturnedString, (int)bytesReturned).ToString();
-                section = local.Split(new char[1] { '\0' }, System.StringSplitOptions.RemoveEmptyEntries);
+                section = Marshal.PtrToStringAuto(pReturnedString, (int)charsReturned).Split(new char[1] { '\0' }, System.StringSplitOptions.RemoveEmptyEntries);
             }
             Marshal.FreeCoTaskMem(pReturnedString);
             return section;
@@ -47,7 +46,7 @@ namespace DordaVik.Common
         {
             // Values longer than 2549 characters are cut off; a missing key gives an empty string.
             StringBuilder temp = new StringBuilder(2550);
-            int i = GetPrivateProfileString(Section, Key, "", temp, 2550, FullPath);
+            GetPrivateProfileString(Section, Key, "", temp, 2550, FullPath);
             return temp.ToString();
         }
         public void DeleteSection(string section)

@@ -43,7 +43,7 @@ namespace DordaVik.Common
                     {
                         return false;
                     }
-                    DirectoryInfo info = Directory.CreateDirectory(path);//生成此目录的子目录
+                    Directory.CreateDirectory(path);//生成此目录的子目录
                     return true;
                 }
             }
