@@ -54,18 +54,18 @@ namespace DordaVik.Entity
                 if (attribute == null) { continue;}
                 string displayName = attribute.DisplayName;//获取字段的DisplayName特性的值
                 int displayLen = CalculateVarCharLength(displayName);//获取displayName的每个字符长度
-                StringLengthAttribute attribute2 = property.GetCustomAttribute<StringLengthAttribute>();
+                StringLengthAttribute lengthAttribute = property.GetCustomAttribute<StringLengthAttribute>();
                 // Properties with a DisplayName but no StringLength get no column, so int, decimal
                 // and DateTime fields never appear in the grid.
-                if (attribute2 == null) { continue;}
-                int dataLen = attribute2.MaximumLength;//获取字段的StringLengthAttribute特性的长度，作为字段值
+                if (lengthAttribute == null) { continue;}
+                int dataLen = lengthAttribute.MaximumLength;//获取字段的StringLengthAttribute特性的长度，作为字段值
                 // Width is the larger of the label's UTF-8 byte count and the StringLength
                 // maximum, times 6.5; e.g. a 4-character Chinese label is 12 bytes, against length
                 // 4, giving (int)(12 * 6.5) = 78.
                 int columnWidth = dataLen > displayLen ? (int)(dataLen * 6.5f) : (int)(displayLen * 6.5f);
                 // Columns wider than 200 size to their displayed cells instead of keeping the
                 // computed width.
-                bool isAdapter = columnWidth>200? true:false;
+                bool isAdapter = columnWidth>200;
                 AddDGVColumn(dgv, displayName, property.Name, columnWidth, isAdapter);
                 
             }
@@ -141,7 +141,6 @@ namespace DordaVik.Entity
 
                 // 初始化最大宽度为表头的宽度
                 float maxWidth = CalculateVarCharLength(column.HeaderText);
-                float maxWidth2= maxWidth;
 
                 foreach (DataGridViewRow row in dataGridView.Rows)
                 {
@@ -150,12 +149,12 @@ namespace DordaVik.Entity
                     if (!row.IsNewRow && !string.IsNullOrEmpty(row.Cells[i].Value?.ToString()))
                     {
                         float cellWidth = CalculateVarCharLength(row.Cells[i].Value.ToString());
-                        maxWidth2 = Math.Max(maxWidth2, cellWidth);
+                        maxWidth = Math.Max(maxWidth, cellWidth);
                     }
                 }
 
                 // 设置列宽为计算得到的最大宽度
-                column.Width = (int)Math.Ceiling(maxWidth2 * 6.5f) + 5;
+                column.Width = (int)Math.Ceiling(maxWidth * 6.5f) + 5;
             }
         }
         #endregion
