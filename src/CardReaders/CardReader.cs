@@ -326,12 +326,12 @@ namespace DordaVik.CardReaders
             StringBuilder InData = new StringBuilder(inputParam);
             // 40 KB of characters for the driver's reply.
             StringBuilder OutData = new StringBuilder(1024 * 40);
-            IntPtr ptr = NationEcTrans(strUrl, InData, OutData);
+            NationEcTrans(strUrl, InData, OutData);
 
             string data = OutData.ToString();
             sOutPar = data;
-            JObject ojb = JObject.Parse(data);
-            string code = JsonHelper.getDestValue(ojb, "code");
+            JObject jo = JObject.Parse(data);
+            string code = JsonHelper.getDestValue(jo, "code");
             // Compared as a string, so any code other than "0" gives -1.
             if (code != "0")
             {
@@ -384,12 +384,12 @@ namespace DordaVik.CardReaders
         public static string parseECTokenOutput(string data)
         {
 
-            JObject ojb = JObject.Parse(data);
-            Global.pat.ecToken = JsonHelper.getDestValue(ojb, "data.ecToken");
-            Global.pat.certNO = JsonHelper.getDestValue(ojb, "data.idNo");
-            Global.pat.name = JsonHelper.getDestValue(ojb, "data.userName");
-            Global.pat.certType = JsonHelper.getDestValue(ojb, "data.idType");
-            Global.pat.insuplc_admdvs = JsonHelper.getDestValue(ojb, "data.insuOrg");
+            JObject jo = JObject.Parse(data);
+            Global.pat.ecToken = JsonHelper.getDestValue(jo, "data.ecToken");
+            Global.pat.certNO = JsonHelper.getDestValue(jo, "data.idNo");
+            Global.pat.name = JsonHelper.getDestValue(jo, "data.userName");
+            Global.pat.certType = JsonHelper.getDestValue(jo, "data.idType");
+            Global.pat.insuplc_admdvs = JsonHelper.getDestValue(jo, "data.insuOrg");
             // The e-voucher token also serves as the patient's credential number.
             Global.pat.mdtrtcertNO = Global.pat.ecToken;
             return data;

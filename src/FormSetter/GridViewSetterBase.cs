@@ -79,10 +79,10 @@ namespace DordaVik.FormSetter
 
             dataDic.sqlStr = sqlStr;
 
-            JArray cycleParams = new JArray();
-            cycleParams.Add(dataDic);
+            JArray paramArray = new JArray();
+            paramArray.Add(dataDic);
 
-            jsonDic.Add("params", JArray.FromObject(cycleParams));
+            jsonDic.Add("params", paramArray);
             jsonDic.code = "09010014";
 
             string jsonDicString = jsonDic.ToString();
