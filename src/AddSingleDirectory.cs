@@ -230,12 +230,6 @@ namespace DordaVik
         /// </summary>
         private void AssignToJoParam()
         {
-            string strType = cbxDirecType.Text;
-            string strPinyinSearchCode = tbPinyinSearchCode.Text;
-            if (tbPinyinSearchCode.Text=="")
-            {
-                strPinyinSearchCode = "";
-            }
             string strChargeItemLevel = cbxChargeItemLevel.Text;
             if (strChargeItemLevel!="")
             {
@@ -252,7 +246,7 @@ namespace DordaVik
             // The combo index is 0-based but HisType is sent 1-based, so index 0 becomes HisType
             // 1.
             joPamam.Add("HisType", cbxDirecType.SelectedIndex + 1);
-            joPamam.Add("HisTypeName", strType);
+            joPamam.Add("HisTypeName", cbxDirecType.Text);
             joPamam.Add("LocateCode", tbLocateCode.Text);
             joPamam.Add("LocateName", tbLocateName.Text);
             joPamam.Add("DrugSafetyStandardCode", tbSafetyCode.Text);
@@ -266,7 +260,7 @@ namespace DordaVik
             joPamam.Add("UnitOfValuation", tbUnitOfValuation.Text);
             joPamam.Add("StartDate", tbStartDate.Text);
             joPamam.Add("EndDate", tbEndDate.Text);
-            joPamam.Add("PinyinSearchCode", strPinyinSearchCode);
+            joPamam.Add("PinyinSearchCode", tbPinyinSearchCode.Text);
             joPamam.Add("Instructions", rtbInstructions.Text);
             joPamam.Add("ExceptContent", rtbExceptContent.Text);
             joPamam.Add("Connotation", rtbConnotation.Text);
