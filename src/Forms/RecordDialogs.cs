@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace DordaVik.Forms
 {
     /// <summary>
-    /// 只有标题与确定、取消的对话框（以下各界面的内容首个版本未给出）
+    /// 只有标题与确定、取消的对话框
     /// </summary>
     public class OkCancelDialog : Form
     {
