@@ -1796,6 +1796,9 @@ namespace DordaVik.Business
                     break;
                 case "DischargeAudit":
                     pat.adm_Dr = int.Parse(JsonHelper.getDestValue(joInparam, "params[0].admID"));
+                    pat.psn_no = JsonHelper.getDestValue(joInparam, "insuAdmObj.psn_no");
+                    pat.mdtrtID = JsonHelper.getDestValue(joInparam, "insuAdmObj.mdtrt_id");
+                    pat.insuplc_admdvs = JsonHelper.getDestValue(joInparam, "insuAdmObj.insuplc_admdvs");
                     pat.billID = JsonHelper.getDestValue(joInparam, "params[0].billID");
                     pat.recordID = JsonHelper.getDestValue(joInparam, "params[0].recordID");
                     break;

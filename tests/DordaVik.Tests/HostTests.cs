@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using DordaVik.Business.Core.Forms;
 using DordaVik.Business.Core.Forms.DischargeAudit;
 using DordaVik.Forms;
+using DordaVik.Helper;
 using DordaVik.Variables;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -299,7 +300,7 @@ namespace DordaVik.Tests
             Assert.Equal(2, warnings);
         }
 
-        /// <summary>The audit screen: no personal account on the discharge tab, save, pass, confirm.</summary>
+        /// <summary>The audit screen: no personal account on the discharge tab, save, fees uploaded, pass, confirm.</summary>
         private static void Audit(string memo)
         {
             Screens.When<AuditForm>(f =>
@@ -309,6 +310,9 @@ namespace DordaVik.Tests
                 discharge.chkPersonAccountUsed.CheckState = CheckState.Unchecked;
                 Screens.OkOnBoxOver<AuditForm>();
                 discharge.btnSave.PerformClick();
+                f.tcAudit.SelectedTab = f.tpFeeDetail;
+                Screens.OkOnBoxOver<AuditForm>();
+                ((FeeDetail)f.tpFeeDetail.Controls[0]).btnUploadFee.PerformClick();
                 f.auditStatus = 1;
                 f.memo = memo;
                 f.btnConfirm.PerformClick();
@@ -322,14 +326,18 @@ namespace DordaVik.Tests
             Assert.Contains("校验HIS与医保姓名是否一致", insu.SelfServiceMachine(Req("SS_IPInReg")));
             CardReaderTests.PutCard(CardReaderTests.Card);
             Assert.Equal("登记成功", Message(insu.SelfServiceMachine(Req("SS_IPInReg"))));
-            Assert.Contains("取消医保登记成功", Message(insu.SelfServiceMachine(Req("SS_IPInRegCancel", new { mdtrt_id = Global.pat.mdtrtID }))));
-
-            Assert.Equal("登记成功", Message(insu.SelfServiceMachine(Req("SS_IPInReg"))));
             var adm = new { mdtrt_id = Global.pat.mdtrtID };
             Assert.Contains("未进行出院审核", insu.SelfServiceMachine(Req("SS_IPSettl", adm)));
+            Assert.Contains("取消医保登记成功", Message(insu.SelfServiceMachine(Req("SS_IPInRegCancel", adm))));
+
+            Assert.Equal("登记成功", Message(insu.SelfServiceMachine(Req("SS_IPInReg"))));
+            adm = new { mdtrt_id = Global.pat.mdtrtID };
             Audit("同意");
-            JObject audit = JObject.Parse(insu.SelfServiceMachine(Req("SS_DischargeAudit")));
+            JObject audit = JObject.Parse(insu.SelfServiceMachine(Req("SS_DischargeAudit", adm)));
             Assert.Equal(1, (int)audit["auditStatus"]);
+            // the center holds the fees uploaded from the audit screen: 床位费 135 and 胸部X线摄影 80
+            JObject pre = new InvokeHelper().invokeCenterService(TradeEnum.InpatientPreSettlement, new JObject { { "data", JObject.FromObject(adm) } });
+            Assert.Equal(215m, (decimal?)pre.SelectToken("output.setlinfo.medfee_sumamt"));
             Assert.Equal("S", (string)Reply(insu.SelfServiceMachine(Req("SS_IPSettl", adm)))["result"]["hisInsuInfo"]["status"]);
         }
 

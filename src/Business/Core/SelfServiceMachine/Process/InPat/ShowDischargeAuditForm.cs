@@ -715,6 +715,14 @@ namespace DordaVik.Business.Core.SelfServiceMachine.Process.InPat
                 return;
             }
 
+            // The rows take the medical type of the platform registration, as in InPat/UploadFee.
+            if (mIS.queryRegisterInfo(1, out errMsg) != 0)
+            {
+                MessageBox.Show(errMsg);
+                return;
+            }
+            Global.pat.medType = JsonHelper.getDestValue(JObject.Parse(errMsg), "data.MedicalType");
+
             if(hBus.uploadFeeToCenter(TradeEnum.InpatientFeeUpload, 10, jaFeeDetail, out errMsg) != 0)
             {
                 MessageBox.Show(errMsg);
